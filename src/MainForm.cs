@@ -41,7 +41,7 @@ public sealed partial class MainForm : BaseForm
     private bool isModified;
     private List<PendingEvent> pendingEvents;
     public UuidInfo Identity;
-    public AppSettings Config;
+    public AppSettings Config = new AppSettings();
     public SiteTable Sites;
     public string CacheDirectory;
     public string ConfigPath;

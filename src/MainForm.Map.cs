@@ -1,0 +1,554 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Media;
+using System.Windows.Forms;
+using Lassalle.Flow;
+
+public sealed partial class MainForm
+{
+    private const int WM_CLIPBOARDUPDATE = 0x031D;
+    private const int NodeWidth = 160;
+    private const int NodeHeight = 48;
+
+    /// <summary>
+    /// サイトを選んだらトップページのリンク図を表示する
+    /// </summary>
+    private void SiteComboBox_SelectedIndexChanged(object sender, EventArgs e)
+    {
+        if (!isInitialized || Document != null)
+        {
+            return;
+        }
+
+        PageSize = siteComboBox.SelectedIndex;
+        rootDomain = Config.siteInfoList[PageSize].url;
+        cachedUrl = rootDomain;
+        cachedTitle = GetTitleForUrl(rootDomain);
+
+        SetSearchInvalid(false);
+        ClearSearchText();
+        history.Clear();
+        historyIndex = 0;
+        LinkStore.Data.GetSymbols().Clear();
+
+        // The previous site's map and lists are cleared before the new site's data is read.
+        EnableMapControls(false);
+        LoadLinkInfo(rootDomain);
+        ShowSite(rootDomain);
+
+        bool hasData = LinkInfo.linkInfoList.Count != 0;
+        EnableMapControls(hasData);
+        primaryButton.Enabled = hasData;
+        cancelButton2.Enabled = hasData;
+
+        RefreshTitle();
+        UpdateButtons();
+    }
+
+    /// <summary>
+    /// ページのリンク図を表示して履歴に積む
+    /// </summary>
+    private void ShowSite(string url)
+    {
+        if (!DrawPage(url))
+        {
+            return;
+        }
+
+        // Showing a new page drops the pages that were ahead of the current one.
+        if (history.Count != 0)
+        {
+            history.RemoveRange(historyIndex + 1, history.Count - historyIndex - 1);
+        }
+        history.Add(url);
+        historyIndex = history.Count - 1;
+
+        UpdateNavButtons();
+    }
+
+    /// <summary>
+    /// ページと、そのページとリンクで繋がるページを図にする
+    /// </summary>
+    private bool DrawPage(string url)
+    {
+        LinkInfo page = FindPage(url);
+
+        if (page == null)
+        {
+            return false;
+        }
+
+        isUpdating = true;
+
+        SiteInfo site = Config.siteInfoList[PageSize];
+        AddFlow flow = flowHost.GetDiagram();
+        flow.Clear();
+
+        Node center = AddPageNode(flow, page, 0);
+        bool cut = false;
+
+        // Outgoing links first, then incoming ones; each linked page gets one node.
+        List<LinkPack> links = page.linkList.Where(l => l.outgoing).Concat(page.linkList.Where(l => !l.outgoing)).ToList();
+
+        foreach (LinkPack link in links)
+        {
+            LinkInfo other = FindPage(link.url);
+
+            if (other == null || FindNode(flow, other.url) != null)
+            {
+                continue;
+            }
+
+            if (flow.Items.OfType<Node>().Count() > site.maxNodeCount)
+            {
+                cut = true;
+                continue;
+            }
+
+            AddPageNode(flow, other, 1);
+        }
+
+        foreach (LinkPack link in links)
+        {
+            Node node = FindNode(flow, link.url);
+
+            if (node == null || node == center)
+            {
+                continue;
+            }
+
+            Node org = link.outgoing ? center : node;
+            Node dst = link.outgoing ? node : center;
+
+            if (site.suppressDuplicatedLinks && org.Links.Any(l => l.Org == org && l.Dst == dst))
+            {
+                continue;
+            }
+
+            ConnectNodes(flow, org, dst, string.Empty);
+        }
+
+        PointF location = new PointF(0f, 0f);
+        float radius = 0;
+        ArrangeNodes(flow, NodeWidth, NodeHeight, false, null, ref location, ref radius);
+
+        // The scroll area covers every node plus the layout margin.
+        float right = 0;
+        float bottom = 0;
+        foreach (Node node in flow.Items.OfType<Node>())
+        {
+            right = Math.Max(right, node.Bounds.Right);
+            bottom = Math.Max(bottom, node.Bounds.Bottom);
+        }
+        minimumSize = new SizeF(right + 30, bottom + 30);
+        ApplyZoom(ScaleFactors[navigationPanel.Index]);
+
+        FillLinkLists(url);
+
+        string title = GetPageTitle(page.url);
+        if (page.option != 0)
+        {
+            title += " [" + page.option + "]";
+        }
+        filterBox.Text = title;
+        SetSearchText(page.url, false);
+
+        isUpdating = false;
+
+        if (cut && !site.suppressManyNodesError)
+        {
+            ComponentResourceManager resources = new ComponentResourceManager(typeof(MainForm));
+            ShowErrorMessage(resources.GetString("TooManyNodesMessage"));
+        }
+
+        return true;
+    }
+
+    /// <summary>
+    /// 読み込んだリンク一覧からページを探す
+    /// </summary>
+    private LinkInfo FindPage(string url)
+    {
+        foreach (LinkInfo page in LinkInfo.linkInfoList)
+        {
+            if (UrlEquals(page.url, url))
+            {
+                return page;
+            }
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// ページのノードを追加する (level 0 が中心, 1 が周り)
+    /// </summary>
+    private Node AddPageNode(AddFlow flow, LinkInfo page, int level)
+    {
+        Node node = new Node(0, 0, NodeWidth, NodeHeight, GetPageTitle(page.url), flow);
+        NodeTag tag = new NodeTag();
+        tag.Copy_Node_Level = level;
+        tag.Copy_Node_Name = page.url;
+        tag.SubLinks = page.linkList.Where(l => l.outgoing).Select(l => l.url).ToList();
+        node.Tag = tag;
+        SetNodeColor(node, page);
+        flow.AddNode(node);
+        return node;
+    }
+
+    /// <summary>
+    /// カテゴリーと記事で塗り分ける
+    /// </summary>
+    private void SetNodeColor(Node node, LinkInfo page)
+    {
+        Color color = Config.articleColor;
+        if (page.pageType == PageType.Category || IsCategoryUrl(page.url))
+        {
+            color = Config.categoryColor;
+        }
+        node.FillColor = color;
+        node.GradientColor = color;
+    }
+
+    private Node FindNode(AddFlow flow, string name)
+    {
+        foreach (Node node in flow.Items.OfType<Node>())
+        {
+            if (UrlEquals(((NodeTag)node.Tag).Copy_Node_Name, name))
+            {
+                return node;
+            }
+        }
+        return null;
+    }
+
+    private void ConnectNodes(AddFlow flow, Node org, Node dst, string text)
+    {
+        flow.AddLink(new Link(org, dst, text, flow));
+    }
+
+    /// <summary>
+    /// 描き直す. keepLayout なら配置はそのままで色だけ塗り直す
+    /// </summary>
+    public bool RedrawMap(bool keepLayout = true)
+    {
+        if (!HasSiteMap() || Document != null)
+        {
+            return false;
+        }
+
+        if (!keepLayout)
+        {
+            return DrawPage(GetHeaderText());
+        }
+
+        AddFlow flow = flowHost.GetDiagram();
+        foreach (Node node in flow.Items.OfType<Node>())
+        {
+            LinkInfo page = FindPage(((NodeTag)node.Tag).Copy_Node_Name);
+            if (page != null)
+            {
+                SetNodeColor(node, page);
+            }
+        }
+        flow.Invalidate();
+        return true;
+    }
+
+    private void RefreshView()
+    {
+        RedrawMap(false);
+    }
+
+    private void RedrawMenuItem_Click(object sender, EventArgs e)
+    {
+        RedrawMap(false);
+    }
+
+    public bool HasSiteMap()
+    {
+        return history.Count > 0 && LinkInfo.linkInfoList.Count != 0;
+    }
+
+    public void ApplyColors()
+    {
+        AddFlow flow = flowHost.GetDiagram();
+        flow.NodeModel.FillColor = Config.articleColor;
+        flow.NodeModel.GradientColor = Config.articleColor;
+        flow.Invalidate();
+    }
+
+    private string GetHeaderText()
+    {
+        if (history.Count != 0)
+        {
+            return history[historyIndex];
+        }
+        return rootDomain;
+    }
+
+    /// <summary>
+    /// 入力されたURLのリンク図を表示する
+    /// </summary>
+    private void OpenClipboardFolderButton_Click(object sender, EventArgs e)
+    {
+        string url = searchBox2.Text.Trim();
+
+        SetSearchInvalid(false);
+
+        if (FindPage(url) == null)
+        {
+            SystemSounds.Beep.Play();
+            return;
+        }
+
+        ShowSite(url);
+    }
+
+    private void FileNameFilter_TextChanged(object sender, EventArgs e)
+    {
+        UpdateNavButtons();
+    }
+
+    private void FileNameFilter_KeyDown(object sender, KeyEventArgs e)
+    {
+        if (e.KeyCode == Keys.Enter)
+        {
+            e.SuppressKeyPress = true;
+            OpenClipboardFolderButton_Click(sender, e);
+        }
+        else if (e.KeyCode == Keys.Escape)
+        {
+            SetSearchInvalid(false);
+        }
+    }
+
+    /// <summary>
+    /// URLの先頭を置換元と置換先で入れ替えて表示する
+    /// </summary>
+    private void MoveLastButton_Click(object sender, EventArgs e)
+    {
+        string text = searchBox2.Text;
+
+        if (text.StartsWith(layoutCache.ReplaceFrom))
+        {
+            text = layoutCache.ReplaceTo + text.Substring(layoutCache.ReplaceFrom.Length);
+        }
+        else if (text.StartsWith(layoutCache.ReplaceTo))
+        {
+            text = layoutCache.ReplaceFrom + text.Substring(layoutCache.ReplaceTo.Length);
+        }
+
+        searchBox2.Text = text;
+        OpenClipboardFolderButton_Click(sender, e);
+    }
+
+    /// <summary>
+    /// 戻る
+    /// </summary>
+    public void dfu()
+    {
+        if (historyIndex < 1)
+        {
+            return;
+        }
+
+        --historyIndex;
+        DrawPage(history[historyIndex]);
+        UpdateNavButtons();
+    }
+
+    /// <summary>
+    /// 進む
+    /// </summary>
+    public void dfv()
+    {
+        if (historyIndex >= history.Count - 1)
+        {
+            return;
+        }
+
+        ++historyIndex;
+        DrawPage(history[historyIndex]);
+        UpdateNavButtons();
+    }
+
+    private void MoveFirstButton_Click(object sender, EventArgs e)
+    {
+        dfv();
+    }
+
+    private void MovePreviousButton_Click(object sender, EventArgs e)
+    {
+        dfu();
+    }
+
+    internal void ApplyZoom(decimal factor)
+    {
+        AddFlow flow = flowHost.GetDiagram();
+        zoomFactor = (float)factor;
+        flow.Zoom = zoomFactor;
+        flow.AutoScrollMinSize = new Size((int)(minimumSize.Width * zoomFactor), (int)(minimumSize.Height * zoomFactor));
+        flow.Invalidate();
+    }
+
+    private void ZoomOutMenuItem_Click(object sender, EventArgs e)
+    {
+        navigationPanel.Index = navigationPanel.Index - 1;
+    }
+
+    private void ResetZoomMenuItem_Click(object sender, EventArgs e)
+    {
+        navigationPanel.Index = Array.IndexOf(ScaleFactors, 1.0M);
+    }
+
+    private void ZoomInMenuItem_Click(object sender, EventArgs e)
+    {
+        navigationPanel.Index = navigationPanel.Index + 1;
+    }
+
+    /// <summary>
+    /// ホイール: Ctrl で拡大縮小, Shift で横, それ以外は縦にスクロール
+    /// </summary>
+    public void dif(MouseEventArgs e)
+    {
+        if ((Control.ModifierKeys & Keys.Control) == Keys.Control)
+        {
+            navigationPanel.Index = navigationPanel.Index + (e.Delta > 0 ? 1 : -1);
+            return;
+        }
+
+        AddFlow flow = flowHost.GetDiagram();
+        Point position = new Point(-flow.AutoScrollPosition.X, -flow.AutoScrollPosition.Y);
+
+        if ((Control.ModifierKeys & Keys.Shift) == Keys.Shift)
+        {
+            position.X -= e.Delta;
+        }
+        else
+        {
+            position.Y -= e.Delta;
+        }
+
+        flow.AutoScrollPosition = position;
+    }
+
+    /// <summary>
+    /// 更新中なら true (図の操作を受け付けない)
+    /// </summary>
+    public bool dhg()
+    {
+        return Document != null || flowTask != null;
+    }
+
+    /// <summary>
+    /// ホバーしたページのURLとタイトルを出す
+    /// </summary>
+    public void dgk(string key, string text, bool flag)
+    {
+        SetSearchText(key, flag);
+        ShowTip(text, this);
+    }
+
+    public void dgb(string key)
+    {
+        FillLinkLists(key);
+    }
+
+    public void dgo()
+    {
+        FillLinkLists(GetHeaderText());
+    }
+
+    /// <summary>
+    /// ノードが選ばれているときだけノードのコピーを有効にする
+    /// </summary>
+    public void die()
+    {
+        bool selected = flowHost.GetDiagram().SelectedItems.Count > 0;
+        detailDeleteItem.Enabled = selected;
+        detailRenameItem.Enabled = selected;
+    }
+
+    public void dih(Node node)
+    {
+        gridMenu.Show(Cursor.Position);
+    }
+
+    /// <summary>
+    /// ダブルクリックしたページのリンク図を表示する
+    /// </summary>
+    public void dic()
+    {
+        Item item = flowHost.GetDiagram().HitItem;
+
+        if (item != null && item.GetType() == typeof(Node) && ((NodeTag)item.Tag).Copy_Node_Level != 0)
+        {
+            ShowSite(((NodeTag)item.Tag).dmm);
+        }
+    }
+
+    /// <summary>
+    /// Ctrl+クリックしたページのリンクタグをコピーする
+    /// </summary>
+    public void did()
+    {
+        Item item = flowHost.GetDiagram().HitItem;
+
+        if (item != null && item.GetType() == typeof(Node))
+        {
+            Clipboard.SetText(string.Format("<a href=\"{0}\">{1}</a>", ((NodeTag)item.Tag).dmm, item.Text));
+        }
+    }
+
+    private void CopyFileLineInfo2MenuItem_Click(object sender, EventArgs e)
+    {
+        CopySelectedNode(true);
+    }
+
+    private void CopyRefNameOutName2MenuItem_Click(object sender, EventArgs e)
+    {
+        CopySelectedNode(false);
+    }
+
+    /// <summary>
+    /// 選んだノードのURLかタイトルをコピーする
+    /// </summary>
+    private void CopySelectedNode(bool url)
+    {
+        Node node = flowHost.GetDiagram().SelectedItems.OfType<Node>().FirstOrDefault();
+
+        if (node == null)
+        {
+            return;
+        }
+
+        try
+        {
+            Clipboard.SetText(url ? ((NodeTag)node.Tag).dmm : node.Text);
+        }
+        catch (Exception ex)
+        {
+            MessageBox.Show(this, $"{ResourceStrings.LoadText061()}\n{ex.Message}", AppDefaults.DefaultSuffix, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+        }
+    }
+
+    /// <summary>
+    /// クリップボードの監視: URLがコピーされたらそのページを表示する
+    /// </summary>
+    protected override void WndProc(ref Message m)
+    {
+        base.WndProc(ref m);
+
+        if (m.Msg == WM_CLIPBOARDUPDATE && Config.monitorClipboard && isInitialized && Document == null && Clipboard.ContainsText())
+        {
+            stopButton.PerformClick();
+            if (ContainsUrl(searchBox2.Text))
+            {
+                OpenClipboardFolderButton_Click(this, EventArgs.Empty);
+            }
+        }
+    }
+}

@@ -1,0 +1,399 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using System.Xml.Serialization;
+
+public sealed partial class MainForm
+{
+    /// <summary>
+    /// 設定と識別子を読み込み、サイト情報の読み込みを始める
+    /// </summary>
+    private void MainForm_Load(object sender, EventArgs e)
+    {
+        try
+        {
+            XmlSerializer serializer = new XmlSerializer(typeof(AppSettings));
+
+            using (StreamReader sr = new StreamReader(
+                ConfigPath, new System.Text.UTF8Encoding(false)))
+            {
+                Config = (AppSettings)serializer.Deserialize(sr);
+            }
+        }
+        catch (Exception ex)
+        {
+            // A missing file is a first start; an unreadable one is logged. Either way the
+            // defaults are used.
+            if (File.Exists(ConfigPath))
+            {
+                AppLogger.LogError(ResourceStrings.LoadText068(), ex);
+            }
+
+            Config = new AppSettings();
+        }
+
+        // This installation's id is the token the ownership check looks for.
+        try
+        {
+            XmlSerializer serializer = new XmlSerializer(typeof(UuidInfo));
+
+            using (StreamReader sr = new StreamReader(
+                CacheDirectory, new System.Text.UTF8Encoding(false)))
+            {
+                Identity = (UuidInfo)serializer.Deserialize(sr);
+            }
+        }
+        catch (Exception)
+        {
+            Identity = new UuidInfo();
+            Identity.Uuid = Guid.NewGuid().ToString();
+
+            XmlSerializer serializer = new XmlSerializer(typeof(UuidInfo));
+
+            using (StreamWriter sw = new StreamWriter(
+                CacheDirectory, false,
+                new System.Text.UTF8Encoding(false)))
+            {
+                serializer.Serialize(sw, Identity);
+            }
+        }
+
+        SuccessToken = Identity.Uuid;
+
+        // Without a site file this is the first start: the "not loaded" warning is not shown.
+        IsSorted = !File.Exists(DataDirectory);
+
+        // InitializeView took these from the defaults.
+        ApplyColors();
+        filterMenuItem.Checked = Config.monitorClipboard;
+
+        ApplyTabs();
+
+        // user32 is missing off Windows: clipboard monitoring is then inert.
+        try
+        {
+            AddClipboardFormatListener(Handle);
+        }
+        catch (Exception)
+        {
+        }
+
+        RefreshTitle();
+        UpdateButtons();
+
+        LoadSitesAsync();
+    }
+
+    private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
+    {
+        Document?.RequestCancel();
+
+        SaveConfig();
+
+        try
+        {
+            RemoveClipboardFormatListener(Handle);
+        }
+        catch (Exception)
+        {
+        }
+    }
+
+    private void MainForm_ResizeBegin(object sender, EventArgs e)
+    {
+        SuspendLayout();
+    }
+
+    private void MainForm_ResizeEnd(object sender, EventArgs e)
+    {
+        ResumeLayout(true);
+    }
+
+    private void ExitButton_Click(object sender, EventArgs e)
+    {
+        Close();
+    }
+
+    private void SettingButton_Click(object sender, EventArgs e)
+    {
+        OpenSiteSettings();
+    }
+
+    private void ConfigFileMenuItem_Click(object sender, EventArgs e)
+    {
+        if (Document == null)
+        {
+            EditSiteList();
+        }
+    }
+
+    /// <summary>
+    /// サイトの設定画面を開く
+    /// サイトが無ければサイト一覧を先に開く
+    /// </summary>
+    private bool OpenSiteSettings(bool isNewSite = false)
+    {
+        if (Config.siteInfoList.Count == 0 && EditSiteList() == false)
+        {
+            return false;
+        }
+
+        // A new site opens on the first page (ownership tag and connection test).
+        if (isNewSite)
+        {
+            Config.configPage = 0;
+        }
+
+        SiteMapSettingsForm dialog = new SiteMapSettingsForm();
+        dialog.Engine = this;
+        dialog.ShowDialog(this);
+        dialog.Dispose();
+
+        // The flags that ask for a new site list or map are handled here and cleared; the others
+        // stay for the next update.
+        bool refillList = false;
+        bool redraw = false;
+
+        for (int p = 0; p < Config.siteInfoList.Count; ++p)
+        {
+            SiteInfo info = Config.siteInfoList[p];
+
+            if ((info.updateFlag & UpdateFlags.SiteList) != 0)
+            {
+                refillList = true;
+            }
+
+            if (p == PageSize && (info.updateFlag & (UpdateFlags.Redraw | UpdateFlags.Relayout)) != 0)
+            {
+                redraw = true;
+            }
+
+            info.updateFlag &= ~(UpdateFlags.SiteList | UpdateFlags.Redraw | UpdateFlags.Relayout);
+        }
+
+        SaveConfig();
+
+        if (refillList)
+        {
+            ApplyTabs();
+        }
+
+        if (redraw)
+        {
+            RedrawMap(false);
+        }
+
+        return true;
+    }
+
+    /// <summary>
+    /// サイト一覧を編集する
+    /// サイトがあるかどうかを返す
+    /// </summary>
+    private bool EditSiteList()
+    {
+        SiteListDialog dialog = new SiteListDialog();
+        dialog.Config = this;
+
+        if (dialog.ShowDialog(this) == DialogResult.OK)
+        {
+            SaveConfig();
+
+            SyncSites();
+
+            int index = Config.siteInfoList.FindIndex(info => info.url == dialog.SelectedUrl);
+
+            if (index != -1)
+            {
+                PageSize = index;
+            }
+
+            ApplyTabs();
+        }
+
+        dialog.Dispose();
+
+        return Config.siteInfoList.Count != 0;
+    }
+
+    /// <summary>
+    /// 設定を書き出す
+    /// </summary>
+    private void SaveConfig()
+    {
+        XmlSerializer serializer = new XmlSerializer(typeof(AppSettings));
+
+        using (StreamWriter sw = new StreamWriter(
+            ConfigPath, false,
+            new System.Text.UTF8Encoding(false)))
+        {
+            serializer.Serialize(sw, Config);
+        }
+    }
+
+    /// <summary>
+    /// サイトの選択欄を作り直す
+    /// サイト情報が読み込み済みならサイトを選ぶ
+    /// </summary>
+    private void ApplyTabs()
+    {
+        // The site box's handler stays off while the box is emptied and filled.
+        isInitialized = false;
+
+        siteComboBox.Items.Clear();
+
+        for (int p = 0; p < Config.siteInfoList.Count; ++p)
+        {
+            if (Config.siteInfoList[p].name != string.Empty)
+            {
+                siteComboBox.Items.Add(Config.siteInfoList[p].name);
+            }
+            else
+            {
+                siteComboBox.Items.Add(Config.siteInfoList[p].url);
+            }
+        }
+
+        if (Sites != null && Links != null)
+        {
+            isInitialized = true;
+
+            if (siteComboBox.Items.Count != 0)
+            {
+                PageSize = Math.Max(0, Math.Min(PageSize, siteComboBox.Items.Count - 1));
+
+                siteComboBox.SelectedIndex = PageSize;
+            }
+        }
+
+        if (siteComboBox.Items.Count == 0)
+        {
+            EnableMapControls(false);
+        }
+
+        UpdateButtons();
+    }
+
+    /// <summary>
+    /// 画面の初期状態
+    /// </summary>
+    private void InitializeOptions()
+    {
+        applyButton.Visible = false;
+        loadProgress.Visible = false;
+        statusLabel.Text = string.Empty;
+        hintLabel.Text = string.Empty;
+        primaryButton.Enabled = false;
+        cancelButton2.Enabled = false;
+
+        EnableMapControls(false);
+
+        UpdateButtons();
+    }
+
+    private void SetTrayMode(bool toTray)
+    {
+        trayIcon.Visible = toTray;
+        ShowInTaskbar = !toTray;
+
+        // Hiding is left out otherwise: making the form visible here would load it too early.
+        if (toTray)
+        {
+            Hide();
+        }
+    }
+
+    /// <summary>
+    /// タイトルにバージョンとサイト名を出す
+    /// 新しいバージョンがあればその番号も出す
+    /// </summary>
+    private void RefreshTitle()
+    {
+        string title = AppDefaults.DefaultSuffix + " " + GetVersionText();
+
+        if (PageIndex > GetVersionNumber())
+        {
+            title += " (" + (PageIndex / 10000) + "." + (PageIndex / 100 % 100) + "." + (PageIndex % 100) + ")";
+        }
+
+        if (siteComboBox.SelectedIndex >= 0)
+        {
+            title += " - " + siteComboBox.Text;
+        }
+
+        Text = title;
+    }
+
+    /// <summary>
+    /// 更新ボタンと設定ボタンはサイトを選んでいて更新中でない時だけ使える
+    /// </summary>
+    private void UpdateButtons()
+    {
+        bool enabled = siteComboBox.SelectedIndex >= 0 && Document == null;
+
+        closeButton.Enabled = enabled;
+        addButton.Enabled = enabled;
+
+        UpdateNavButtons();
+    }
+
+    /// <summary>
+    /// リンク図とリンク一覧の操作を切り替える
+    /// 無効にする時は表示も消す
+    /// </summary>
+    private void EnableMapControls(bool enabled)
+    {
+        flowHost.Enabled = enabled;
+        searchBox2.Enabled = enabled;
+        stopButton.Enabled = enabled;
+        resetButton.Enabled = enabled;
+        itemGrid.Enabled = enabled;
+        detailGrid.Enabled = enabled;
+        duplicateMenuItem.Enabled = enabled;
+        insertMenuItem.Enabled = enabled;
+        moveUpMenuItem.Enabled = enabled;
+        moveDownMenuItem.Enabled = enabled;
+        helpMenu.Enabled = enabled;
+        toolsMenu.Enabled = enabled;
+
+        if (enabled == false)
+        {
+            flowHost.GetDiagram().Clear();
+            Items.Data.GetEntries().Clear();
+            itemGrid.RowCount = 0;
+            detailGrid.RowCount = 0;
+        }
+    }
+
+    /// <summary>
+    /// エラー画面を出す
+    /// </summary>
+    public void ShowErrorMessage(string message)
+    {
+        AboutForm dialog = new AboutForm();
+        dialog.HelpLinks = this;
+        dialog.MessageText = message;
+        dialog.ShowDialog(this);
+        dialog.Dispose();
+    }
+
+    private void OtherLog(string message)
+    {
+        ShowErrorMessage(message);
+    }
+
+    private void OtherLog(string message, Exception ex)
+    {
+        ShowErrorMessage(message + Environment.NewLine + ex);
+    }
+
+    private void LogException(string message, Exception ex)
+    {
+        OtherLog(message, ex);
+    }
+
+    public void djq(string message, Exception ex)
+    {
+        OtherLog(message, ex);
+    }
+}

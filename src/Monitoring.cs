@@ -1,0 +1,9 @@
+/// <summary>
+/// Clipboard monitoring; the listener itself is registered by MainForm.
+/// </summary>
+public class Monitoring
+{
+    public class ClipboardMonitor
+    {
+    }
+}

@@ -1,0 +1,55 @@
+using System;
+using System.Drawing;
+using Lassalle.Flow;
+using Xunit;
+
+public class LinkRouterTests
+{
+    /// <summary>
+    /// A link between two nodes with a tall node between them is routed around it, from the
+    /// border of the first node to the border of the second.
+    /// </summary>
+    [Fact]
+    public void Route_GoesAroundObstacle()
+    {
+        AddFlow flow = new AddFlow();
+        Node org = new Node(40, 100, 40, 40, "org", flow);
+        Node obstacle = new Node(120, 60, 40, 120, "obstacle", flow);
+        Node dst = new Node(200, 100, 40, 40, "dst", flow);
+        // Only nodes marked "OBJECT" are seen by the router, as obstacles and as the destination.
+        foreach (Node node in new[] { org, obstacle, dst })
+        {
+            node.Properties["ViewType"].Value = "OBJECT";
+            flow.AddNode(node);
+        }
+        Link link = new Link(org, dst, "", flow);
+        link.IsAdjustOrg = true;
+        link.IsAdjustDst = true;
+        flow.AddLink(link);
+
+        new LinkRouter().Route(link);
+
+        Assert.True(link.Points.Count > 2);
+        Assert.True(IsOnBorder(org.Bounds, link.Points[0]));
+        Assert.True(IsOnBorder(dst.Bounds, link.Points[link.Points.Count - 1]));
+        for (int i = 1; i < link.Points.Count; i++)
+        {
+            PointF start = link.Points[i - 1];
+            PointF end = link.Points[i];
+            // Every segment is horizontal or vertical, so its bounding box is the segment itself.
+            Assert.True(start.X == end.X || start.Y == end.Y);
+            RectangleF segment = RectangleF.FromLTRB(Math.Min(start.X, end.X), Math.Min(start.Y, end.Y),
+                Math.Max(start.X, end.X), Math.Max(start.Y, end.Y));
+            Assert.False(segment.IntersectsWith(obstacle.Bounds));
+        }
+    }
+
+    private static bool IsOnBorder(RectangleF bounds, PointF point)
+    {
+        RectangleF outer = bounds;
+        outer.Inflate(0.5f, 0.5f);
+        RectangleF inner = bounds;
+        inner.Inflate(-0.5f, -0.5f);
+        return outer.Contains(point) && !inner.Contains(point);
+    }
+}
