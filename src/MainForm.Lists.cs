@@ -24,8 +24,9 @@ public sealed partial class MainForm
         List<LinkRow> rows = Items.Data.GetEntries();
         rows.Clear();
 
+        // Nothing is loaded before a site is chosen (the map calls this on mouse leave too).
         LinkInfo page = null;
-        for (int p = 0; p < LinkInfo.linkInfoList.Count; ++p)
+        for (int p = 0; LinkInfo != null && p < LinkInfo.linkInfoList.Count; ++p)
         {
             if (UrlEquals(LinkInfo.linkInfoList[p].url, url))
             {

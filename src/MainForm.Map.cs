@@ -14,7 +14,7 @@ public sealed partial class MainForm
     private const int NodeHeight = 48;
 
     /// <summary>
-    /// サイトを選んだらトップページのリンク図を表示する
+    /// Choosing a site shows its top page's map.
     /// </summary>
     private void SiteComboBox_SelectedIndexChanged(object sender, EventArgs e)
     {
@@ -49,7 +49,7 @@ public sealed partial class MainForm
     }
 
     /// <summary>
-    /// ページのリンク図を表示して履歴に積む
+    /// Draws the page's map and adds it to the history.
     /// </summary>
     private void ShowSite(string url)
     {
@@ -70,7 +70,7 @@ public sealed partial class MainForm
     }
 
     /// <summary>
-    /// ページと、そのページとリンクで繋がるページを図にする
+    /// Draws the page in the centre and the pages it links to or is linked from around it; false if the page is unknown.
     /// </summary>
     private bool DrawPage(string url)
     {
@@ -102,6 +102,7 @@ public sealed partial class MainForm
                 continue;
             }
 
+            // The centre node is not counted: the ring holds at most maxNodeCount pages.
             if (flow.Items.OfType<Node>().Count() > site.maxNodeCount)
             {
                 cut = true;
@@ -168,7 +169,7 @@ public sealed partial class MainForm
     }
 
     /// <summary>
-    /// 読み込んだリンク一覧からページを探す
+    /// The page of the loaded link data, or null.
     /// </summary>
     private LinkInfo FindPage(string url)
     {
@@ -183,7 +184,7 @@ public sealed partial class MainForm
     }
 
     /// <summary>
-    /// ページのノードを追加する (level 0 が中心, 1 が周り)
+    /// Adds a node for the page: level 0 is the centre, 1 the ring.
     /// </summary>
     private Node AddPageNode(AddFlow flow, LinkInfo page, int level)
     {
@@ -199,7 +200,7 @@ public sealed partial class MainForm
     }
 
     /// <summary>
-    /// カテゴリーと記事で塗り分ける
+    /// Category pages and articles get their configured colours.
     /// </summary>
     private void SetNodeColor(Node node, LinkInfo page)
     {
@@ -230,7 +231,7 @@ public sealed partial class MainForm
     }
 
     /// <summary>
-    /// 描き直す. keepLayout なら配置はそのままで色だけ塗り直す
+    /// keepLayout only recolours the nodes in place; otherwise the current page is drawn again.
     /// </summary>
     public bool RedrawMap(bool keepLayout = true)
     {
@@ -290,7 +291,7 @@ public sealed partial class MainForm
     }
 
     /// <summary>
-    /// 入力されたURLのリンク図を表示する
+    /// Shows the map of the URL typed in the box; an unknown URL only beeps.
     /// </summary>
     private void OpenClipboardFolderButton_Click(object sender, EventArgs e)
     {
@@ -326,7 +327,7 @@ public sealed partial class MainForm
     }
 
     /// <summary>
-    /// URLの先頭を置換元と置換先で入れ替えて表示する
+    /// Swaps the leading replacement strings of the URL, then shows it.
     /// </summary>
     private void MoveLastButton_Click(object sender, EventArgs e)
     {
@@ -346,7 +347,7 @@ public sealed partial class MainForm
     }
 
     /// <summary>
-    /// 戻る
+    /// Back.
     /// </summary>
     public void dfu()
     {
@@ -361,7 +362,7 @@ public sealed partial class MainForm
     }
 
     /// <summary>
-    /// 進む
+    /// Forward.
     /// </summary>
     public void dfv()
     {
@@ -410,7 +411,7 @@ public sealed partial class MainForm
     }
 
     /// <summary>
-    /// ホイール: Ctrl で拡大縮小, Shift で横, それ以外は縦にスクロール
+    /// Mouse wheel: Ctrl zooms, Shift scrolls sideways, otherwise it scrolls up or down.
     /// </summary>
     public void dif(MouseEventArgs e)
     {
@@ -436,7 +437,7 @@ public sealed partial class MainForm
     }
 
     /// <summary>
-    /// 更新中なら true (図の操作を受け付けない)
+    /// True while an update or the sample drawing runs; the map then ignores the mouse.
     /// </summary>
     public bool dhg()
     {
@@ -444,7 +445,7 @@ public sealed partial class MainForm
     }
 
     /// <summary>
-    /// ホバーしたページのURLとタイトルを出す
+    /// Puts the hovered page's URL in the box and shows its title.
     /// </summary>
     public void dgk(string key, string text, bool flag)
     {
@@ -463,7 +464,7 @@ public sealed partial class MainForm
     }
 
     /// <summary>
-    /// ノードが選ばれているときだけノードのコピーを有効にする
+    /// The node copy items work only with a node selected.
     /// </summary>
     public void die()
     {
@@ -478,7 +479,7 @@ public sealed partial class MainForm
     }
 
     /// <summary>
-    /// ダブルクリックしたページのリンク図を表示する
+    /// Double-click on a ring node shows that page's map.
     /// </summary>
     public void dic()
     {
@@ -491,7 +492,7 @@ public sealed partial class MainForm
     }
 
     /// <summary>
-    /// Ctrl+クリックしたページのリンクタグをコピーする
+    /// Ctrl+click copies an HTML link to the page.
     /// </summary>
     public void did()
     {
@@ -514,7 +515,7 @@ public sealed partial class MainForm
     }
 
     /// <summary>
-    /// 選んだノードのURLかタイトルをコピーする
+    /// Copies the selected node's URL or title.
     /// </summary>
     private void CopySelectedNode(bool url)
     {
@@ -536,7 +537,7 @@ public sealed partial class MainForm
     }
 
     /// <summary>
-    /// クリップボードの監視: URLがコピーされたらそのページを表示する
+    /// Clipboard monitoring: copied text goes to the URL box and a listed page is shown. Never sent under Mono.
     /// </summary>
     protected override void WndProc(ref Message m)
     {

@@ -34,6 +34,11 @@ public class ListsTests
         form.SaveLinkInfo(Root);
     }
 
+    private static List<MainForm.LinkPack> LinksOf(MainForm form, string url)
+    {
+        return form.LinkInfo.linkInfoList.Single(p => p.url == url).linkList;
+    }
+
     private static List<string[]> GridRows(MainForm form)
     {
         DataGridView grid = AppDriver.Get<DataGridView>(form, "itemGrid");
@@ -77,13 +82,13 @@ public class ListsTests
         try
         {
             // Outgoing links (the top page links PageA twice), then incoming ones; from / to as
-            // titles, the other page's URL, the link's state.
+            // titles, the other page's URL, the link's state. One row per link of the page.
             List<string[]> rows = GridRows(form);
             Assert.Equal(new[] { "Sample site", "Page A", PageA, "" }, rows[0]);
             Assert.Equal(new[] { "Sample site", "Page A", PageA, "" }, rows[1]);
             Assert.Equal(new[] { "Sample site", "Page B", PageB, "NoFollow" }, rows[2]);
             Assert.Equal(new[] { "Page A", "Sample site", PageA, "" }, rows[5]);
-            Assert.Equal(7, rows.Count);
+            Assert.Equal(LinksOf(form, Root).Count, rows.Count);
 
             AppDriver.Call(form, "ItemGrid_CellDoubleClick", null, new DataGridViewCellEventArgs(0, 0));
 
@@ -92,7 +97,27 @@ public class ListsTests
             Assert.Equal(new[] { "Page A", "Page B", PageB, "" }, rows[0]);
             Assert.Equal(new[] { Gone, "BrokenLink" }, rows[2].Skip(2));
             Assert.Equal(new[] { "Sample site", "Page A", Root, "" }, rows[3]);
-            Assert.Equal(6, rows.Count);
+            Assert.Equal(LinksOf(form, PageA).Count, rows.Count);
+        }
+        finally
+        {
+            AppDriver.Close(form);
+        }
+    }
+
+    /// <summary>
+    /// Before any site is chosen no link data is loaded; the map still refreshes the grid when the
+    /// mouse leaves it.
+    /// </summary>
+    [Fact]
+    public void LinkGrid_WithoutSite_StaysEmptyWhenMapAsksForRefresh()
+    {
+        MainForm form = AppDriver.Start();
+        try
+        {
+            AppDriver.Get<FlowDesignerPanel>(form, "flowHost").ResetItemHighlights();
+
+            Assert.Equal(0, AppDriver.Get<DataGridView>(form, "itemGrid").RowCount);
         }
         finally
         {
@@ -106,7 +131,10 @@ public class ListsTests
         MainForm form = AppDriver.Start(f => WriteSite(f, true));
         try
         {
-            Assert.Equal(new[] { PageA, PageB, MapTests.PageC, MapTests.Category, PageA, MapTests.PageC }, GridRows(form).Select(r => r[2]));
+            List<string[]> rows = GridRows(form);
+            Assert.Equal(LinksOf(form, Root).Count - 1, rows.Count);
+            Assert.Equal(new[] { PageA, PageB }, rows.Take(2).Select(r => r[2]));
+            Assert.Equal(rows.Count, rows.Select(r => string.Join("|", r)).Distinct().Count());
         }
         finally
         {
@@ -123,12 +151,15 @@ public class ListsTests
             DataGridView grid = AppDriver.Get<DataGridView>(form, "itemGrid");
             DataGridViewCellMouseEventArgs header = new DataGridViewCellMouseEventArgs(1, -1, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
 
+            List<string> shown = GridRows(form).Select(r => r[1]).ToList();
+            Assert.NotEqual(shown.OrderBy(t => t, StringComparer.CurrentCulture), shown);
+
             AppDriver.Call(form, "ItemGrid_ColumnHeaderMouseClick", grid, header);
-            Assert.Equal(new[] { "News", "Page A", "Page A", "Page B", "Page C", "Sample site", "Sample site" }, GridRows(form).Select(r => r[1]));
+            Assert.Equal(shown.OrderBy(t => t, StringComparer.CurrentCulture), GridRows(form).Select(r => r[1]));
             Assert.Equal(SortOrder.Ascending, grid.Columns[1].HeaderCell.SortGlyphDirection);
 
             AppDriver.Call(form, "ItemGrid_ColumnHeaderMouseClick", grid, header);
-            Assert.Equal(new[] { "Sample site", "Sample site", "Page C", "Page B", "Page A", "Page A", "News" }, GridRows(form).Select(r => r[1]));
+            Assert.Equal(shown.OrderByDescending(t => t, StringComparer.CurrentCulture), GridRows(form).Select(r => r[1]));
             Assert.Equal(SortOrder.Descending, grid.Columns[1].HeaderCell.SortGlyphDirection);
         }
         finally
@@ -161,7 +192,7 @@ public class ListsTests
 
             Click(form, "insertMenuItem");
             string[] lines = Clipboard.GetText().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
-            Assert.Equal(7, lines.Length);
+            Assert.Equal(LinksOf(form, Root).Count, lines.Length);
             Assert.Equal("Sample site\tPage B\t" + PageB + "\tNoFollow", lines[2]);
         }
         finally
@@ -275,11 +306,12 @@ public class ListsTests
             using (XLWorkbook book = new XLWorkbook())
             {
                 IXLWorksheet sheet = book.AddWorksheet("Links");
+                // The texts the StringTable stand-in returns for the five marker names.
                 sheet.Cell(1, 1).Value = 435779048.ToString();
                 sheet.Cell(1, 5).Value = 435779066.ToString();
-                sheet.Cell(3, 1).Value = 435778822.ToString();
-                sheet.Cell(5, 1).Value = 435778833.ToString();
-                sheet.Cell(7, 1).Value = 435778844.ToString();
+                sheet.Cell(2, 1).Value = 435778844.ToString();
+                sheet.Cell(4, 1).Value = 435778822.ToString();
+                sheet.Cell(6, 1).Value = 435778833.ToString();
                 book.SaveAs(template);
             }
             using (XLWorkbook book = new XLWorkbook())

@@ -293,4 +293,21 @@ public class MapTests
             Assert.Single(NodeOf(f, PageA).Links.Where(l => l.Dst == NodeOf(f, Root)));
         });
     }
+
+    [Fact]
+    public void CopiedPageUrl_IsShown_OnlyWhileClipboardIsMonitored()
+    {
+        Run(f =>
+        {
+            Clipboard.SetText(PageC);
+            Message update = Message.Create(f.Handle, 0x031D, IntPtr.Zero, IntPtr.Zero);
+
+            AppDriver.Call(f, "WndProc", update);
+            Assert.Equal(Root, CenterUrl(f));
+
+            f.Config.monitorClipboard = true;
+            AppDriver.Call(f, "WndProc", update);
+            Assert.Equal(PageC, CenterUrl(f));
+        });
+    }
 }
