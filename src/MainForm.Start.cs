@@ -6,7 +6,7 @@ using System.Xml.Serialization;
 public sealed partial class MainForm
 {
     /// <summary>
-    /// 設定と識別子を読み込み、サイト情報の読み込みを始める
+    /// Reads the settings and this installation's id, then starts loading the site data.
     /// </summary>
     private void MainForm_Load(object sender, EventArgs e)
     {
@@ -81,7 +81,9 @@ public sealed partial class MainForm
         RefreshTitle();
         UpdateButtons();
 
-        LoadSitesAsync();
+        // The wait dialog disables this window. Under Mono a window disabled during Load stays
+        // disabled for the mouse, so the loading starts once the window is shown.
+        Shown += (s, ev) => LoadSitesAsync();
     }
 
     private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
@@ -128,8 +130,8 @@ public sealed partial class MainForm
     }
 
     /// <summary>
-    /// サイトの設定画面を開く
-    /// サイトが無ければサイト一覧を先に開く
+    /// Opens the site settings; with no site yet the site list comes first. False when there is
+    /// still no site.
     /// </summary>
     private bool OpenSiteSettings(bool isNewSite = false)
     {
@@ -187,8 +189,7 @@ public sealed partial class MainForm
     }
 
     /// <summary>
-    /// サイト一覧を編集する
-    /// サイトがあるかどうかを返す
+    /// Edits the site list; returns whether any site exists.
     /// </summary>
     private bool EditSiteList()
     {
@@ -216,9 +217,6 @@ public sealed partial class MainForm
         return Config.siteInfoList.Count != 0;
     }
 
-    /// <summary>
-    /// 設定を書き出す
-    /// </summary>
     private void SaveConfig()
     {
         XmlSerializer serializer = new XmlSerializer(typeof(AppSettings));
@@ -232,8 +230,7 @@ public sealed partial class MainForm
     }
 
     /// <summary>
-    /// サイトの選択欄を作り直す
-    /// サイト情報が読み込み済みならサイトを選ぶ
+    /// Refills the site box; once the site data is loaded the site PageSize is chosen.
     /// </summary>
     private void ApplyTabs()
     {
@@ -274,9 +271,6 @@ public sealed partial class MainForm
         UpdateButtons();
     }
 
-    /// <summary>
-    /// 画面の初期状態
-    /// </summary>
     private void InitializeOptions()
     {
         applyButton.Visible = false;
@@ -304,8 +298,7 @@ public sealed partial class MainForm
     }
 
     /// <summary>
-    /// タイトルにバージョンとサイト名を出す
-    /// 新しいバージョンがあればその番号も出す
+    /// Program name and version, a newer version if one was found, and the chosen site.
     /// </summary>
     private void RefreshTitle()
     {
@@ -325,11 +318,12 @@ public sealed partial class MainForm
     }
 
     /// <summary>
-    /// 更新ボタンと設定ボタンはサイトを選んでいて更新中でない時だけ使える
+    /// Update and settings need a chosen site and no update running.
     /// </summary>
     private void UpdateButtons()
     {
-        bool enabled = siteComboBox.SelectedIndex >= 0 && Document == null;
+        // FinishCrawl calls this before it clears Document; the update has finished by then.
+        bool enabled = siteComboBox.SelectedIndex >= 0 && (Document == null || layoutCache.Finished);
 
         closeButton.Enabled = enabled;
         addButton.Enabled = enabled;
@@ -338,8 +332,7 @@ public sealed partial class MainForm
     }
 
     /// <summary>
-    /// リンク図とリンク一覧の操作を切り替える
-    /// 無効にする時は表示も消す
+    /// Map and link list controls; turning them off also clears what they show.
     /// </summary>
     private void EnableMapControls(bool enabled)
     {
@@ -365,9 +358,6 @@ public sealed partial class MainForm
         }
     }
 
-    /// <summary>
-    /// エラー画面を出す
-    /// </summary>
     public void ShowErrorMessage(string message)
     {
         AboutForm dialog = new AboutForm();

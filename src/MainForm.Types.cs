@@ -177,7 +177,7 @@ public sealed partial class MainForm
     {
         public string url = "";
         public string href = "";
-        public bool outgoing;
+        public bool outgoing = true;
         public bool follow = true;
         public bool broken;
         public bool canonical;

@@ -2,10 +2,13 @@
 # Builds the program and its tests, runs the xunit tests under Xvfb and prints "N passed, N failed".
 set -eu
 cd "$(dirname "$0")/.."
-runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 dotnet build tests/SiteLinkMap.Tests/SiteLinkMap.Tests.csproj -nologo -v q -o build/tests
+# The program keeps its data files beside its start folder, which under the runner is the runner's own
+# folder: a copy in build/ keeps them there.
+rm -rf build/runner
+cp -r "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48" build/runner
 rm -f build/results.xml
-MONO_IOMAP=all xvfb-run -a -s "-screen 0 1280x900x24" mono "$runner" build/tests/SiteLinkMap.Tests.dll \
+MONO_IOMAP=all xvfb-run -a -s "-screen 0 1280x900x24" mono build/runner/xunit.console.exe build/tests/SiteLinkMap.Tests.dll \
     -parallel none -noshadow -xml build/results.xml "$@" || true
 python3 - <<'PY'
 import sys, xml.etree.ElementTree as ET

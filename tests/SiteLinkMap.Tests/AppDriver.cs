@@ -88,7 +88,8 @@ public static class AppDriver
                 Dialogs.Add(message != null ? (string)message.GetValue(form) : form.Text);
                 if (dialogHandler == null || !dialogHandler(form))
                 {
-                    form.DialogResult = DialogResult.Cancel;
+                    // Closed outside the tick, so a dialog that its closing opens is answered too.
+                    form.BeginInvoke((Action)(() => form.DialogResult = DialogResult.Cancel));
                 }
             }
         };

@@ -207,17 +207,24 @@ public class ListsTests
         MainForm form = AppDriver.Start(f => WriteSite(f));
         try
         {
-            Form preview = null;
+            // Without a printer Mono's preview shows a message box from each paint of its page
+            // view; that view is hidden before the preview is closed, so closing the box does not
+            // paint it again.
+            PrintPreviewDialog preview = null;
             AppDriver.OnDialog(dialog =>
             {
-                preview = dialog;
+                if (dialog is PrintPreviewDialog)
+                {
+                    preview = (PrintPreviewDialog)dialog;
+                    preview.PrintPreviewControl.Visible = false;
+                }
                 dialog.DialogResult = DialogResult.Cancel;
                 return true;
             });
 
             AppDriver.Get<Button>(form, "resetButton").PerformClick();
 
-            Assert.IsType<PrintPreviewDialog>(preview);
+            Assert.NotNull(preview);
         }
         finally
         {

@@ -54,7 +54,7 @@ public class MapTests
         // Each page also lists, once, the pages linking to it (as an update records them).
         foreach (LinkInfo source in infos)
         {
-            foreach (string target in source.linkList.Select(l => l.url).Distinct().ToList())
+            foreach (string target in source.linkList.Where(l => l.outgoing).Select(l => l.url).Distinct().ToList())
             {
                 infos.First(i => i.url == target).linkList.Add(new MainForm.LinkPack { url = source.url, outgoing = false });
             }

@@ -20,7 +20,8 @@ public class StartTests
 
     /// <summary>
     /// Answers the site list dialog (runs <paramref name="edit"/> on it, then Save), the text
-    /// input with <paramref name="newUrl"/> and message boxes with Yes; other dialogs are closed.
+    /// input with <paramref name="newUrl"/> and message boxes with Yes; the settings form and other
+    /// dialogs are closed.
     /// </summary>
     private static void AnswerSiteList(string newUrl, Action<Form> edit)
     {
@@ -35,6 +36,12 @@ public class StartTests
                     edit(dialog);
                     Click(dialog, "saveButton");
                 }));
+                return true;
+            }
+            if (dialog is SiteMapSettingsForm)
+            {
+                // Closed from the message loop: its closing opens the error dialog.
+                dialog.BeginInvoke((Action)dialog.Close);
                 return true;
             }
             if (dialog.GetType().Name == "TextInputDialog")

@@ -109,16 +109,22 @@ public class UpdateTests
         return page;
     }
 
-    /// <summary>Message boxes: the "update now?" question gets Yes, others No; other dialogs are closed.</summary>
+    /// <summary>
+    /// Message boxes: the "update now?" question gets Yes, others No; other dialogs (the new
+    /// site's settings) are closed once the driver's tick has returned, as they may open more.
+    /// </summary>
     private static void AnswerUpdateQuestion()
     {
         AppDriver.OnDialog(dialog =>
         {
-            if (dialog.GetType().Name != "MessageBoxForm")
+            if (dialog.GetType().Name == "MessageBoxForm")
             {
-                return false;
+                dialog.DialogResult = AppDriver.Dialogs.Last() == ResourceStrings.LoadText140() ? DialogResult.Yes : DialogResult.No;
             }
-            dialog.DialogResult = AppDriver.Dialogs.Last() == ResourceStrings.LoadText140() ? DialogResult.Yes : DialogResult.No;
+            else
+            {
+                dialog.BeginInvoke((Action)(() => dialog.DialogResult = DialogResult.Cancel));
+            }
             return true;
         });
     }
@@ -131,13 +137,10 @@ public class UpdateTests
     private static void AssertWindowUsable(MainForm f)
     {
         Assert.True(f.Enabled);
-        Assert.True(Control<ToolStripComboBox>(f, "siteComboBox").Enabled);
-        Assert.True(Control<ToolStripMenuItem>(f, "fileMenu").Enabled);
-        Assert.True(Control<ToolStripMenuItem>(f, "editMenu").Enabled);
-        Assert.True(Control<Panel>(f, "optionsPanel").Enabled);
-        Assert.True(Control<Control>(f, "navigationPanel").Enabled);
-        Assert.True(Control<Button>(f, "closeButton").Enabled);
-        Assert.True(Control<Button>(f, "addButton").Enabled);
+        string[] off = new[] { "siteComboBox", "fileMenu", "editMenu" }.Where(n => !Control<ToolStripItem>(f, n).Enabled)
+            .Concat(new[] { "optionsPanel", "navigationPanel", "closeButton", "addButton" }.Where(n => !Control<Control>(f, n).Enabled))
+            .ToArray();
+        Assert.Empty(off);
         Assert.False(Control<Button>(f, "applyButton").Visible);
         Assert.False(Control<ProgressBar>(f, "loadProgress").Visible);
     }
