@@ -175,6 +175,8 @@ public sealed class ProgressForm : StyledForm
     {
         // This must be called only after ShowOver, since _parent is set there.
         _parent.Enabled = true;
+        // Mono does not close a disabled form, and a modal dialog shown meanwhile disables it.
+        this.Enabled = true;
         this.Close();
     }
 

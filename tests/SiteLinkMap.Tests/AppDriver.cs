@@ -21,11 +21,6 @@ public static class AppDriver
     /// <summary>Text of each message box, or caption of each other dialog, seen since the last Start.</summary>
     public static List<string> Dialogs = new List<string>();
 
-    static AppDriver()
-    {
-        log4net.Config.XmlConfigurator.Configure();
-    }
-
     public static MainForm Start(Action<MainForm> prepare = null)
     {
         foreach (Form open in Application.OpenForms.Cast<Form>().ToList())

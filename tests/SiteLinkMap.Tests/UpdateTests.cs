@@ -143,6 +143,7 @@ public class UpdateTests
         Assert.Empty(off);
         Assert.False(Control<Button>(f, "applyButton").Visible);
         Assert.False(Control<ProgressBar>(f, "loadProgress").Visible);
+        Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), o => o is ProgressForm);
     }
 
     private static void WaitForEnd(MainForm f)
