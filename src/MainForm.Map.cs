@@ -235,7 +235,8 @@ public sealed partial class MainForm
     /// </summary>
     public bool RedrawMap(bool keepLayout = true)
     {
-        if (!HasSiteMap() || Document != null)
+        // FinishCrawl calls this before it clears Document; the update has finished by then.
+        if (!HasSiteMap() || (Document != null && !layoutCache.Finished))
         {
             return false;
         }

@@ -278,6 +278,29 @@ public class MapTests
         });
     }
 
+    /// <summary>
+    /// While an update runs the map is left alone; once FinishCrawl has marked it finished (before
+    /// it clears Document) the map is drawn again.
+    /// </summary>
+    [Fact]
+    public void RedrawMap_HeldBackWhileUpdateRuns_DrawsOnceFinished()
+    {
+        Run(f =>
+        {
+            f.Document = new BackgroundJob(() => { }, () => { }, () => { });
+            try
+            {
+                Assert.False(f.RedrawMap(false));
+                AppDriver.Get<MainForm.CrawlState>(f, "layoutCache").Finished = true;
+                Assert.True(f.RedrawMap(false));
+            }
+            finally
+            {
+                f.Document = null;
+            }
+        });
+    }
+
     [Fact]
     public void RepeatedLinks_DrawOneArrowPerDirection_WhenDuplicatesSuppressed()
     {
