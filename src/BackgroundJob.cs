@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
 
 /// <summary>
@@ -78,13 +79,18 @@ public sealed class BackgroundJob {
     }
 
     private void Callback_ProcCompleted(object sender, RunWorkerCompletedEventArgs e) {
-        JobCallbacks pA = (JobCallbacks)e.Result;
+        // e.Result throws when Work threw, so the completion then runs from the constructor's
+        // copy before Work's exception is raised again here.
+        JobCallbacks pA = e.Error == null ? (JobCallbacks)e.Result : argProcData;
         pA.OnCompleted();
+        if (e.Error != null) {
+            ExceptionDispatchInfo.Capture(e.Error).Throw();
+        }
     }
 
     /// <summary>
-    /// Before the window exists the request is kept in a flag; once it exists, the window holds the
-    /// cancel state instead.
+    /// Before the window exists the request is kept in a flag, which a window created later takes
+    /// over; once it exists, the window holds the cancel state instead.
     /// </summary>
     public void RequestCancel() {
         if (ogF != null) {
@@ -136,7 +142,8 @@ public sealed class BackgroundJob {
         oFrm = fm;
         str_Message = p_Message;
         intResourceID = resourceid;
-        oBGW.ReportProgress(0, (object)oModeless);
+        // The message step shows the window with the message, then the progress step sets the bar.
+        oBGW.ReportProgress(0, (object)(oNotify + oModeless));
     }
 
     /// <summary>
@@ -160,6 +167,9 @@ public sealed class BackgroundJob {
             ogF.Text = str_Title;
             ogF.ShowCancelButton = bln_IndicateProgress;
             ogF.DisableOwnerOnShow = trn_WaitAction;
+            if (bln_CanCancel) {
+                ogF.RequestCancel();
+            }
         }
         ogF.ShowOver(oFrm, str_Message);
         argProcData.OnWorkDone();
@@ -173,6 +183,9 @@ public sealed class BackgroundJob {
         if (ogF == null) {
             ogF = new ProgressForm();
             ogF.Text = str_Title;
+            if (bln_CanCancel) {
+                ogF.RequestCancel();
+            }
         }
         ogF.SetProgress(intResourceID);
         argProcData.OnWorkDone();

@@ -832,7 +832,7 @@ public sealed partial class LinkRouter
                     dir = Direction.RightToLeft;
                     break;
                 case 2:
-                    if (_dstCenter.Y > _orgCenter.Y)
+                    if (_dstCenter.Y < _orgCenter.Y)
                     {
                         srt = new PointF(_orgCenter.X, _orgBounds.Top);
                         dir = Direction.UpToDown;
@@ -844,7 +844,7 @@ public sealed partial class LinkRouter
                     }
                     break;
                 case 3:
-                    if (_dstCenter.Y > _orgCenter.Y)
+                    if (_dstCenter.Y < _orgCenter.Y)
                     {
                         srt = new PointF(_orgCenter.X, _orgBounds.Bottom);
                         dir = Direction.DownToUp;

@@ -124,6 +124,8 @@ public sealed class FlowDesignerPanel : UserControl {
     public void SetHorizontalScroll(short x) {
         var position = _linkMap.AutoScrollPosition;
         position.X = x;
+        // The getter gives the scroll offset negated; the setter takes it positive.
+        position.Y = -position.Y;
         _linkMap.AutoScrollPosition = position;
     }
 

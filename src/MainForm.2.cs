@@ -221,9 +221,9 @@ partial class MainForm
             {
                 ShowErrorMessage(ResourceStrings.LoadText063() + StringTable.Get(435776770) + lastError2);
             }
-            else
+            else if (!Document.IsCancellationRequested())
             {
-                // Link data is saved only after a started, error-free run.
+                // Link data is saved only after a started, error-free run that was not cancelled.
                 SaveLinkInfo(layoutCache.RootUrl);
             }
             // A cancelled run leaves partial link data, so the list is emptied, map controls are
@@ -796,7 +796,8 @@ partial class MainForm
                 {
                     continue;
                 }
-                contentFound = true;
+                // The query gives an empty collection, never null, when the selector matches nothing.
+                contentFound = contentFound || contents.Length != 0;
 
                 // Meta and canonical tags are read on every content pass. Flags are only ever set,
                 // so repeating this is harmless.
@@ -1040,7 +1041,7 @@ partial class MainForm
                 LinkInfo page = LinkInfo.linkInfoList[i];
                 for (int j = 0; j < page.linkList.Count; j++)
                 {
-                    if (UrlEquals(page.linkList[j].url, targetUrl))
+                    if (page.linkList[j].outgoing && UrlEquals(page.linkList[j].url, targetUrl))
                     {
                         page.linkList[j].broken = true;
                         page.touched = true;

@@ -712,18 +712,29 @@ public sealed partial class MainForm : BaseForm
                     ext = "emf";
                 }
                 Metafile metafile = this.flowHost.GetDiagram().ExportMetafile(false, true, true);
-                ImageFormat format;
                 if (ext == "emf")
                 {
-                    format = ImageFormat.Emf;
+                    // Image.Save has no EMF encoder and would write PNG data, so the map is
+                    // played into a metafile recorded to the file.
+                    using (Graphics reference = CreateGraphics())
+                    {
+                        IntPtr hdc = reference.GetHdc();
+                        using (Metafile file = new Metafile(dialog.FileName, hdc))
+                        using (Graphics g = Graphics.FromImage(file))
+                        {
+                            g.DrawImage(metafile, 0, 0);
+                        }
+                        reference.ReleaseHdc(hdc);
+                    }
                 }
                 else
                 {
-                    format = ImageFormat.Png;
+                    metafile.Save(dialog.FileName, ImageFormat.Png);
                 }
-                metafile.Save(dialog.FileName, format);
+                metafile.Dispose();
                 Config.exportLinkMapFolder = Path.GetDirectoryName(dialog.FileName);
             }
+            dialog.Dispose();
             return;
         });
         // importMenuItem

@@ -579,7 +579,7 @@ public sealed partial class MainForm : BaseForm
         }
         else
         {
-            location = new PointF(sourceNode.Location.X - nodeWidth / 2f, sourceNode.Location.Y - nodeHeight / 2f);
+            location = new PointF(sourceNode.Location.X + nodeWidth / 2f, sourceNode.Location.Y + nodeHeight / 2f);
         }
         radius = ringRadius;
     }

@@ -193,6 +193,7 @@ public sealed partial class MainForm
                 // picture.
                 MemoryStream ms = new MemoryStream();
                 image.Save(ms, ImageFormat.Png);
+                image.Dispose();
 
                 sheet.AddPicture(ms).
                     MoveTo(sheet.Cell(linkMapJobPosition.intRow,
@@ -288,6 +289,7 @@ public sealed partial class MainForm
         int loc;
         int loc2;
         ElapsedTimer lag = new ElapsedTimer();
+        Font font = new Font(StringTable.Get(435776113), 12.0f, FontStyle.Regular, GraphicsUnit.World, 0);
 
         // The sample diagram is built again and again until more than ShortDelayMs has passed, and
         // then it is cleared, so nothing stays on the diagram afterward.
@@ -306,7 +308,7 @@ public sealed partial class MainForm
                 caption = new Caption(0.0f, (float)(p * 25), 400.0f, 20.0f, text3, null, flow);
                 caption.DrawColor = Color.Transparent;
                 caption.TextColor = Color.Black;
-                caption.Font = new Font(StringTable.Get(435776113), 12.0f, FontStyle.Regular, GraphicsUnit.World, 0);
+                caption.Font = font;
                 flow.AddCaption(caption);
 
                 node[p] = new Node(loc, loc2, 40.0f, 40.0f, StringTable.Get(435778929) + p.ToString(),
@@ -341,6 +343,7 @@ public sealed partial class MainForm
         }
 
         flow.Clear();
+        font.Dispose();
     }
 
     /// <summary>
@@ -622,9 +625,6 @@ public sealed partial class MainForm
             List<UrlTable> list = new List<UrlTable>();
 
             // The cache list is rebuilt in Config order and holds one entry per configured site.
-            // The lookup uses exact string equality, unlike the UrlEquals checks above, so a URL
-            // that only matched through UrlEquals makes IndexOfSite throw, the catch logs it, and
-            // Sites.siteList stays in its old order.
             for (int p = 0; p < Config.siteInfoList.Count; ++p)
             {
                 int num = IndexOfSite(Config.siteInfoList[p].url);
@@ -646,7 +646,7 @@ public sealed partial class MainForm
     {
         for (int p = 0; p < Sites.siteList.Count; ++p)
         {
-            if (Sites.siteList[p].siteUrl == url)
+            if (UrlEquals(Sites.siteList[p].siteUrl, url))
             {
                 return p;
             }
@@ -1049,12 +1049,11 @@ public sealed partial class MainForm
             XmlSerializer serializer =
                 new XmlSerializer(typeof(LinkTable));
 
-            StreamReader sr = new StreamReader(
-                path, new System.Text.UTF8Encoding(false));
-
-            Links = (LinkTable)serializer.Deserialize(sr);
-
-            sr.Close();
+            using (StreamReader sr = new StreamReader(
+                path, new System.Text.UTF8Encoding(false)))
+            {
+                Links = (LinkTable)serializer.Deserialize(sr);
+            }
 
             if(Links == null)
             {
@@ -1265,12 +1264,11 @@ public sealed partial class MainForm
             XmlSerializer serializer =
                 new XmlSerializer(typeof(LinkInfoPack));
 
-            StreamReader sr = new StreamReader(
-                path, new System.Text.UTF8Encoding(false));
-
-            LinkInfo = (LinkInfoPack)serializer.Deserialize(sr);
-
-            sr.Close();
+            using (StreamReader sr = new StreamReader(
+                path, new System.Text.UTF8Encoding(false)))
+            {
+                LinkInfo = (LinkInfoPack)serializer.Deserialize(sr);
+            }
 
             if(LinkInfo == null)
             {
@@ -1375,7 +1373,8 @@ public sealed partial class MainForm
     /// </summary>
     public void ShowTip(string text, MainForm sen)
     {
-        balloonToolTip.Show(text, sen, Cursor.Position.X, Cursor.Position.Y - 20);
+        Point cursor = sen.PointToClient(Cursor.Position);
+        balloonToolTip.Show(text, sen, cursor.X, cursor.Y - 20);
         hideTimer.Interval = 1000;
         hideTimer.Enabled = true;
     }

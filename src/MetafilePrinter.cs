@@ -61,6 +61,7 @@ public sealed class MetafilePrinter
     public void PrintFlow(AddFlow flow)
     {
         // exportamos en modo de página
+        mf?.Dispose();
         mf = flow.ExportMetafile(false, false, true, true);
         
         // imprime todas
@@ -82,6 +83,7 @@ public sealed class MetafilePrinter
             this.iTotalPage = GetTotalPage(pdoc, mf);
             
             // settings
+            this.pd.AllowSomePages = true;
             this.pd.PrinterSettings.ToPage = this.iTotalPage;
             
             if (pd.ShowDialog() == DialogResult.OK)
@@ -116,6 +118,7 @@ public sealed class MetafilePrinter
     public void ShowPreview(AddFlow flow)
     {
         // exportamos
+        mf?.Dispose();
         mf = flow.ExportMetafile(false, false, true);
         
         // In fit-to-page mode no tiling state is needed, because pdoc_PrintPage ends after one
@@ -172,6 +175,7 @@ public sealed class MetafilePrinter
     // el fichero al exportarlo
     public int CountPages(AddFlow flow)
     {
+        mf?.Dispose();
         mf = flow.ExportMetafile(false, false, true, true);
         return GetTotalPage(pdoc, mf);
     }
@@ -182,6 +186,7 @@ public sealed class MetafilePrinter
     public int	GetPageGrid(AddFlow flow, ref int TotalCol, ref int TotalRow)
     {
 		// This export and the one in ShowPreview pass three arguments, while the others pass four.
+		mf?.Dispose();
 		mf = flow.ExportMetafile(false, false, true);
         int ret = GetTotalPage(pdoc, mf);
         
@@ -195,6 +200,7 @@ public sealed class MetafilePrinter
     // devuelve el tamaño del documento en pixels
     public SizeF GetPrintSize(AddFlow flow)
     {
+        mf?.Dispose();
         mf = flow.ExportMetafile(false, false, true, true);
         return GetPrintSize(pdoc, mf);
     }
@@ -234,6 +240,7 @@ public sealed class MetafilePrinter
             Pen pen = new Pen(Color.Black);
             pen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
             gr.DrawRectangle(pen, rcaux);
+            pen.Dispose();
             
             // no queremos nada más
             e.HasMorePages = false;
@@ -286,12 +293,15 @@ public sealed class MetafilePrinter
 				// paginador
 				StringFormat sf = new StringFormat();
 				sf.Alignment = StringAlignment.Center;
-				string text = "Página " + iPageCurrent.ToString() + " de ";
+				string text = "Página " + iPageCurrent.ToString() + " de " + (this.TotalCol * this.TotalRow).ToString();
 				Font font = new Font("Tahoma", 12F);
 				gr.DrawString(text, font, Brushes.Black,
 					rcaux.Left + rcaux.Width/2, 
 					rcaux.Bottom + 4,
 					sf);
+				pen.Dispose();
+				font.Dispose();
+				sf.Dispose();
 			}
 			
 			iPageCurrent++;
@@ -435,15 +445,15 @@ public sealed class MetafilePrinter
     private static bool IsMetric()
     {
         StringBuilder sb = new StringBuilder(0x0a);
-        // On failure, the .NET region setting is used instead.
-        if (GetLocaleInfo(GetUserDefaultLCID(), 0, sb, sb.Capacity) == 0)
+        // LCType 0x0D is the measurement system. On failure, the .NET region setting is used
+        // instead.
+        if (GetLocaleInfo(GetUserDefaultLCID(), 0x0D, sb, sb.Capacity) == 0)
         {
             return RegionInfo.CurrentRegion.IsMetric;
         }
 
-        // The Windows locale measurement value "1" means U.S. units, so this comparison returns
-        // true for U.S. rather than for metric.
-        return sb.ToString() == "1";
+        // The Windows locale measurement value "0" means metric and "1" U.S. units.
+        return sb.ToString() == "0";
     }
     #region Inicialización
     private void InitImportType()

@@ -995,8 +995,8 @@ public sealed class PageCrawler
 	}
 
 	/// <summary>
-	/// Keeps only characters allowed in XML 1.0 so titles can be saved. Each char is one UTF-16
-	/// unit, so the 0x10000..0x10FFFF range never matches and surrogate halves are dropped.
+	/// Keeps only characters allowed in XML 1.0 so titles can be saved. A surrogate pair is read as
+	/// one code point, so characters in the 0x10000..0x10FFFF range are kept whole.
 	/// </summary>
 	private string RemoveInvalidXmlChars(string txt)
 	{
@@ -1016,7 +1016,7 @@ public sealed class PageCrawler
 
 			c = s[pos];
 
-			r = c;
+			r = char.IsSurrogatePair(s, pos) ? char.ConvertToUtf32(s, pos) : c;
 
 			if ((r == 0x09 || r == 0x0A || r == 0x0D) ||
 				  ((0x20 <= r) && (r <= 0xD7FF)) ||
@@ -1025,6 +1025,10 @@ public sealed class PageCrawler
 			{
 
 				sb.Append(c);
+				if (r > 0xFFFF)
+				{
+					sb.Append(s[++pos]);
+				}
 			}
 		}
 

@@ -85,10 +85,11 @@ public sealed class PathPicker : UserControl
 
             try
             {
-                // GetDirectoryName throws on invalid path characters and returns null for a root
-                // or an empty path, so the Replace call fails; either way the catch falls back to
-                // the user's documents folder.
-                save.InitialDirectory = System.IO.Path.GetDirectoryName(this.editFilename.Text).Replace('/', '\\');
+                // Save mode holds a folder, so a separator is added to keep GetDirectoryName from
+                // going up to its parent. GetDirectoryName throws on invalid path characters and
+                // returns null for a root or an empty path, so the Replace call fails; either way
+                // the catch falls back to the user's documents folder.
+                save.InitialDirectory = System.IO.Path.GetDirectoryName(this.editFilename.Text + System.IO.Path.DirectorySeparatorChar).Replace('/', '\\');
             }
             catch (Exception)
             {

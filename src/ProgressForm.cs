@@ -107,6 +107,13 @@ public sealed class ProgressForm : StyledForm
             return;
         }
 
+        // Before ShowOver only the setting changes; ShowOver hides the button and shrinks the window.
+        if (!_isOpen)
+        {
+            this.ShowCancelButton = show;
+            return;
+        }
+
         if (show)
         {
             btnCancel.Visible = true;

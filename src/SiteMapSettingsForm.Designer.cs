@@ -249,7 +249,7 @@ public sealed class SiteMapSettingsForm : BaseForm {
             {
                 prefix = StringTable.Get(435776946);
             }
-            Engine.Config.siteInfoList[idx_siteUrl.SelectedIndex].categoryPrefix = idx_categoryPrefix.Text = prefix;
+            Engine.Config.siteInfoList[idx_siteUrl.SelectedIndex].categoryPrefix = prefix;
             Engine.Config.siteInfoList[idx_siteUrl.SelectedIndex].updateFlag |= MainForm.UpdateFlags.Reload;
         }
     }
