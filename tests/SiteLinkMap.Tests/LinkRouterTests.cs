@@ -44,6 +44,34 @@ public class LinkRouterTests
         }
     }
 
+    /// <summary>
+    /// In a mode that forbids a horizontal first segment, a destination left of and below the
+    /// origin is reached from the origin's bottom side, the side facing it.
+    /// </summary>
+    [Fact]
+    public void Route_LeftAndBelow_LeavesFromFacingSide()
+    {
+        AddFlow flow = new AddFlow();
+        Node org = new Node(200, 100, 40, 40, "org", flow);
+        Node dst = new Node(60, 160, 40, 40, "dst", flow);
+        foreach (Node node in new[] { org, dst })
+        {
+            node.Properties["ViewType"].Value = "OBJECT";
+            flow.AddNode(node);
+        }
+        Link link = new Link(org, dst, "", flow);
+        link.IsAdjustOrg = true;
+        link.IsAdjustDst = true;
+        flow.AddLink(link);
+        LinkRouter router = new LinkRouter();
+        router.SetRouteMode(LinkRouter.RouteMode.HorizontalRightAngled);
+
+        router.Route(link);
+
+        Assert.Equal(new PointF(220, 140), link.Points[0]);
+        Assert.True(IsOnBorder(dst.Bounds, link.Points[link.Points.Count - 1]));
+    }
+
     private static bool IsOnBorder(RectangleF bounds, PointF point)
     {
         RectangleF outer = bounds;

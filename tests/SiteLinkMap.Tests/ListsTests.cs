@@ -233,21 +233,29 @@ public class ListsTests
     }
 
     /// <summary>
-    /// Mono cannot save a Metafile: the image export stops at Metafile.Save (the code has no catch
-    /// there) and writes no file; copying the map as an image puts a bitmap on the clipboard.
+    /// Mono cannot save a Metafile: the PNG image export stops at Metafile.Save (the code has no
+    /// catch there) and writes no file. The EMF export records a metafile to the file, never PNG
+    /// data (Mono's recording leaves it empty). Copying the map as an image puts a bitmap on the
+    /// clipboard.
     /// </summary>
     [Fact]
     public void ImageExport_StopsAtMetafileSave_AndCopyPutsImageOnClipboard()
     {
         MainForm form = AppDriver.Start(f => WriteSite(f));
         string path = Path.Combine(Path.GetTempPath(), "h8-map.png");
+        string emf = Path.ChangeExtension(path, "emf");
         File.Delete(path);
+        File.Delete(emf);
         try
         {
             AppDriver.OnDialog(dialog => AnswerFileDialog(dialog, path));
 
             Assert.Throws<ArgumentException>(() => Click(form, "exportMenuItem"));
             Assert.False(File.Exists(path));
+
+            AppDriver.OnDialog(dialog => AnswerFileDialog(dialog, emf));
+            Click(form, "exportMenuItem");
+            Assert.False(File.ReadAllBytes(emf).Take(4).SequenceEqual(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }));
 
             Clipboard.Clear();
             Click(form, "importMenuItem");

@@ -204,6 +204,8 @@ public class MapTests
         Run(f =>
         {
             Color highlight = f.Config.highLightColor;
+            f.Location = new Point(300, 200);
+            Cursor.Position = new Point(500, 400);
 
             AppDriver.Call(Diagram(f), "OnMouseMove", MouseAt(f, NodeOf(f, PageB), 0));
 
@@ -211,6 +213,9 @@ public class MapTests
             Assert.Equal(highlight, NodeOf(f, Root).DrawColor);
             Assert.NotEqual(highlight, NodeOf(f, PageC).DrawColor);
             Assert.Equal(PageB, AppDriver.Get<TextBox>(f, "searchBox2").Text);
+            // The page's title is shown just above the cursor (Mono's tooltip window).
+            Control tip = AppDriver.Get<Control>(AppDriver.Get<ToolTip>(f, "balloonToolTip"), "tooltip_window");
+            Assert.Equal(new Point(500, 380), tip.Location);
         });
     }
 
@@ -298,6 +303,44 @@ public class MapTests
             {
                 f.Document = null;
             }
+        });
+    }
+
+    /// <summary>
+    /// A ring added at a source node is centred on that node, and the centre is what comes back.
+    /// </summary>
+    [Fact]
+    public void ArrangeNodes_AtSource_ReturnsRingCentre()
+    {
+        Run(f =>
+        {
+            ((MainForm.NodeTag)NodeOf(f, Category).Tag).Copy_Node_Level = 2;
+            PointF centre = new PointF(0, 400);
+            float radius = 0;
+
+            f.ArrangeNodes(Diagram(f), 160, 48, true, PageA, ref centre, ref radius);
+
+            RectangleF source = NodeOf(f, PageA).Bounds;
+            RectangleF added = NodeOf(f, Category).Bounds;
+            Assert.Equal(new PointF(source.X + 80, source.Y + 24), centre);
+            double distance = Math.Sqrt(Math.Pow(added.X + 80 - centre.X, 2) + Math.Pow(added.Y + 24 - centre.Y, 2));
+            Assert.InRange(distance, radius - 1, radius + 1);
+        });
+    }
+
+    /// <summary>Setting the horizontal scroll keeps the vertical scroll where it is.</summary>
+    [Fact]
+    public void SetHorizontalScroll_KeepsVerticalScroll()
+    {
+        Run(f =>
+        {
+            AddFlow flow = Diagram(f);
+            flow.AutoScrollMinSize = new Size(5000, 5000);
+            flow.AutoScrollPosition = new Point(0, 300);
+
+            AppDriver.Get<FlowDesignerPanel>(f, "flowHost").SetHorizontalScroll(100);
+
+            Assert.Equal(new Point(-100, -300), flow.AutoScrollPosition);
         });
     }
 

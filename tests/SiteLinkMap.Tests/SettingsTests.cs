@@ -101,6 +101,39 @@ public class SettingsTests
         }
     }
 
+    /// <summary>
+    /// The category prefix box keeps what is typed; the site gets it trimmed, or the default
+    /// when the box is empty.
+    /// </summary>
+    [Fact]
+    public void Settings_CategoryPrefix_BoxKeepsTypedText()
+    {
+        MainForm form = StartWithSites(Site);
+        try
+        {
+            string[] shown = new string[2];
+            string[] stored = new string[2];
+            EditSettings(form, settings =>
+            {
+                TextBox box = AppDriver.Get<TextBox>(settings, "idx_categoryPrefix");
+                foreach (int i in new[] { 0, 1 })
+                {
+                    box.Text = i == 0 ? "" : "/cat ";
+                    shown[i] = box.Text;
+                    stored[i] = form.Config.siteInfoList[0].categoryPrefix;
+                }
+            });
+
+            Assert.Equal(new[] { "", "/cat " }, shown);
+            // The default prefix is a hidden string: the StringTable stand-in gives its id.
+            Assert.Equal(new[] { "435776946", "/cat" }, stored);
+        }
+        finally
+        {
+            AppDriver.Close(form);
+        }
+    }
+
     /// <summary>An empty ignored page URL gets the form's warning and is not added.</summary>
     [Fact]
     public void Settings_EmptyIgnoredPage_WarnedAndNotAdded()

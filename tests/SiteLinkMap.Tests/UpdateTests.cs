@@ -233,6 +233,68 @@ public class UpdateTests
     }
 
     /// <summary>
+    /// A started update that was cancelled without an error leaves the saved link data as it was.
+    /// </summary>
+    [Fact]
+    public void CancelledUpdate_SavesNoLinkData()
+    {
+        const string root = "http://127.0.0.1:8000/";
+        MainForm f = AppDriver.Start(form => WriteSite(form, root));
+        try
+        {
+            f.LinkInfo.linkInfoList.Add(new LinkInfo { url = root + "partial/" });
+            AppDriver.Get<MainForm.CrawlState>(f, "layoutCache").RootUrl = root;
+            AppDriver.Set(f, "crawlStarted", true);
+            AppDriver.Set(f, "lastError2", string.Empty);
+            f.Document = new BackgroundJob(() => { }, () => { }, () => { });
+            f.Document.RequestCancel();
+
+            AppDriver.Call(f, "FinishCrawl");
+
+            f.LoadLinkInfo(root);
+            Assert.Equal(new[] { root, root + "a/" }, f.LinkInfo.linkInfoList.Select(p => p.url));
+        }
+        finally
+        {
+            AppDriver.Close(f);
+        }
+    }
+
+    /// <summary>
+    /// The background job: a message with progress shows both in its window; a cancel asked for
+    /// before the window exists is still seen; work that throws still runs the completion (its
+    /// exception is raised again after it, which Mono's message loop drops).
+    /// </summary>
+    [Fact]
+    public void BackgroundJob_MessageAndProgress_EarlyCancel_FailingWork()
+    {
+        using (Form owner = new Form())
+        {
+            owner.Show();
+            BackgroundJob job = null;
+            bool done = false;
+            job = new BackgroundJob(() =>
+            {
+                job.RequestCancel();
+                job.ShowMessageAndProgress(owner, "step", 40);
+            }, () => { }, () => done = true);
+            job.Start();
+            AppDriver.Pump(() => done);
+
+            ProgressForm window = AppDriver.Get<ProgressForm>(job, "ogF");
+            Assert.Equal("step", AppDriver.Get<Label>(window, "labMessage").Text);
+            Assert.Equal(40, AppDriver.Get<ProgressBar>(window, "progressBar").Value);
+            Assert.True(job.IsCancellationRequested());
+            job.CloseForm();
+
+            done = false;
+            job = new BackgroundJob(() => throw new InvalidOperationException("work failed"), () => { }, () => done = true);
+            job.Start();
+            AppDriver.Pump(() => done);
+        }
+    }
+
+    /// <summary>
     /// New URLs of the site's page list are crawled and added, except excluded ones; pages under
     /// the category prefix become category pages.
     /// </summary>
@@ -338,6 +400,13 @@ public class UpdateTests
             MainForm.LinkPack link = Assert.Single(home.linkList);
             Assert.True(link.outgoing && link.broken);
             Assert.True(home.touched);
+
+            // Of the two entries for a page, only the outgoing link is marked broken.
+            link.broken = false;
+            home.linkList.Insert(0, new MainForm.LinkPack { url = a.url, outgoing = false });
+            AppDriver.Call(f, "ClearLinkReference", root, a.url);
+            Assert.False(home.linkList[0].broken);
+            Assert.True(link.broken);
         }
         finally
         {
