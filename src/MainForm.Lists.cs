@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
@@ -236,7 +237,10 @@ public sealed partial class MainForm
     {
         try
         {
-            Clipboard.SetImage(new Bitmap(flowHost.GetDiagram().ExportMetafile(false, true, true)));
+            using (Metafile metafile = flowHost.GetDiagram().ExportMetafile(false, true, true))
+            {
+                Clipboard.SetImage(new Bitmap(metafile));
+            }
         }
         catch (Exception ex)
         {
