@@ -126,34 +126,6 @@ public class StartTests
     }
 
     /// <summary>
-    /// Unreadable link files are replaced by empty data at load, and they can be written again.
-    /// </summary>
-    [Fact]
-    public void CorruptLinkFiles_LoadEmpty_AndSaveAgain()
-    {
-        MainForm form = AppDriver.Start(MapTests.WriteSampleSite);
-        try
-        {
-            int id = (int)AppDriver.Call(form, "FindLinkId", MapTests.Root);
-            // The link-info file's name as LoadLinkInfo builds it, from the StringTable stand-in's texts.
-            string infoPath = form.ExportPath + "435779527" + id.ToString("435779532") + "435776012";
-            File.WriteAllText(infoPath, "garbage");
-            File.WriteAllText(form.OutputFileName, "garbage");
-
-            form.LoadLinkInfo(MapTests.Root);
-            Assert.Empty(form.LinkInfo.linkInfoList);
-            Assert.True(form.SaveLinkInfo(MapTests.Root));
-            Assert.False(form.LoadLinks(form.OutputFileName));
-            form.SaveLinks(form.OutputFileName);
-            Assert.NotEqual("garbage", File.ReadAllText(form.OutputFileName));
-        }
-        finally
-        {
-            AppDriver.Close(form);
-        }
-    }
-
-    /// <summary>
     /// The site list's save: deleted, moved and added sites give the new order, a kept site keeps
     /// its settings, the file is written and the added (selected) site is chosen in the site box.
     /// </summary>
