@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using Lassalle.Flow;
 using Xunit;
 
@@ -16,16 +17,7 @@ public class LinkRouterTests
         Node org = new Node(40, 100, 40, 40, "org", flow);
         Node obstacle = new Node(120, 60, 40, 120, "obstacle", flow);
         Node dst = new Node(200, 100, 40, 40, "dst", flow);
-        // Only nodes marked "OBJECT" are seen by the router, as obstacles and as the destination.
-        foreach (Node node in new[] { org, obstacle, dst })
-        {
-            node.Properties["ViewType"].Value = "OBJECT";
-            flow.AddNode(node);
-        }
-        Link link = new Link(org, dst, "", flow);
-        link.IsAdjustOrg = true;
-        link.IsAdjustDst = true;
-        flow.AddLink(link);
+        Link link = AddLink(flow, org, dst, obstacle);
 
         new LinkRouter().Route(link);
 
@@ -54,7 +46,21 @@ public class LinkRouterTests
         AddFlow flow = new AddFlow();
         Node org = new Node(200, 100, 40, 40, "org", flow);
         Node dst = new Node(60, 160, 40, 40, "dst", flow);
-        foreach (Node node in new[] { org, dst })
+        Link link = AddLink(flow, org, dst);
+        LinkRouter router = new LinkRouter();
+        router.SetRouteMode(LinkRouter.RouteMode.HorizontalRightAngled);
+
+        router.Route(link);
+
+        Assert.Equal(new PointF(220, 140), link.Points[0]);
+        Assert.True(IsOnBorder(dst.Bounds, link.Points[link.Points.Count - 1]));
+    }
+
+    /// <summary>Adds the nodes and a link from org to dst that the router may adjust.</summary>
+    private static Link AddLink(AddFlow flow, Node org, Node dst, params Node[] others)
+    {
+        // Only nodes marked "OBJECT" are seen by the router, as obstacles and as the destination.
+        foreach (Node node in new[] { org, dst }.Concat(others))
         {
             node.Properties["ViewType"].Value = "OBJECT";
             flow.AddNode(node);
@@ -63,13 +69,7 @@ public class LinkRouterTests
         link.IsAdjustOrg = true;
         link.IsAdjustDst = true;
         flow.AddLink(link);
-        LinkRouter router = new LinkRouter();
-        router.SetRouteMode(LinkRouter.RouteMode.HorizontalRightAngled);
-
-        router.Route(link);
-
-        Assert.Equal(new PointF(220, 140), link.Points[0]);
-        Assert.True(IsOnBorder(dst.Bounds, link.Points[link.Points.Count - 1]));
+        return link;
     }
 
     private static bool IsOnBorder(RectangleF bounds, PointF point)
