@@ -190,7 +190,7 @@ partial class MainForm
             else
             {
                 loadProgress.Visible = false;
-                applyButton.Visible = false;
+                cancelUpdateButton.Visible = false;
             }
         }
     }
@@ -207,7 +207,7 @@ partial class MainForm
             layoutCache.Finished = true;
             siteComboBox.Enabled = true;
             fileMenu.Enabled = true;
-            editMenu.Enabled = true;
+            otherMenu.Enabled = true;
             // If the crawl never started, the title check failed, so the user is offered a help
             // page instead of an error.
             if (!crawlStarted)
@@ -231,21 +231,21 @@ partial class MainForm
             if (Document.IsCancellationRequested())
             {
                 LinkInfo.linkInfoList.Clear();
-                primaryButton.Enabled = false;
-                cancelButton2.Enabled = false;
+                showButton.Enabled = false;
+                rebuildButton.Enabled = false;
                 EnableMapControls(false);
                 Config.siteInfoList[PageSize].updateFlag |= UpdateFlags.LinksCleared;
             }
             else
             {
-                primaryButton.Enabled = crawlStarted;
-                cancelButton2.Enabled = crawlStarted;
+                showButton.Enabled = crawlStarted;
+                rebuildButton.Enabled = crawlStarted;
                 EnableMapControls(crawlStarted);
             }
             optionsPanel.Enabled = true;
             statusLabel.Text = string.Empty;
             loadProgress.Visible = false;
-            applyButton.Visible = false;
+            cancelUpdateButton.Visible = false;
             navigationPanel.Enabled = true;
             RefreshTitle();
             if (crawlStarted && !Document.IsCancellationRequested())

@@ -31,21 +31,21 @@ public sealed partial class MainForm : BaseForm
         this.flowHost = new FlowDesignerPanel();
         this.detailSplit = new SplitContainer();
         this.itemGrid = new DataGridView();
-        this.colKey = new DataGridViewTextBoxColumn();
-        this.colValue = new DataGridViewTextBoxColumn();
-        this.colCount = new DataGridViewTextBoxColumn();
-        this.colFlag = new DataGridViewTextBoxColumn();
+        this.colSource = new DataGridViewTextBoxColumn();
+        this.colTarget = new DataGridViewTextBoxColumn();
+        this.colOtherUrl = new DataGridViewTextBoxColumn();
+        this.colOptions = new DataGridViewTextBoxColumn();
         this.detailMenu = new System.Windows.Forms.ContextMenuStrip(this.components);
-        this.detailCopyItem = new System.Windows.Forms.ToolStripMenuItem();
-        this.detailPasteItem = new System.Windows.Forms.ToolStripMenuItem();
+        this.copyLinkUrlMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+        this.copyLinkTitlesMenuItem = new System.Windows.Forms.ToolStripMenuItem();
         this.detailGrid = new DataGridView();
         this.colChangeIcon = new System.Windows.Forms.DataGridViewImageColumn();
         this.colLabel = new System.Windows.Forms.DataGridViewTextBoxColumn();
         this.rootSplit = new System.Windows.Forms.SplitContainer();
-        this.searchBox2 = new System.Windows.Forms.TextBox();
-        this.filterBox = new System.Windows.Forms.TextBox();
-        this.removeButton = new Button();
-        this.addButton = new Button();
+        this.urlBox = new System.Windows.Forms.TextBox();
+        this.titleBox = new System.Windows.Forms.TextBox();
+        this.exitButton = new Button();
+        this.settingsButton = new Button();
         this.colName = new DataGridViewTextBoxColumn();
         this.colSize = new DataGridViewTextBoxColumn();
         this.colDate = new DataGridViewTextBoxColumn();
@@ -55,52 +55,52 @@ public sealed partial class MainForm : BaseForm
         this.colStatus = new DataGridViewTextBoxColumn();
         this.colNote = new DataGridViewTextBoxColumn();
         this.mainTabs = new TabControl();
-        this.progressTab = new TabPage();
-        this.applyButton = new System.Windows.Forms.Button();
+        this.mapTab = new TabPage();
+        this.cancelUpdateButton = new System.Windows.Forms.Button();
         this.navigationPanel = new NavigationPanel();
         this.optionsPanel = new Panel();
-        this.resetButton = new Button();
-        this.closeButton = new Button();
-        this.cancelButton2 = new Button();
-        this.cancelButton = new Button();
+        this.printButton = new Button();
+        this.updateButton = new Button();
+        this.rebuildButton = new Button();
+        this.forwardButton = new Button();
         this.backButton = new System.Windows.Forms.Button();
-        this.hintLabel = new Label();
-        this.clearButton = new System.Windows.Forms.Button();
-        this.stopButton = new System.Windows.Forms.Button();
-        this.primaryButton = new System.Windows.Forms.Button();
+        this.elapsedLabel = new Label();
+        this.replaceButton = new System.Windows.Forms.Button();
+        this.pasteButton = new System.Windows.Forms.Button();
+        this.showButton = new System.Windows.Forms.Button();
         this.loadProgress = new ProgressBar();
         this.statusLabel = new Label();
-        this.settingsTab = new TabPage();
-        this.searchBox = new TextBox();
+        this.logTab = new TabPage();
+        this.logBox = new TextBox();
         this.mainMenu = new MenuStrip();
         this.siteComboBox = new System.Windows.Forms.ToolStripComboBox();
-        this.viewMenu = new System.Windows.Forms.ToolStripMenuItem();
-        this.copyMenuItem = new ToolStripMenuItem();
-        this.pasteMenuItem = new ToolStripMenuItem();
-        this.deleteMenuItem = new ToolStripMenuItem();
-        this.renameMenuItem = new ToolStripMenuItem();
-        this.editMenu = new System.Windows.Forms.ToolStripMenuItem();
-        this.helpMenu = new ToolStripMenuItem();
-        this.toolsMenu = new ToolStripMenuItem();
-        this.filterMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+        this.toolMenu = new System.Windows.Forms.ToolStripMenuItem();
+        this.helpMenuItem = new ToolStripMenuItem();
+        this.moreHelpMenuItem = new ToolStripMenuItem();
+        this.logInfoMenuItem = new ToolStripMenuItem();
+        this.configFileMenuItem = new ToolStripMenuItem();
+        this.otherMenu = new System.Windows.Forms.ToolStripMenuItem();
+        this.copyUrlMenuItem = new ToolStripMenuItem();
+        this.copyTitleAndUrlMenuItem = new ToolStripMenuItem();
+        this.monitorClipboardMenuItem = new System.Windows.Forms.ToolStripMenuItem();
         this.fileMenu = new System.Windows.Forms.ToolStripMenuItem();
-        this.duplicateMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-        this.exportMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-        this.importMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+        this.exportImageMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+        this.saveImageMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+        this.copyImageMenuItem = new System.Windows.Forms.ToolStripMenuItem();
         this.menuSeparator = new System.Windows.Forms.ToolStripSeparator();
-        this.insertMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-        this.moveUpMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-        this.moveDownMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+        this.copyAllMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+        this.newWorkbookMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+        this.addSheetMenuItem = new System.Windows.Forms.ToolStripMenuItem();
         this.adminMenuItem = new System.Windows.Forms.ToolStripMenuItem();
         this.optionsGroup = new GroupBox();
         this.balloonToolTip = new System.Windows.Forms.ToolTip(this.components);
-        this.gridMenu = new System.Windows.Forms.ContextMenuStrip(this.components);
-        this.openMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-        this.showMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-        this.refreshMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-        this.sortMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-        this.detailDeleteItem = new System.Windows.Forms.ToolStripMenuItem();
-        this.detailRenameItem = new System.Windows.Forms.ToolStripMenuItem();
+        this.mapMenu = new System.Windows.Forms.ContextMenuStrip(this.components);
+        this.redrawMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+        this.zoomOutMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+        this.resetZoomMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+        this.zoomInMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+        this.copyNodeUrlMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+        this.copyNodeTitleMenuItem = new System.Windows.Forms.ToolStripMenuItem();
         this.hideTimer = new System.Windows.Forms.Timer(this.components);
         this.trayIcon = new System.Windows.Forms.NotifyIcon(this.components);
 
@@ -120,11 +120,11 @@ public sealed partial class MainForm : BaseForm
         this.rootSplit.Panel2.SuspendLayout();
         this.rootSplit.SuspendLayout();
         this.mainTabs.SuspendLayout();
-        this.progressTab.SuspendLayout();
+        this.mapTab.SuspendLayout();
         this.optionsPanel.SuspendLayout();
-        this.settingsTab.SuspendLayout();
+        this.logTab.SuspendLayout();
         this.mainMenu.SuspendLayout();
-        this.gridMenu.SuspendLayout();
+        this.mapMenu.SuspendLayout();
         this.SuspendLayout();
 
         // mainSplit
@@ -153,8 +153,8 @@ public sealed partial class MainForm : BaseForm
         this.itemGrid.BackgroundColor = SystemColors.Control;
         this.itemGrid.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.DisableResizing;
         this.itemGrid.Columns.AddRange(new DataGridViewColumn[] {
-            this.colKey,
-            this.colValue, this.colCount, this.colFlag});
+            this.colSource,
+            this.colTarget, this.colOtherUrl, this.colOptions});
         this.itemGrid.ContextMenuStrip = this.detailMenu;
         resources.ApplyResources(this.itemGrid, "dgvTotalInfoList");  // dgvTotalInfoList
         this.itemGrid.MultiSelect = false;
@@ -207,45 +207,45 @@ public sealed partial class MainForm : BaseForm
         });
         this.itemGrid.ColumnHeaderMouseClick += new DataGridViewCellMouseEventHandler(this.ItemGrid_ColumnHeaderMouseClick);
 
-        // colKey
-        this.colKey.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
-        resources.ApplyResources(this.colKey, "Refname");  // Refname
-        this.colKey.Name = "Refname";
-        this.colKey.ReadOnly = true;
-        this.colKey.SortMode = DataGridViewColumnSortMode.Programmatic;
+        // colSource
+        this.colSource.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
+        resources.ApplyResources(this.colSource, "Refname");  // Refname
+        this.colSource.Name = "Refname";
+        this.colSource.ReadOnly = true;
+        this.colSource.SortMode = DataGridViewColumnSortMode.Programmatic;
 
-        // colValue
-        this.colValue.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
-        resources.ApplyResources(this.colValue, "Outname");  // Outname
-        this.colValue.Name = "Outname";
-        this.colValue.ReadOnly = true;
-        this.colValue.SortMode = DataGridViewColumnSortMode.Programmatic;
+        // colTarget
+        this.colTarget.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
+        resources.ApplyResources(this.colTarget, "Outname");  // Outname
+        this.colTarget.Name = "Outname";
+        this.colTarget.ReadOnly = true;
+        this.colTarget.SortMode = DataGridViewColumnSortMode.Programmatic;
 
-        // colCount
-        this.colCount.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
-        resources.ApplyResources(this.colCount, "Value1");  // Value1
-        this.colCount.Name = "Value1";
-        this.colCount.ReadOnly = true;
-        this.colCount.SortMode = DataGridViewColumnSortMode.Programmatic;
+        // colOtherUrl
+        this.colOtherUrl.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
+        resources.ApplyResources(this.colOtherUrl, "Value1");  // Value1
+        this.colOtherUrl.Name = "Value1";
+        this.colOtherUrl.ReadOnly = true;
+        this.colOtherUrl.SortMode = DataGridViewColumnSortMode.Programmatic;
 
-        // colFlag
-        this.colFlag.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
-        resources.ApplyResources(this.colFlag, "Value2");
-        this.colFlag.Name = "Value2";
-        this.colFlag.ReadOnly = true;
-        this.colFlag.SortMode = DataGridViewColumnSortMode.Programmatic;
+        // colOptions
+        this.colOptions.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
+        resources.ApplyResources(this.colOptions, "Value2");
+        this.colOptions.Name = "Value2";
+        this.colOptions.ReadOnly = true;
+        this.colOptions.SortMode = DataGridViewColumnSortMode.Programmatic;
 
         // detailMenu
         this.detailMenu.Items.AddRange(new ToolStripItem[] {
-            this.detailCopyItem,
-            this.detailPasteItem});
+            this.copyLinkUrlMenuItem,
+            this.copyLinkTitlesMenuItem});
         this.detailMenu.Name = "contextMenuStrip_CopyFileLineInfo";
         resources.ApplyResources(this.detailMenu, "contextMenuStrip_CopyFileLineInfo");
-        // detailCopyItem
-        this.detailCopyItem.Image = ResourceStrings.LoadImage030();
-        this.detailCopyItem.Name = "toolStripMenuItem_CopyFileLineInfo1";
-        resources.ApplyResources(this.detailCopyItem, "toolStripMenuItem_CopyFileLineInfo1");
-        this.detailCopyItem.Click += new System.EventHandler(
+        // copyLinkUrlMenuItem
+        this.copyLinkUrlMenuItem.Image = ResourceStrings.LoadImage030();
+        this.copyLinkUrlMenuItem.Name = "toolStripMenuItem_CopyFileLineInfo1";
+        resources.ApplyResources(this.copyLinkUrlMenuItem, "toolStripMenuItem_CopyFileLineInfo1");
+        this.copyLinkUrlMenuItem.Click += new System.EventHandler(
             (sender, e) =>
             {
                 if (this.itemGrid.SelectedRows.Count != 0)
@@ -265,11 +265,11 @@ public sealed partial class MainForm : BaseForm
                 }
                 return;
             });
-        // detailPasteItem
-        this.detailPasteItem.Image = ResourceStrings.LoadImage028();
-        this.detailPasteItem.Name = "toolStripMenuItem_CopyRefNameOutName";
-        resources.ApplyResources(this.detailPasteItem, "toolStripMenuItem_CopyRefNameOutName");
-        this.detailPasteItem.Click += this.CopyRefNameOutNameMenuItem_Click;
+        // copyLinkTitlesMenuItem
+        this.copyLinkTitlesMenuItem.Image = ResourceStrings.LoadImage028();
+        this.copyLinkTitlesMenuItem.Name = "toolStripMenuItem_CopyRefNameOutName";
+        resources.ApplyResources(this.copyLinkTitlesMenuItem, "toolStripMenuItem_CopyRefNameOutName");
+        this.copyLinkTitlesMenuItem.Click += this.CopyLinkTitlesMenuItem_Click;
 
         // detailGrid
         this.detailGrid.AllowUserToAddRows = false;
@@ -341,34 +341,34 @@ public sealed partial class MainForm : BaseForm
         // rootSplit
         resources.ApplyResources(this.rootSplit, "splitContainer3");  // splitContainer3
         this.rootSplit.Name = "splitContainer3";
-        this.rootSplit.Panel1.Controls.Add(this.searchBox2);    // splitContainer3.Panel1
-        this.rootSplit.Panel2.Controls.Add(this.filterBox);  // splitContainer3.Panel2
+        this.rootSplit.Panel1.Controls.Add(this.urlBox);    // splitContainer3.Panel1
+        this.rootSplit.Panel2.Controls.Add(this.titleBox);  // splitContainer3.Panel2
 
-        // searchBox2
-        resources.ApplyResources(this.searchBox2, "textBox_fileNameFilter");  // textBox_fileNameFilter
-        this.searchBox2.Name = "textBox_fileNameFilter";
-        this.searchBox2.TextChanged += this.FileNameFilter_TextChanged;
-        this.searchBox2.KeyDown += this.FileNameFilter_KeyDown;
+        // urlBox
+        resources.ApplyResources(this.urlBox, "textBox_fileNameFilter");  // textBox_fileNameFilter
+        this.urlBox.Name = "textBox_fileNameFilter";
+        this.urlBox.TextChanged += this.UrlBox_TextChanged;
+        this.urlBox.KeyDown += this.UrlBox_KeyDown;
 
-        // filterBox
-        this.filterBox.BackColor = SystemColors.Window;
-        resources.ApplyResources(this.filterBox, "textBox_Links");  // textBox_Links
-        this.filterBox.Name = "textBox_Links";
-        this.filterBox.ReadOnly = true;
+        // titleBox
+        this.titleBox.BackColor = SystemColors.Window;
+        resources.ApplyResources(this.titleBox, "textBox_Links");  // textBox_Links
+        this.titleBox.Name = "textBox_Links";
+        this.titleBox.ReadOnly = true;
 
-        // removeButton
-        resources.ApplyResources(this.removeButton, "button_Exit");  // button_Exit
-        this.removeButton.Image = ResourceStrings.LoadImage162();
-        this.removeButton.Name = "button_Exit";
-        this.removeButton.UseVisualStyleBackColor = true;
-        this.removeButton.Click += this.ExitButton_Click;
+        // exitButton
+        resources.ApplyResources(this.exitButton, "button_Exit");  // button_Exit
+        this.exitButton.Image = ResourceStrings.LoadImage162();
+        this.exitButton.Name = "button_Exit";
+        this.exitButton.UseVisualStyleBackColor = true;
+        this.exitButton.Click += this.ExitButton_Click;
 
-        // addButton
-        resources.ApplyResources(this.addButton, "button_Setting");  // button_Setting
-        this.addButton.Image = ResourceStrings.LoadImage161();
-        this.addButton.Name = "button_Setting";
-        this.addButton.UseVisualStyleBackColor = true;
-        this.addButton.Click += this.SettingButton_Click;
+        // settingsButton
+        resources.ApplyResources(this.settingsButton, "button_Setting");  // button_Setting
+        this.settingsButton.Image = ResourceStrings.LoadImage161();
+        this.settingsButton.Name = "button_Setting";
+        this.settingsButton.UseVisualStyleBackColor = true;
+        this.settingsButton.Click += this.SettingButton_Click;
 
         // colName
         this.colName.Frozen = true;
@@ -428,26 +428,26 @@ public sealed partial class MainForm : BaseForm
 
         // mainTabs
         resources.ApplyResources(this.mainTabs, "tabControl1");  // tabControl1
-        this.mainTabs.Controls.Add(this.progressTab);
-        this.mainTabs.Controls.Add(this.settingsTab);
+        this.mainTabs.Controls.Add(this.mapTab);
+        this.mainTabs.Controls.Add(this.logTab);
         this.mainTabs.Name = "tabControl1";
         this.mainTabs.SelectedIndex = 0;
         this.mainTabs.SelectedIndexChanged += this.MainTabs_SelectedIndexChanged;
 
-        // progressTab
-        this.progressTab.Controls.Add(this.applyButton);
-        this.progressTab.Controls.Add(this.navigationPanel);
-        this.progressTab.Controls.Add(this.optionsPanel);
-        this.progressTab.Controls.Add(this.loadProgress);
-        this.progressTab.Controls.Add(this.statusLabel);
-        resources.ApplyResources(this.progressTab, "tabPage_Main");  // tabPage_Main
-        this.progressTab.Name = "tabPage_Main";
-        this.progressTab.UseVisualStyleBackColor = true;
-        // applyButton
-        resources.ApplyResources(this.applyButton, "button_NextFolder");  // button_NextFolder
-        this.applyButton.Name = "button_NextFolder";
-        this.applyButton.UseVisualStyleBackColor = true;
-        this.applyButton.Click += this.NextFolderButton_Click;
+        // mapTab
+        this.mapTab.Controls.Add(this.cancelUpdateButton);
+        this.mapTab.Controls.Add(this.navigationPanel);
+        this.mapTab.Controls.Add(this.optionsPanel);
+        this.mapTab.Controls.Add(this.loadProgress);
+        this.mapTab.Controls.Add(this.statusLabel);
+        resources.ApplyResources(this.mapTab, "tabPage_Main");  // tabPage_Main
+        this.mapTab.Name = "tabPage_Main";
+        this.mapTab.UseVisualStyleBackColor = true;
+        // cancelUpdateButton
+        resources.ApplyResources(this.cancelUpdateButton, "button_NextFolder");  // button_NextFolder
+        this.cancelUpdateButton.Name = "button_NextFolder";
+        this.cancelUpdateButton.UseVisualStyleBackColor = true;
+        this.cancelUpdateButton.Click += this.CancelUpdateButton_Click;
 
         // navigationPanel
         resources.ApplyResources(this.navigationPanel, "tableLayoutPanel1");
@@ -456,34 +456,34 @@ public sealed partial class MainForm : BaseForm
 
         // optionsPanel
         resources.ApplyResources(this.optionsPanel, "panel1");  // panel1
-        this.optionsPanel.Controls.Add(this.resetButton);
+        this.optionsPanel.Controls.Add(this.printButton);
         this.optionsPanel.Controls.Add(this.rootSplit);
         this.optionsPanel.Controls.Add(this.mainSplit);
-        this.optionsPanel.Controls.Add(this.removeButton);
-        this.optionsPanel.Controls.Add(this.addButton);
-        this.optionsPanel.Controls.Add(this.closeButton);
-        this.optionsPanel.Controls.Add(this.cancelButton2);
-        this.optionsPanel.Controls.Add(this.cancelButton);
+        this.optionsPanel.Controls.Add(this.exitButton);
+        this.optionsPanel.Controls.Add(this.settingsButton);
+        this.optionsPanel.Controls.Add(this.updateButton);
+        this.optionsPanel.Controls.Add(this.rebuildButton);
+        this.optionsPanel.Controls.Add(this.forwardButton);
         this.optionsPanel.Controls.Add(this.backButton);
-        this.optionsPanel.Controls.Add(this.hintLabel);
-        this.optionsPanel.Controls.Add(this.clearButton);
-        this.optionsPanel.Controls.Add(this.stopButton);
-        this.optionsPanel.Controls.Add(this.primaryButton);
+        this.optionsPanel.Controls.Add(this.elapsedLabel);
+        this.optionsPanel.Controls.Add(this.replaceButton);
+        this.optionsPanel.Controls.Add(this.pasteButton);
+        this.optionsPanel.Controls.Add(this.showButton);
         this.optionsPanel.Name = "panel1";
 
-        // resetButton
-        this.resetButton.Image = ResourceStrings.LoadImage073();
-        resources.ApplyResources(this.resetButton, "button_Print");  // button_Print
-        this.resetButton.Name = "button_Print";
-        this.resetButton.UseVisualStyleBackColor = true;
-        this.resetButton.Click += this.PrintButton_Click;
+        // printButton
+        this.printButton.Image = ResourceStrings.LoadImage073();
+        resources.ApplyResources(this.printButton, "button_Print");  // button_Print
+        this.printButton.Name = "button_Print";
+        this.printButton.UseVisualStyleBackColor = true;
+        this.printButton.Click += this.PrintButton_Click;
 
-        // closeButton
-        resources.ApplyResources(this.closeButton, "button_DeleteCurrentFolder");  // button_DeleteCurrentFolder
-        this.closeButton.Name = "button_DeleteCurrentFolder";
-        this.balloonToolTip.SetToolTip(this.closeButton, resources.GetString("button_DeleteCurrentFolder.ToolTip"));
-        this.closeButton.UseVisualStyleBackColor = true;
-        this.closeButton.Click += (sender, e) =>
+        // updateButton
+        resources.ApplyResources(this.updateButton, "button_DeleteCurrentFolder");  // button_DeleteCurrentFolder
+        this.updateButton.Name = "button_DeleteCurrentFolder";
+        this.balloonToolTip.SetToolTip(this.updateButton, resources.GetString("button_DeleteCurrentFolder.ToolTip"));
+        this.updateButton.UseVisualStyleBackColor = true;
+        this.updateButton.Click += (sender, e) =>
         {
             if ((Config.siteInfoList[PageSize].updateFlag & UpdateFlags.Updated) != 0)
             {
@@ -504,40 +504,40 @@ public sealed partial class MainForm : BaseForm
             return;
         };
 
-        // cancelButton2
-        resources.ApplyResources(this.cancelButton2, "button_DeleteCurrentAndAfterFolder");  // button_DeleteCurrentAndAfterFolder
-        this.cancelButton2.Name = "button_DeleteCurrentAndAfterFolder";
-        this.balloonToolTip.SetToolTip(this.cancelButton2, resources.GetString("button_DeleteCurrentAndAfterFolder.ToolTip"));
-        this.cancelButton2.UseVisualStyleBackColor = true;
-        this.cancelButton2.Click += this.DeleteCurrentAndAfterButton_Click;
+        // rebuildButton
+        resources.ApplyResources(this.rebuildButton, "button_DeleteCurrentAndAfterFolder");  // button_DeleteCurrentAndAfterFolder
+        this.rebuildButton.Name = "button_DeleteCurrentAndAfterFolder";
+        this.balloonToolTip.SetToolTip(this.rebuildButton, resources.GetString("button_DeleteCurrentAndAfterFolder.ToolTip"));
+        this.rebuildButton.UseVisualStyleBackColor = true;
+        this.rebuildButton.Click += this.RebuildButton_Click;
 
-        // cancelButton
-        resources.ApplyResources(this.cancelButton, "button_MoveFirstFolder");  // button_MoveFirstFolder
-        this.cancelButton.Name = "button_MoveFirstFolder";
-        this.cancelButton.UseVisualStyleBackColor = true;
-        this.cancelButton.Click += this.MoveFirstButton_Click;
+        // forwardButton
+        resources.ApplyResources(this.forwardButton, "button_MoveFirstFolder");  // button_MoveFirstFolder
+        this.forwardButton.Name = "button_MoveFirstFolder";
+        this.forwardButton.UseVisualStyleBackColor = true;
+        this.forwardButton.Click += this.ForwardButton_Click;
 
         // backButton
         resources.ApplyResources(this.backButton, "button_MovePreviousFolder");  // button_MovePreviousFolder
         this.backButton.Name = "button_MovePreviousFolder";
         this.backButton.UseVisualStyleBackColor = true;
-        this.backButton.Click += this.MovePreviousButton_Click;
+        this.backButton.Click += this.BackButton_Click;
 
-        // hintLabel
-        resources.ApplyResources(this.hintLabel, "label_info");  // label_info
-        this.hintLabel.Name = "label_info";
+        // elapsedLabel
+        resources.ApplyResources(this.elapsedLabel, "label_info");  // label_info
+        this.elapsedLabel.Name = "label_info";
 
-        // clearButton
-        resources.ApplyResources(this.clearButton, "button_MoveLastFolder");  // button_MoveLastFolder
-        this.clearButton.Name = "button_MoveLastFolder";
-        this.clearButton.UseVisualStyleBackColor = true;
-        this.clearButton.Click += this.MoveLastButton_Click;
+        // replaceButton
+        resources.ApplyResources(this.replaceButton, "button_MoveLastFolder");  // button_MoveLastFolder
+        this.replaceButton.Name = "button_MoveLastFolder";
+        this.replaceButton.UseVisualStyleBackColor = true;
+        this.replaceButton.Click += this.ReplaceButton_Click;
 
-        // stopButton
-        resources.ApplyResources(this.stopButton, "button_PasteLinkMapInfo");  // button_PasteLinkMapInfo
-        this.stopButton.Name = "button_PasteLinkMapInfo";
-        this.stopButton.UseVisualStyleBackColor = true;
-        this.stopButton.Click += (sender, e) =>
+        // pasteButton
+        resources.ApplyResources(this.pasteButton, "button_PasteLinkMapInfo");  // button_PasteLinkMapInfo
+        this.pasteButton.Name = "button_PasteLinkMapInfo";
+        this.pasteButton.UseVisualStyleBackColor = true;
+        this.pasteButton.Click += (sender, e) =>
         {
             try
             {
@@ -561,11 +561,11 @@ public sealed partial class MainForm : BaseForm
             return;
         };
 
-        // primaryButton
-        resources.ApplyResources(this.primaryButton, "button_OpenClipboardFolder");  // button_OpenClipboardFolder
-        this.primaryButton.Name = "button_OpenClipboardFolder";
-        this.primaryButton.UseVisualStyleBackColor = true;
-        this.primaryButton.Click += this.OpenClipboardFolderButton_Click;
+        // showButton
+        resources.ApplyResources(this.showButton, "button_OpenClipboardFolder");  // button_OpenClipboardFolder
+        this.showButton.Name = "button_OpenClipboardFolder";
+        this.showButton.UseVisualStyleBackColor = true;
+        this.showButton.Click += this.ShowButton_Click;
 
         // loadProgress
         resources.ApplyResources(this.loadProgress, "progressBar1");  // progressBar1
@@ -576,21 +576,21 @@ public sealed partial class MainForm : BaseForm
         this.statusLabel.AutoEllipsis = true;
         this.statusLabel.Name = "label_Path";
 
-        // settingsTab
-        this.settingsTab.Controls.Add(this.searchBox);
-        resources.ApplyResources(this.settingsTab, "tabPage_Log");  // tabPage_Log
-        this.settingsTab.Name = "tabPage_Log";
-        this.settingsTab.UseVisualStyleBackColor = true;
-        // searchBox
-        resources.ApplyResources(this.searchBox, "textBox_Log");  // textBox_Log
-        this.searchBox.Name = "textBox_Log";
+        // logTab
+        this.logTab.Controls.Add(this.logBox);
+        resources.ApplyResources(this.logTab, "tabPage_Log");  // tabPage_Log
+        this.logTab.Name = "tabPage_Log";
+        this.logTab.UseVisualStyleBackColor = true;
+        // logBox
+        resources.ApplyResources(this.logBox, "textBox_Log");  // textBox_Log
+        this.logBox.Name = "textBox_Log";
 
         // mainMenu
         resources.ApplyResources(this.mainMenu, "menuStrip1");  // menuStrip1
         this.mainMenu.Items.AddRange(new ToolStripItem[] {
             this.siteComboBox,
-            this.viewMenu,
-            this.editMenu,
+            this.toolMenu,
+            this.otherMenu,
             this.fileMenu});
         this.mainMenu.Name = "menuStrip1";
         this.mainMenu.ShowItemToolTips = true;
@@ -601,98 +601,98 @@ public sealed partial class MainForm : BaseForm
         this.siteComboBox.Name = "toolStripComboBox_SiteSelect";
         this.siteComboBox.SelectedIndexChanged += this.SiteComboBox_SelectedIndexChanged;
 
-        // viewMenu
-        this.viewMenu.Alignment = ToolStripItemAlignment.Right;
-        this.viewMenu.DropDownItems.AddRange(new ToolStripItem[] {
-            this.copyMenuItem,
-            this.pasteMenuItem,
-            this.deleteMenuItem,
-            this.renameMenuItem});
-        this.viewMenu.Name = "menu_Tool";
-        resources.ApplyResources(this.viewMenu, "menu_Tool");  // menu_Tool
-        // copyMenuItem
-        this.copyMenuItem.Image = ResourceStrings.LoadImage156();
-        this.copyMenuItem.Name = "toolStripMenuItem_ToolFolder";
-        resources.ApplyResources(this.copyMenuItem, "toolStripMenuItem_ToolFolder");  // toolStripMenuItem_ToolFolder
-        this.copyMenuItem.Click += new System.EventHandler(
+        // toolMenu
+        this.toolMenu.Alignment = ToolStripItemAlignment.Right;
+        this.toolMenu.DropDownItems.AddRange(new ToolStripItem[] {
+            this.helpMenuItem,
+            this.moreHelpMenuItem,
+            this.logInfoMenuItem,
+            this.configFileMenuItem});
+        this.toolMenu.Name = "menu_Tool";
+        resources.ApplyResources(this.toolMenu, "menu_Tool");  // menu_Tool
+        // helpMenuItem
+        this.helpMenuItem.Image = ResourceStrings.LoadImage156();
+        this.helpMenuItem.Name = "toolStripMenuItem_ToolFolder";
+        resources.ApplyResources(this.helpMenuItem, "toolStripMenuItem_ToolFolder");  // toolStripMenuItem_ToolFolder
+        this.helpMenuItem.Click += new System.EventHandler(
             (sender, e) =>
             {
                 System.Diagnostics.Process.Start(BuildPageUrl("%cd%"));
                 return;
             });
-        // pasteMenuItem
-        this.pasteMenuItem.Image = ResourceStrings.LoadImage038();
-        this.pasteMenuItem.Name = "toolStripMenuItem_Diff";
-        resources.ApplyResources(this.pasteMenuItem, "toolStripMenuItem_Diff");  // toolStripMenuItem_Diff
-        this.pasteMenuItem.Click += new System.EventHandler(
+        // moreHelpMenuItem
+        this.moreHelpMenuItem.Image = ResourceStrings.LoadImage038();
+        this.moreHelpMenuItem.Name = "toolStripMenuItem_Diff";
+        resources.ApplyResources(this.moreHelpMenuItem, "toolStripMenuItem_Diff");  // toolStripMenuItem_Diff
+        this.moreHelpMenuItem.Click += new System.EventHandler(
             (sender, e) =>
             {
                 System.Diagnostics.Process.Start(BuildPageUrl(@"%cd%\Diff\WinMergeU.exe"));
                 return;
             });
-        // deleteMenuItem
-        this.deleteMenuItem.Image = ResourceStrings.LoadImage130();
-        this.deleteMenuItem.Name = "toolStripMenuItem_LogInfo";
-        resources.ApplyResources(this.deleteMenuItem, "toolStripMenuItem_LogInfo");  // toolStripMenuItem_LogInfo
-        this.deleteMenuItem.Click += this.LogInfoMenuItem_Click;
-        // renameMenuItem
-        this.renameMenuItem.Image = ResourceStrings.LoadImage079();
-        this.renameMenuItem.Name = "toolStripMenuItem_ConfigFile";
-        resources.ApplyResources(this.renameMenuItem, "toolStripMenuItem_ConfigFile");  // toolStripMenuItem_ConfigFile
-        this.renameMenuItem.Click += this.ConfigFileMenuItem_Click;
+        // logInfoMenuItem
+        this.logInfoMenuItem.Image = ResourceStrings.LoadImage130();
+        this.logInfoMenuItem.Name = "toolStripMenuItem_LogInfo";
+        resources.ApplyResources(this.logInfoMenuItem, "toolStripMenuItem_LogInfo");  // toolStripMenuItem_LogInfo
+        this.logInfoMenuItem.Click += this.LogInfoMenuItem_Click;
+        // configFileMenuItem
+        this.configFileMenuItem.Image = ResourceStrings.LoadImage079();
+        this.configFileMenuItem.Name = "toolStripMenuItem_ConfigFile";
+        resources.ApplyResources(this.configFileMenuItem, "toolStripMenuItem_ConfigFile");  // toolStripMenuItem_ConfigFile
+        this.configFileMenuItem.Click += this.ConfigFileMenuItem_Click;
 
-        // editMenu
-        this.editMenu.Alignment = ToolStripItemAlignment.Right;
-        this.editMenu.DropDownItems.AddRange(new ToolStripItem[] {
-            this.helpMenu,
-            this.toolsMenu,
-            this.filterMenuItem});
-        this.editMenu.Name = "toolStripMenuItem_OtherFunction";
-        resources.ApplyResources(this.editMenu, "toolStripMenuItem_OtherFunction");  // toolStripMenuItem_OtherFunction
-        // helpMenu
-        this.helpMenu.Image = ResourceStrings.LoadImage074();
-        this.helpMenu.Name = "toolStripMenuItem_CopyFileLineInfo";
-        resources.ApplyResources(this.helpMenu, "toolStripMenuItem_CopyFileLineInfo");  // toolStripMenuItem_CopyFileLineInfo
-        this.helpMenu.Click += this.CopyFileLineInfoMenuItem_Click;
-        // toolsMenu
-        this.toolsMenu.Image = ResourceStrings.LoadImage031();
-        this.toolsMenu.Name = "toolStripMenuItem_CopyFileInfo";
-        resources.ApplyResources(this.toolsMenu, "toolStripMenuItem_CopyFileInfo");  // toolStripMenuItem_CopyFileInfo
-        this.toolsMenu.Click += this.CopyFileInfoMenuItem_Click;
-        // filterMenuItem
-        this.filterMenuItem.CheckOnClick = true;
-        this.filterMenuItem.Name = "toolStripMenuItem_MonitorClipboard";
-        resources.ApplyResources(this.filterMenuItem, "toolStripMenuItem_MonitorClipboard");  // toolStripMenuItem_MonitorClipboard
-        this.filterMenuItem.Click += (sender, e) =>
+        // otherMenu
+        this.otherMenu.Alignment = ToolStripItemAlignment.Right;
+        this.otherMenu.DropDownItems.AddRange(new ToolStripItem[] {
+            this.copyUrlMenuItem,
+            this.copyTitleAndUrlMenuItem,
+            this.monitorClipboardMenuItem});
+        this.otherMenu.Name = "toolStripMenuItem_OtherFunction";
+        resources.ApplyResources(this.otherMenu, "toolStripMenuItem_OtherFunction");  // toolStripMenuItem_OtherFunction
+        // copyUrlMenuItem
+        this.copyUrlMenuItem.Image = ResourceStrings.LoadImage074();
+        this.copyUrlMenuItem.Name = "toolStripMenuItem_CopyFileLineInfo";
+        resources.ApplyResources(this.copyUrlMenuItem, "toolStripMenuItem_CopyFileLineInfo");  // toolStripMenuItem_CopyFileLineInfo
+        this.copyUrlMenuItem.Click += this.CopyUrlMenuItem_Click;
+        // copyTitleAndUrlMenuItem
+        this.copyTitleAndUrlMenuItem.Image = ResourceStrings.LoadImage031();
+        this.copyTitleAndUrlMenuItem.Name = "toolStripMenuItem_CopyFileInfo";
+        resources.ApplyResources(this.copyTitleAndUrlMenuItem, "toolStripMenuItem_CopyFileInfo");  // toolStripMenuItem_CopyFileInfo
+        this.copyTitleAndUrlMenuItem.Click += this.CopyTitleAndUrlMenuItem_Click;
+        // monitorClipboardMenuItem
+        this.monitorClipboardMenuItem.CheckOnClick = true;
+        this.monitorClipboardMenuItem.Name = "toolStripMenuItem_MonitorClipboard";
+        resources.ApplyResources(this.monitorClipboardMenuItem, "toolStripMenuItem_MonitorClipboard");  // toolStripMenuItem_MonitorClipboard
+        this.monitorClipboardMenuItem.Click += (sender, e) =>
         {
-            Config.monitorClipboard = this.filterMenuItem.Checked;
+            Config.monitorClipboard = this.monitorClipboardMenuItem.Checked;
             return;
         };
 
         // fileMenu
         this.fileMenu.Alignment = ToolStripItemAlignment.Right;
         this.fileMenu.DropDownItems.AddRange(new ToolStripItem[] {
-            this.duplicateMenuItem,
+            this.exportImageMenuItem,
             this.menuSeparator,
-            this.insertMenuItem,
-            this.moveUpMenuItem,
-            this.moveDownMenuItem,
+            this.copyAllMenuItem,
+            this.newWorkbookMenuItem,
+            this.addSheetMenuItem,
             this.adminMenuItem});
         this.fileMenu.Name = "menu_Info";
         resources.ApplyResources(this.fileMenu, "menu_Info");  // menu_Info
 
-        // duplicateMenuItem
-        this.duplicateMenuItem.DropDownItems.AddRange(new ToolStripItem[] {
-            this.exportMenuItem,
-            this.importMenuItem});
-        this.duplicateMenuItem.Image = ResourceStrings.LoadImage154();
-        this.duplicateMenuItem.Name = "toolStripMenuItem_ExportLinkMapImage";
-        resources.ApplyResources(this.duplicateMenuItem, "toolStripMenuItem_ExportLinkMapImage");  // toolStripMenuItem_ExportLinkMapImage
-        // exportMenuItem
-        this.exportMenuItem.Image = ResourceStrings.LoadImage126();
-        this.exportMenuItem.Name = "toolStripMenuItem_UnchangedLinkMasuEXMetafile";
-        resources.ApplyResources(this.exportMenuItem, "toolStripMenuItem_UnchangedLinkMasuEXMetafile");  // toolStripMenuItem_UnchangedLinkMasuEXMetafile
-        this.exportMenuItem.Click += new System.EventHandler((sender, e) =>
+        // exportImageMenuItem
+        this.exportImageMenuItem.DropDownItems.AddRange(new ToolStripItem[] {
+            this.saveImageMenuItem,
+            this.copyImageMenuItem});
+        this.exportImageMenuItem.Image = ResourceStrings.LoadImage154();
+        this.exportImageMenuItem.Name = "toolStripMenuItem_ExportLinkMapImage";
+        resources.ApplyResources(this.exportImageMenuItem, "toolStripMenuItem_ExportLinkMapImage");  // toolStripMenuItem_ExportLinkMapImage
+        // saveImageMenuItem
+        this.saveImageMenuItem.Image = ResourceStrings.LoadImage126();
+        this.saveImageMenuItem.Name = "toolStripMenuItem_UnchangedLinkMasuEXMetafile";
+        resources.ApplyResources(this.saveImageMenuItem, "toolStripMenuItem_UnchangedLinkMasuEXMetafile");  // toolStripMenuItem_UnchangedLinkMasuEXMetafile
+        this.saveImageMenuItem.Click += new System.EventHandler((sender, e) =>
         {
             SaveFileDialog dialog = new SaveFileDialog();
             dialog.Title = ResourceStrings.LoadText059();
@@ -737,79 +737,79 @@ public sealed partial class MainForm : BaseForm
             dialog.Dispose();
             return;
         });
-        // importMenuItem
-        this.importMenuItem.Image = ResourceStrings.LoadImage182();
-        this.importMenuItem.Name = "toolStripMenuItem_SelectLinkMapMasuEXMetafile";
-        resources.ApplyResources(this.importMenuItem, "toolStripMenuItem_SelectLinkMapMasuEXMetafile");  // toolStripMenuItem_SelectLinkMapMasuEXMetafile
-        this.importMenuItem.Click += this.SelectLinkMapMetafileMenuItem_Click;
+        // copyImageMenuItem
+        this.copyImageMenuItem.Image = ResourceStrings.LoadImage182();
+        this.copyImageMenuItem.Name = "toolStripMenuItem_SelectLinkMapMasuEXMetafile";
+        resources.ApplyResources(this.copyImageMenuItem, "toolStripMenuItem_SelectLinkMapMasuEXMetafile");  // toolStripMenuItem_SelectLinkMapMasuEXMetafile
+        this.copyImageMenuItem.Click += this.CopyImageMenuItem_Click;
         // menuSeparator
         this.menuSeparator.Name = "toolStripSeparator1";
         resources.ApplyResources(this.menuSeparator, "toolStripSeparator1");  // toolStripSeparator1
-        // insertMenuItem
-        this.insertMenuItem.Image = ResourceStrings.LoadImage122();
-        this.insertMenuItem.Name = "toolStripMenuItem_TotalInfoListCopyAll";
-        resources.ApplyResources(this.insertMenuItem, "toolStripMenuItem_TotalInfoListCopyAll");  // toolStripMenuItem_TotalInfoListCopyAll
-        this.insertMenuItem.Click += this.CopyAllTotalInfoMenuItem_Click;
-        // moveUpMenuItem
-        this.moveUpMenuItem.Image = ResourceStrings.LoadImage128();
-        this.moveUpMenuItem.Name = "toolStripMenuItem_TotalInfoListOutputWorkbook";
-        resources.ApplyResources(this.moveUpMenuItem, "toolStripMenuItem_TotalInfoListOutputWorkbook");  // toolStripMenuItem_TotalInfoListOutputWorkbook
-        this.moveUpMenuItem.Click += this.OutputTotalInfoWorkbookMenuItem_Click;
-        // moveDownMenuItem
-        this.moveDownMenuItem.Image = ResourceStrings.LoadImage129();
-        this.moveDownMenuItem.Name = "toolStripMenuItem_UnchangedSymbolOutputWorkbook";
-        resources.ApplyResources(this.moveDownMenuItem, "toolStripMenuItem_UnchangedSymbolOutputWorkbook");  // toolStripMenuItem_UnchangedSymbolOutputWorkbook
-        this.moveDownMenuItem.Click += this.OutputUnchangedSymbolWorkbookMenuItem_Click;
+        // copyAllMenuItem
+        this.copyAllMenuItem.Image = ResourceStrings.LoadImage122();
+        this.copyAllMenuItem.Name = "toolStripMenuItem_TotalInfoListCopyAll";
+        resources.ApplyResources(this.copyAllMenuItem, "toolStripMenuItem_TotalInfoListCopyAll");  // toolStripMenuItem_TotalInfoListCopyAll
+        this.copyAllMenuItem.Click += this.CopyAllMenuItem_Click;
+        // newWorkbookMenuItem
+        this.newWorkbookMenuItem.Image = ResourceStrings.LoadImage128();
+        this.newWorkbookMenuItem.Name = "toolStripMenuItem_TotalInfoListOutputWorkbook";
+        resources.ApplyResources(this.newWorkbookMenuItem, "toolStripMenuItem_TotalInfoListOutputWorkbook");  // toolStripMenuItem_TotalInfoListOutputWorkbook
+        this.newWorkbookMenuItem.Click += this.NewWorkbookMenuItem_Click;
+        // addSheetMenuItem
+        this.addSheetMenuItem.Image = ResourceStrings.LoadImage129();
+        this.addSheetMenuItem.Name = "toolStripMenuItem_UnchangedSymbolOutputWorkbook";
+        resources.ApplyResources(this.addSheetMenuItem, "toolStripMenuItem_UnchangedSymbolOutputWorkbook");  // toolStripMenuItem_UnchangedSymbolOutputWorkbook
+        this.addSheetMenuItem.Click += this.AddSheetMenuItem_Click;
         // adminMenuItem
         this.adminMenuItem.Name = "toolStripMenuItem_AfterInfo";
         resources.ApplyResources(this.adminMenuItem, "toolStripMenuItem_AfterInfo");  // toolStripMenuItem_AfterInfo
-        this.adminMenuItem.Click += this.AfterInfoMenuItem_Click;
+        this.adminMenuItem.Click += this.AdminMenuItem_Click;
 
         // optionsGroup
         resources.ApplyResources(this.optionsGroup, "groupBox1");  // groupBox1
         this.optionsGroup.Name = "groupBox1";
         this.optionsGroup.TabStop = false;
 
-        // gridMenu
-        this.gridMenu.Items.AddRange(new ToolStripItem[] {
-            this.openMenuItem,
-            this.showMenuItem,
-            this.refreshMenuItem,
-            this.sortMenuItem,
-            this.detailDeleteItem,
-            this.detailRenameItem});
-        this.gridMenu.Name = "contextMenuStrip_LinkMap";
-        resources.ApplyResources(this.gridMenu, "contextMenuStrip_LinkMap");  // contextMenuStrip_LinkMap
-        // openMenuItem
-        this.openMenuItem.Image = ResourceStrings.LoadImage118();
-        this.openMenuItem.Name = "toolStripMenuItem_ReDraw";
-        resources.ApplyResources(this.openMenuItem, "toolStripMenuItem_ReDraw");  // toolStripMenuItem_ReDraw
-        this.openMenuItem.Click += this.RedrawMenuItem_Click;
-        // showMenuItem
-        this.showMenuItem.Image = ResourceStrings.LoadImage037();
-        this.showMenuItem.Name = "toolStripMenuItem_zoomOut";
-        resources.ApplyResources(this.showMenuItem, "toolStripMenuItem_zoomOut");  // toolStripMenuItem_zoomOut
-        this.showMenuItem.Click += this.ZoomOutMenuItem_Click;
-        // refreshMenuItem
-        this.refreshMenuItem.Image = ResourceStrings.LoadImage057();
-        this.refreshMenuItem.Name = "toolStripMenuItem_resetZoom";
-        resources.ApplyResources(this.refreshMenuItem, "toolStripMenuItem_resetZoom");  // toolStripMenuItem_resetZoom
-        this.refreshMenuItem.Click += this.ResetZoomMenuItem_Click;
-        // sortMenuItem
-        this.sortMenuItem.Image = ResourceStrings.LoadImage139();
-        this.sortMenuItem.Name = "toolStripMenuItem_zoomIn";
-        resources.ApplyResources(this.sortMenuItem, "toolStripMenuItem_zoomIn");  // toolStripMenuItem_zoomIn
-        this.sortMenuItem.Click += this.ZoomInMenuItem_Click;
-        // detailDeleteItem
-        this.detailDeleteItem.Image = ResourceStrings.LoadImage030();
-        this.detailDeleteItem.Name = "toolStripMenuItem_CopyFileLineInfo2";
-        resources.ApplyResources(this.detailDeleteItem, "toolStripMenuItem_CopyFileLineInfo2");  // toolStripMenuItem_CopyFileLineInfo2
-        this.detailDeleteItem.Click += this.CopyFileLineInfo2MenuItem_Click;
-        // detailRenameItem
-        this.detailRenameItem.Image = ResourceStrings.LoadImage028();
-        this.detailRenameItem.Name = "toolStripMenuItem_CopyRefNameOutName2";
-        resources.ApplyResources(this.detailRenameItem, "toolStripMenuItem_CopyRefNameOutName2");  // toolStripMenuItem_CopyRefNameOutName2
-        this.detailRenameItem.Click += this.CopyRefNameOutName2MenuItem_Click;
+        // mapMenu
+        this.mapMenu.Items.AddRange(new ToolStripItem[] {
+            this.redrawMenuItem,
+            this.zoomOutMenuItem,
+            this.resetZoomMenuItem,
+            this.zoomInMenuItem,
+            this.copyNodeUrlMenuItem,
+            this.copyNodeTitleMenuItem});
+        this.mapMenu.Name = "contextMenuStrip_LinkMap";
+        resources.ApplyResources(this.mapMenu, "contextMenuStrip_LinkMap");  // contextMenuStrip_LinkMap
+        // redrawMenuItem
+        this.redrawMenuItem.Image = ResourceStrings.LoadImage118();
+        this.redrawMenuItem.Name = "toolStripMenuItem_ReDraw";
+        resources.ApplyResources(this.redrawMenuItem, "toolStripMenuItem_ReDraw");  // toolStripMenuItem_ReDraw
+        this.redrawMenuItem.Click += this.RedrawMenuItem_Click;
+        // zoomOutMenuItem
+        this.zoomOutMenuItem.Image = ResourceStrings.LoadImage037();
+        this.zoomOutMenuItem.Name = "toolStripMenuItem_zoomOut";
+        resources.ApplyResources(this.zoomOutMenuItem, "toolStripMenuItem_zoomOut");  // toolStripMenuItem_zoomOut
+        this.zoomOutMenuItem.Click += this.ZoomOutMenuItem_Click;
+        // resetZoomMenuItem
+        this.resetZoomMenuItem.Image = ResourceStrings.LoadImage057();
+        this.resetZoomMenuItem.Name = "toolStripMenuItem_resetZoom";
+        resources.ApplyResources(this.resetZoomMenuItem, "toolStripMenuItem_resetZoom");  // toolStripMenuItem_resetZoom
+        this.resetZoomMenuItem.Click += this.ResetZoomMenuItem_Click;
+        // zoomInMenuItem
+        this.zoomInMenuItem.Image = ResourceStrings.LoadImage139();
+        this.zoomInMenuItem.Name = "toolStripMenuItem_zoomIn";
+        resources.ApplyResources(this.zoomInMenuItem, "toolStripMenuItem_zoomIn");  // toolStripMenuItem_zoomIn
+        this.zoomInMenuItem.Click += this.ZoomInMenuItem_Click;
+        // copyNodeUrlMenuItem
+        this.copyNodeUrlMenuItem.Image = ResourceStrings.LoadImage030();
+        this.copyNodeUrlMenuItem.Name = "toolStripMenuItem_CopyFileLineInfo2";
+        resources.ApplyResources(this.copyNodeUrlMenuItem, "toolStripMenuItem_CopyFileLineInfo2");  // toolStripMenuItem_CopyFileLineInfo2
+        this.copyNodeUrlMenuItem.Click += this.CopyNodeUrlMenuItem_Click;
+        // copyNodeTitleMenuItem
+        this.copyNodeTitleMenuItem.Image = ResourceStrings.LoadImage028();
+        this.copyNodeTitleMenuItem.Name = "toolStripMenuItem_CopyRefNameOutName2";
+        resources.ApplyResources(this.copyNodeTitleMenuItem, "toolStripMenuItem_CopyRefNameOutName2");  // toolStripMenuItem_CopyRefNameOutName2
+        this.copyNodeTitleMenuItem.Click += this.CopyNodeTitleMenuItem_Click;
 
         // hideTimer
         this.hideTimer.Tick += this.HideTip;
@@ -861,14 +861,14 @@ public sealed partial class MainForm : BaseForm
         ((ISupportInitialize)(this.rootSplit)).EndInit();
         this.rootSplit.ResumeLayout(false);
         this.mainTabs.ResumeLayout(false);
-        this.progressTab.ResumeLayout(false);
+        this.mapTab.ResumeLayout(false);
         this.optionsPanel.ResumeLayout(false);
         this.optionsPanel.PerformLayout();
-        this.settingsTab.ResumeLayout(false);
-        this.settingsTab.PerformLayout();
+        this.logTab.ResumeLayout(false);
+        this.logTab.PerformLayout();
         this.mainMenu.ResumeLayout(false);
         this.mainMenu.PerformLayout();
-        this.gridMenu.ResumeLayout(false);
+        this.mapMenu.ResumeLayout(false);
         this.ResumeLayout(false);
         this.PerformLayout();
     }

@@ -179,7 +179,7 @@ public sealed partial class MainForm
         itemGrid.Invalidate();
     }
 
-    private void CopyRefNameOutNameMenuItem_Click(object sender, EventArgs e)
+    private void CopyLinkTitlesMenuItem_Click(object sender, EventArgs e)
     {
         if (itemGrid.SelectedRows.Count != 0)
         {
@@ -188,18 +188,18 @@ public sealed partial class MainForm
         }
     }
 
-    private void CopyFileLineInfoMenuItem_Click(object sender, EventArgs e)
+    private void CopyUrlMenuItem_Click(object sender, EventArgs e)
     {
         CopyText(GetHeaderText());
     }
 
-    private void CopyFileInfoMenuItem_Click(object sender, EventArgs e)
+    private void CopyTitleAndUrlMenuItem_Click(object sender, EventArgs e)
     {
         string url = GetHeaderText();
         CopyText(GetPageTitle(url) + Environment.NewLine + url);
     }
 
-    private void CopyAllTotalInfoMenuItem_Click(object sender, EventArgs e)
+    private void CopyAllMenuItem_Click(object sender, EventArgs e)
     {
         StringBuilder text = new StringBuilder();
         foreach (LinkRow row in Items.Data.GetEntries())
@@ -233,7 +233,7 @@ public sealed partial class MainForm
         }
     }
 
-    private void SelectLinkMapMetafileMenuItem_Click(object sender, EventArgs e)
+    private void CopyImageMenuItem_Click(object sender, EventArgs e)
     {
         try
         {
@@ -277,7 +277,7 @@ public sealed partial class MainForm
         }
     }
 
-    private void OutputTotalInfoWorkbookMenuItem_Click(object sender, EventArgs e)
+    private void NewWorkbookMenuItem_Click(object sender, EventArgs e)
     {
         string template = ChooseWorkbook();
         if (template == null)
@@ -297,7 +297,7 @@ public sealed partial class MainForm
         }
     }
 
-    private void OutputUnchangedSymbolWorkbookMenuItem_Click(object sender, EventArgs e)
+    private void AddSheetMenuItem_Click(object sender, EventArgs e)
     {
         string template = ChooseWorkbook();
         if (template == null)
@@ -313,7 +313,7 @@ public sealed partial class MainForm
         }
     }
 
-    private void AfterInfoMenuItem_Click(object sender, EventArgs e)
+    private void AdminMenuItem_Click(object sender, EventArgs e)
     {
         StartFlowAnimation();
     }

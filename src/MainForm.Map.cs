@@ -41,8 +41,8 @@ public sealed partial class MainForm
 
         bool hasData = LinkInfo.linkInfoList.Count != 0;
         EnableMapControls(hasData);
-        primaryButton.Enabled = hasData;
-        cancelButton2.Enabled = hasData;
+        showButton.Enabled = hasData;
+        rebuildButton.Enabled = hasData;
 
         RefreshTitle();
         UpdateButtons();
@@ -154,7 +154,7 @@ public sealed partial class MainForm
         {
             title += " [" + page.option + "]";
         }
-        filterBox.Text = title;
+        titleBox.Text = title;
         SetSearchText(page.url, false);
 
         isUpdating = false;
@@ -294,9 +294,9 @@ public sealed partial class MainForm
     /// <summary>
     /// Shows the map of the URL typed in the box; an unknown URL only beeps.
     /// </summary>
-    private void OpenClipboardFolderButton_Click(object sender, EventArgs e)
+    private void ShowButton_Click(object sender, EventArgs e)
     {
-        string url = searchBox2.Text.Trim();
+        string url = urlBox.Text.Trim();
 
         SetSearchInvalid(false);
 
@@ -309,17 +309,17 @@ public sealed partial class MainForm
         ShowSite(url);
     }
 
-    private void FileNameFilter_TextChanged(object sender, EventArgs e)
+    private void UrlBox_TextChanged(object sender, EventArgs e)
     {
         UpdateNavButtons();
     }
 
-    private void FileNameFilter_KeyDown(object sender, KeyEventArgs e)
+    private void UrlBox_KeyDown(object sender, KeyEventArgs e)
     {
         if (e.KeyCode == Keys.Enter)
         {
             e.SuppressKeyPress = true;
-            OpenClipboardFolderButton_Click(sender, e);
+            ShowButton_Click(sender, e);
         }
         else if (e.KeyCode == Keys.Escape)
         {
@@ -330,9 +330,9 @@ public sealed partial class MainForm
     /// <summary>
     /// Swaps the leading replacement strings of the URL, then shows it.
     /// </summary>
-    private void MoveLastButton_Click(object sender, EventArgs e)
+    private void ReplaceButton_Click(object sender, EventArgs e)
     {
-        string text = searchBox2.Text;
+        string text = urlBox.Text;
 
         if (text.StartsWith(layoutCache.ReplaceFrom))
         {
@@ -343,8 +343,8 @@ public sealed partial class MainForm
             text = layoutCache.ReplaceFrom + text.Substring(layoutCache.ReplaceTo.Length);
         }
 
-        searchBox2.Text = text;
-        OpenClipboardFolderButton_Click(sender, e);
+        urlBox.Text = text;
+        ShowButton_Click(sender, e);
     }
 
     /// <summary>
@@ -377,12 +377,12 @@ public sealed partial class MainForm
         UpdateNavButtons();
     }
 
-    private void MoveFirstButton_Click(object sender, EventArgs e)
+    private void ForwardButton_Click(object sender, EventArgs e)
     {
         dfv();
     }
 
-    private void MovePreviousButton_Click(object sender, EventArgs e)
+    private void BackButton_Click(object sender, EventArgs e)
     {
         dfu();
     }
@@ -470,13 +470,13 @@ public sealed partial class MainForm
     public void die()
     {
         bool selected = flowHost.GetDiagram().SelectedItems.Count > 0;
-        detailDeleteItem.Enabled = selected;
-        detailRenameItem.Enabled = selected;
+        copyNodeUrlMenuItem.Enabled = selected;
+        copyNodeTitleMenuItem.Enabled = selected;
     }
 
     public void dih(Node node)
     {
-        gridMenu.Show(Cursor.Position);
+        mapMenu.Show(Cursor.Position);
     }
 
     /// <summary>
@@ -505,12 +505,12 @@ public sealed partial class MainForm
         }
     }
 
-    private void CopyFileLineInfo2MenuItem_Click(object sender, EventArgs e)
+    private void CopyNodeUrlMenuItem_Click(object sender, EventArgs e)
     {
         CopySelectedNode(true);
     }
 
-    private void CopyRefNameOutName2MenuItem_Click(object sender, EventArgs e)
+    private void CopyNodeTitleMenuItem_Click(object sender, EventArgs e)
     {
         CopySelectedNode(false);
     }
@@ -546,10 +546,10 @@ public sealed partial class MainForm
 
         if (m.Msg == WM_CLIPBOARDUPDATE && Config.monitorClipboard && isInitialized && Document == null && Clipboard.ContainsText())
         {
-            stopButton.PerformClick();
-            if (ContainsUrl(searchBox2.Text))
+            pasteButton.PerformClick();
+            if (ContainsUrl(urlBox.Text))
             {
-                OpenClipboardFolderButton_Click(this, EventArgs.Empty);
+                ShowButton_Click(this, EventArgs.Empty);
             }
         }
     }

@@ -65,7 +65,7 @@ public sealed partial class MainForm
 
         // InitializeView took these from the defaults.
         ApplyColors();
-        filterMenuItem.Checked = Config.monitorClipboard;
+        monitorClipboardMenuItem.Checked = Config.monitorClipboard;
 
         ApplyTabs();
 
@@ -273,12 +273,12 @@ public sealed partial class MainForm
 
     private void InitializeOptions()
     {
-        applyButton.Visible = false;
+        cancelUpdateButton.Visible = false;
         loadProgress.Visible = false;
         statusLabel.Text = string.Empty;
-        hintLabel.Text = string.Empty;
-        primaryButton.Enabled = false;
-        cancelButton2.Enabled = false;
+        elapsedLabel.Text = string.Empty;
+        showButton.Enabled = false;
+        rebuildButton.Enabled = false;
 
         EnableMapControls(false);
 
@@ -325,8 +325,8 @@ public sealed partial class MainForm
         // FinishCrawl calls this before it clears Document; the update has finished by then.
         bool enabled = siteComboBox.SelectedIndex >= 0 && (Document == null || layoutCache.Finished);
 
-        closeButton.Enabled = enabled;
-        addButton.Enabled = enabled;
+        updateButton.Enabled = enabled;
+        settingsButton.Enabled = enabled;
 
         UpdateNavButtons();
     }
@@ -337,17 +337,17 @@ public sealed partial class MainForm
     private void EnableMapControls(bool enabled)
     {
         flowHost.Enabled = enabled;
-        searchBox2.Enabled = enabled;
-        stopButton.Enabled = enabled;
-        resetButton.Enabled = enabled;
+        urlBox.Enabled = enabled;
+        pasteButton.Enabled = enabled;
+        printButton.Enabled = enabled;
         itemGrid.Enabled = enabled;
         detailGrid.Enabled = enabled;
-        duplicateMenuItem.Enabled = enabled;
-        insertMenuItem.Enabled = enabled;
-        moveUpMenuItem.Enabled = enabled;
-        moveDownMenuItem.Enabled = enabled;
-        helpMenu.Enabled = enabled;
-        toolsMenu.Enabled = enabled;
+        exportImageMenuItem.Enabled = enabled;
+        copyAllMenuItem.Enabled = enabled;
+        newWorkbookMenuItem.Enabled = enabled;
+        addSheetMenuItem.Enabled = enabled;
+        copyUrlMenuItem.Enabled = enabled;
+        copyTitleAndUrlMenuItem.Enabled = enabled;
 
         if (enabled == false)
         {

@@ -51,10 +51,10 @@ public sealed partial class MainForm
 
         siteComboBox.Enabled = false;
         fileMenu.Enabled = false;
-        editMenu.Enabled = false;
+        otherMenu.Enabled = false;
         navigationPanel.Enabled = false;
-        applyButton.Enabled = true;
-        applyButton.Visible = true;
+        cancelUpdateButton.Enabled = true;
+        cancelUpdateButton.Visible = true;
         loadProgress.Style = ProgressBarStyle.Marquee;
         loadProgress.Visible = true;
 
@@ -67,7 +67,7 @@ public sealed partial class MainForm
     /// <summary>
     /// 全体を作り直す
     /// </summary>
-    private void DeleteCurrentAndAfterButton_Click(object sender, EventArgs e)
+    private void RebuildButton_Click(object sender, EventArgs e)
     {
         Config.siteInfoList[PageSize].updateFlag |= UpdateFlags.Reload;
         BeginDelete();
@@ -77,13 +77,13 @@ public sealed partial class MainForm
     /// <summary>
     /// 更新を中止する
     /// </summary>
-    private void NextFolderButton_Click(object sender, EventArgs e)
+    private void CancelUpdateButton_Click(object sender, EventArgs e)
     {
         if (Document != null)
         {
             Document.RequestCancel();
         }
-        applyButton.Enabled = false;
+        cancelUpdateButton.Enabled = false;
     }
 
     /// <summary>
@@ -236,7 +236,7 @@ public sealed partial class MainForm
     /// </summary>
     private void RefreshElapsedTime()
     {
-        hintLabel.Text = TimeSpan.FromMilliseconds(crawlTimer.ElapsedMilliseconds()).ToString(@"mm\:ss");
+        elapsedLabel.Text = TimeSpan.FromMilliseconds(crawlTimer.ElapsedMilliseconds()).ToString(@"mm\:ss");
         FlushLog();
     }
 
@@ -244,13 +244,13 @@ public sealed partial class MainForm
     {
         while (eventQueue.Count != 0)
         {
-            searchBox.AppendText((string)eventQueue.Dequeue() + Environment.NewLine);
+            logBox.AppendText((string)eventQueue.Dequeue() + Environment.NewLine);
         }
     }
 
     private void MainTabs_SelectedIndexChanged(object sender, EventArgs e)
     {
-        if (mainTabs.SelectedTab == settingsTab)
+        if (mainTabs.SelectedTab == logTab)
         {
             FlushLog();
         }
@@ -264,8 +264,8 @@ public sealed partial class MainForm
         FlushLog();
 
         CopyTextDialog dialog = new CopyTextDialog();
-        dialog.Title = deleteMenuItem.Text;
-        dialog.Content = searchBox.Text;
+        dialog.Title = logInfoMenuItem.Text;
+        dialog.Content = logBox.Text;
         dialog.ShowDialog(this);
         dialog.Dispose();
     }

@@ -1473,11 +1473,11 @@ public sealed partial class MainForm
         {
             if (isInhibit)
             {
-                searchBox2.BackColor = Color.Pink;
+                urlBox.BackColor = Color.Pink;
             }
             else
             {
-                searchBox2.BackColor = Color.White;
+                urlBox.BackColor = Color.White;
             }
             isLoaded = isInhibit;
         }
@@ -1491,7 +1491,7 @@ public sealed partial class MainForm
         // While input is blocked the box is updated only when urlIn is true.
         if (isLoaded == false || urlIn == true)
         {
-            searchBox2.Text = url;
+            urlBox.Text = url;
         }
     }
 
@@ -1502,7 +1502,7 @@ public sealed partial class MainForm
     {
         if (isLoaded == false)
         {
-            searchBox2.Clear();
+            urlBox.Clear();
         }
     }
 
@@ -1526,7 +1526,7 @@ public sealed partial class MainForm
         InitializeOptions();
 
         // メニュー > ツール > クリップボードの監視
-        filterMenuItem.Checked = Config.monitorClipboard;
+        monitorClipboardMenuItem.Checked = Config.monitorClipboard;
 
         // タスクトレイに隠すアプリケーションアイコン
         trayIcon.Icon = ResourceStrings.LoadIcon075();
@@ -1577,16 +1577,16 @@ public sealed partial class MainForm
         {
             // The clear button is enabled only when replacement is on and the URL begins with
             // either of the replacement strings.
-            if (searchBox2.Text.StartsWith(layoutCache.ReplaceFrom) ||
-                searchBox2.Text.StartsWith(layoutCache.ReplaceTo))
+            if (urlBox.Text.StartsWith(layoutCache.ReplaceFrom) ||
+                urlBox.Text.StartsWith(layoutCache.ReplaceTo))
             {
                 punyuu = true;
             }
         }
 
         backButton.Enabled = goBack;
-        cancelButton.Enabled = goNext;
-        clearButton.Enabled = punyuu;
+        forwardButton.Enabled = goNext;
+        replaceButton.Enabled = punyuu;
     }
 
     /// <summary>

@@ -178,19 +178,19 @@ public class ListsTests
             AppDriver.Call(form, "ItemGrid_CellMouseDown", grid, new DataGridViewCellMouseEventArgs(0, 5, 0, 0, new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0)));
             Assert.Equal(5, grid.SelectedRows[0].Index);
 
-            Click(form, "detailPasteItem");
+            Click(form, "copyLinkTitlesMenuItem");
             Assert.Equal("Page A\tSample site", Clipboard.GetText());
 
-            Click(form, "detailCopyItem");
+            Click(form, "copyLinkUrlMenuItem");
             Assert.Equal(PageA, Clipboard.GetText());
 
-            Click(form, "helpMenu");
+            Click(form, "copyUrlMenuItem");
             Assert.Equal(Root, Clipboard.GetText());
 
-            Click(form, "toolsMenu");
+            Click(form, "copyTitleAndUrlMenuItem");
             Assert.Equal("Sample site" + Environment.NewLine + Root, Clipboard.GetText());
 
-            Click(form, "insertMenuItem");
+            Click(form, "copyAllMenuItem");
             string[] lines = Clipboard.GetText().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
             Assert.Equal(LinksOf(form, Root).Count, lines.Length);
             Assert.Equal("Sample site\tPage B\t" + PageB + "\tNoFollow", lines[2]);
@@ -222,7 +222,7 @@ public class ListsTests
                 return true;
             });
 
-            AppDriver.Get<Button>(form, "resetButton").PerformClick();
+            AppDriver.Get<Button>(form, "printButton").PerformClick();
 
             Assert.NotNull(preview);
         }
@@ -250,15 +250,15 @@ public class ListsTests
         {
             AppDriver.OnDialog(dialog => AnswerFileDialog(dialog, path));
 
-            Assert.Throws<ArgumentException>(() => Click(form, "exportMenuItem"));
+            Assert.Throws<ArgumentException>(() => Click(form, "saveImageMenuItem"));
             Assert.False(File.Exists(path));
 
             AppDriver.OnDialog(dialog => AnswerFileDialog(dialog, emf));
-            Click(form, "exportMenuItem");
+            Click(form, "saveImageMenuItem");
             Assert.False(File.ReadAllBytes(emf).Take(4).SequenceEqual(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }));
 
             Clipboard.Clear();
-            Click(form, "importMenuItem");
+            Click(form, "copyImageMenuItem");
             Assert.True(Clipboard.ContainsImage());
         }
         finally
@@ -291,7 +291,7 @@ public class ListsTests
                 return false;
             });
 
-            Click(form, "moveUpMenuItem");
+            Click(form, "newWorkbookMenuItem");
             AppDriver.PumpFor(300);
 
             Assert.Contains(AppDriver.Dialogs, text => text.StartsWith(ResourceStrings.LoadText102()));
@@ -347,9 +347,9 @@ public class ListsTests
                 return AnswerFileDialog(dialog, answers.Dequeue());
             });
 
-            Click(form, "moveUpMenuItem");
+            Click(form, "newWorkbookMenuItem");
             AppDriver.Pump(() => errors.Count == 1);
-            Click(form, "moveDownMenuItem");
+            Click(form, "addSheetMenuItem");
             AppDriver.Pump(() => errors.Count == 2);
 
             Assert.All(errors, text => Assert.StartsWith(ResourceStrings.LoadText049(), text));
@@ -377,7 +377,7 @@ public class ListsTests
             Assert.NotEmpty(AppDriver.Get<FlowDesignerPanel>(form, "flowHost").GetDiagram().Items);
 
             // The item is shown only in the admin build (EnableCompression), so its handler is called.
-            AppDriver.Call(form, "AfterInfoMenuItem_Click", null, EventArgs.Empty);
+            AppDriver.Call(form, "AdminMenuItem_Click", null, EventArgs.Empty);
             Assert.NotNull(AppDriver.Get<BackgroundJob>(form, "flowTask"));
 
             AppDriver.Pump(() => AppDriver.Get<BackgroundJob>(form, "flowTask") == null);

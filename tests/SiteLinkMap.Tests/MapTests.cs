@@ -157,22 +157,22 @@ public class MapTests
         {
             AppDriver.Call(f, "ShowSite", Category);
             AppDriver.Call(f, "ShowSite", PageD);
-            Assert.False(Button(f, "cancelButton").Enabled);
+            Assert.False(Button(f, "forwardButton").Enabled);
 
-            AppDriver.Call(f, "MovePreviousButton_Click", null, EventArgs.Empty);
-            AppDriver.Call(f, "MovePreviousButton_Click", null, EventArgs.Empty);
+            AppDriver.Call(f, "BackButton_Click", null, EventArgs.Empty);
+            AppDriver.Call(f, "BackButton_Click", null, EventArgs.Empty);
             Assert.Equal(Root, CenterUrl(f));
             Assert.False(Button(f, "backButton").Enabled);
-            Assert.True(Button(f, "cancelButton").Enabled);
+            Assert.True(Button(f, "forwardButton").Enabled);
 
-            AppDriver.Call(f, "MoveFirstButton_Click", null, EventArgs.Empty);
+            AppDriver.Call(f, "ForwardButton_Click", null, EventArgs.Empty);
             Assert.Equal(Category, CenterUrl(f));
             Assert.True(Button(f, "backButton").Enabled);
 
             // A new page drops the pages ahead of the current one.
             AppDriver.Call(f, "ShowSite", PageA);
             Assert.Equal(new[] { Root, Category, PageA }, AppDriver.Get<List<string>>(f, "history"));
-            Assert.False(Button(f, "cancelButton").Enabled);
+            Assert.False(Button(f, "forwardButton").Enabled);
         });
     }
 
@@ -212,7 +212,7 @@ public class MapTests
             Assert.Equal(highlight, NodeOf(f, PageB).DrawColor);
             Assert.Equal(highlight, NodeOf(f, Root).DrawColor);
             Assert.NotEqual(highlight, NodeOf(f, PageC).DrawColor);
-            Assert.Equal(PageB, AppDriver.Get<TextBox>(f, "searchBox2").Text);
+            Assert.Equal(PageB, AppDriver.Get<TextBox>(f, "urlBox").Text);
             // The page's title is shown just above the cursor (Mono's tooltip window).
             Control tip = AppDriver.Get<Control>(AppDriver.Get<ToolTip>(f, "balloonToolTip"), "tooltip_window");
             Assert.Equal(new Point(500, 380), tip.Location);
@@ -224,14 +224,14 @@ public class MapTests
     {
         Run(f =>
         {
-            TextBox box = AppDriver.Get<TextBox>(f, "searchBox2");
+            TextBox box = AppDriver.Get<TextBox>(f, "urlBox");
 
             box.Text = PageB;
-            AppDriver.Call(f, "FileNameFilter_KeyDown", box, new KeyEventArgs(Keys.Enter));
+            AppDriver.Call(f, "UrlBox_KeyDown", box, new KeyEventArgs(Keys.Enter));
             Assert.Equal(PageB, CenterUrl(f));
 
             box.Text = Root + "missing/";
-            AppDriver.Call(f, "FileNameFilter_KeyDown", box, new KeyEventArgs(Keys.Enter));
+            AppDriver.Call(f, "UrlBox_KeyDown", box, new KeyEventArgs(Keys.Enter));
             Assert.Equal(PageB, CenterUrl(f));
             Assert.Equal(2, AppDriver.Get<List<string>>(f, "history").Count);
         });

@@ -137,11 +137,11 @@ public class UpdateTests
     private static void AssertWindowUsable(MainForm f)
     {
         Assert.True(f.Enabled);
-        string[] off = new[] { "siteComboBox", "fileMenu", "editMenu" }.Where(n => !Control<ToolStripItem>(f, n).Enabled)
-            .Concat(new[] { "optionsPanel", "navigationPanel", "closeButton", "addButton" }.Where(n => !Control<Control>(f, n).Enabled))
+        string[] off = new[] { "siteComboBox", "fileMenu", "otherMenu" }.Where(n => !Control<ToolStripItem>(f, n).Enabled)
+            .Concat(new[] { "optionsPanel", "navigationPanel", "updateButton", "settingsButton" }.Where(n => !Control<Control>(f, n).Enabled))
             .ToArray();
         Assert.Empty(off);
-        Assert.False(Control<Button>(f, "applyButton").Visible);
+        Assert.False(Control<Button>(f, "cancelUpdateButton").Visible);
         Assert.False(Control<ProgressBar>(f, "loadProgress").Visible);
         Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), o => o is ProgressForm);
     }
@@ -169,11 +169,11 @@ public class UpdateTests
                 AnswerUpdateQuestion();
                 site.Hold();
 
-                Control<Button>(f, "closeButton").PerformClick();
+                Control<Button>(f, "updateButton").PerformClick();
                 AppDriver.Pump(() => site.Requests > 0);
 
                 Assert.NotNull(f.Document);
-                Assert.True(Control<Button>(f, "applyButton").Visible);
+                Assert.True(Control<Button>(f, "cancelUpdateButton").Visible);
                 Assert.True(Control<ProgressBar>(f, "loadProgress").Visible);
                 Assert.False(Control<ToolStripComboBox>(f, "siteComboBox").Enabled);
                 Assert.False(Control<Panel>(f, "optionsPanel").Enabled);
@@ -210,9 +210,9 @@ public class UpdateTests
                 Assert.NotEmpty(diagram.Items);
                 site.Hold();
 
-                Control<Button>(f, "cancelButton2").PerformClick();
+                Control<Button>(f, "rebuildButton").PerformClick();
                 AppDriver.Pump(() => site.Requests > 0 && f.Enabled);
-                Button cancel = Control<Button>(f, "applyButton");
+                Button cancel = Control<Button>(f, "cancelUpdateButton");
                 cancel.PerformClick();
                 Assert.False(cancel.Enabled);
                 site.Release();
@@ -220,10 +220,10 @@ public class UpdateTests
 
                 Assert.Empty(f.LinkInfo.linkInfoList);
                 Assert.Empty(diagram.Items);
-                Assert.False(Control<Button>(f, "cancelButton2").Enabled);
+                Assert.False(Control<Button>(f, "rebuildButton").Enabled);
                 Assert.Equal(MainForm.UpdateFlags.Updated | MainForm.UpdateFlags.LinksCleared, f.Config.siteInfoList[0].updateFlag);
                 Assert.True(Control<ToolStripComboBox>(f, "siteComboBox").Enabled);
-                Assert.True(Control<Button>(f, "closeButton").Enabled);
+                Assert.True(Control<Button>(f, "updateButton").Enabled);
             }
             finally
             {
