@@ -66,7 +66,7 @@ public sealed class FlowDesignerPanel : UserControl {
         view.CanShowJumps = false; // ジャンプ表示OFF
         view.SelectionChange += (sender, e) =>  // アイテム選択
         {
-            _mainForm.die();
+            _mainForm.UpdateNodeMenu();
         };
         view.AutoScrollMinSize = new Size(2000, 2000);  //自動スクロールの最小サイズ
 
@@ -118,7 +118,7 @@ public sealed class FlowDesignerPanel : UserControl {
     /// </summary>
     /// <param name="e"></param>
     public void ForwardMouseEvent(MouseEventArgs e) {
-        _mainForm.dif(e);
+        _mainForm.ScrollOrZoom(e);
     }
 
     public void SetHorizontalScroll(short x) {
@@ -144,7 +144,7 @@ public sealed class FlowDesignerPanel : UserControl {
         }
 
         if (_mainForm.Config.linkInfoWindowOpened) {
-            _mainForm.dgo();
+            _mainForm.ShowLinksOfShownPage();
         }
     }
 
@@ -152,14 +152,14 @@ public sealed class FlowDesignerPanel : UserControl {
     /// マウスホバー.
     /// </summary>
     void LinkMap_MouseHover(object sender, EventArgs e) {
-        _mainForm.dhg();
+        _mainForm.IsMapBusy();
     }
 
     /// <summary>
     /// マウス移動(ドラッグスクロール・ハイライト).
     /// </summary>
     void LinkMap_MouseMove(object sender, MouseEventArgs e) {
-        if (_mainForm.dhg()) {
+        if (_mainForm.IsMapBusy()) {
             return;
         }
         try {
@@ -181,7 +181,7 @@ public sealed class FlowDesignerPanel : UserControl {
                     ResetItemHighlights();
                     if (_linkMap.HitItem.GetType() == typeof(Node)) {
                         Node node = (Node)_linkMap.HitItem;
-                        _mainForm.dgk(((MainForm.NodeTag)node.Tag).dmm, node.Text, false);
+                        _mainForm.ShowHoveredPage(((MainForm.NodeTag)node.Tag).Url, node.Text, false);
                         node.DrawColor = _mainForm.Config.highLightColor;
                         node.Thickness = 2f;
                         foreach (Link link in node.Links) {
@@ -192,7 +192,7 @@ public sealed class FlowDesignerPanel : UserControl {
                             linkedNode.Thickness = 2f;
                         }
                         if (_mainForm.Config.linkInfoWindowOpened) {
-                            _mainForm.dgb(((MainForm.NodeTag)node.Tag).dmm);
+                            _mainForm.ShowLinksOf(((MainForm.NodeTag)node.Tag).Url);
                         }
                     } else if (_linkMap.HitItem.GetType() == typeof(Link)) {
                         Link link = (Link)_linkMap.HitItem;
@@ -210,7 +210,7 @@ public sealed class FlowDesignerPanel : UserControl {
             }
         } catch (Exception ex) {
             if (AppDefaults.EnableCompression) {
-                _mainForm.djq(ResourceStrings.LoadText049(), ex);
+                _mainForm.ReportException(ResourceStrings.LoadText049(), ex);
             }
         }
     }
@@ -220,7 +220,7 @@ public sealed class FlowDesignerPanel : UserControl {
     /// </summary>
     void LinkMap_MouseLeave(object sender, EventArgs e) {
         _isDragging = false;
-        if (_mainForm.dhg()) {
+        if (_mainForm.IsMapBusy()) {
             return;
         }
         if (_linkMap.SelectedItems.Count != 0) {
@@ -233,7 +233,7 @@ public sealed class FlowDesignerPanel : UserControl {
     /// マウスボタン押下.
     /// </summary>
     void LinkMap_MouseDown(object sender, MouseEventArgs e) {
-        if (_mainForm.dhg()) {
+        if (_mainForm.IsMapBusy()) {
             return;
         }
         if (e.Button == MouseButtons.Left || e.Button == MouseButtons.Right) {
@@ -252,9 +252,9 @@ public sealed class FlowDesignerPanel : UserControl {
                 _isRightClicked = false;
             }
         } else if (e.Button == MouseButtons.XButton1) {
-            _mainForm.dfu();  // 戻る
+            _mainForm.GoBack();  // 戻る
         } else if (e.Button == MouseButtons.XButton2) {
-            _mainForm.dfv();  // 進む
+            _mainForm.GoForward();  // 進む
         }
     }
 
@@ -263,7 +263,7 @@ public sealed class FlowDesignerPanel : UserControl {
     /// </summary>
     void LinkMap_MouseUp(object sender, MouseEventArgs e) {
         _isDragging = false;
-        if (_mainForm.dhg()) {
+        if (_mainForm.IsMapBusy()) {
             return;
         }
         if (_isRightClicked) {
@@ -271,7 +271,7 @@ public sealed class FlowDesignerPanel : UserControl {
             if (_linkMap.HitItem != null && _linkMap.HitItem.GetType() == typeof(Node)) {
                 Node node = (Node)_linkMap.HitItem;
                 if (node.IsSelected) {
-                    _mainForm.dih(node);
+                    _mainForm.ShowMapMenu(node);
                 }
             }
         }
@@ -283,7 +283,7 @@ public sealed class FlowDesignerPanel : UserControl {
     /// <param name="sender"></param>
     /// <param name="e"></param>
     void LinkMap_MouseDoubleClick(object sender, MouseEventArgs e) {
-        _mainForm.dic();
+        _mainForm.OpenHitNode();
     }
  
     /*
@@ -291,7 +291,7 @@ public sealed class FlowDesignerPanel : UserControl {
     * */
     void LinkMap_MouseClick(object sender, MouseEventArgs e) {
         if ((Control.ModifierKeys & Keys.Control) == Keys.Control) {    //Ctrl:タグ貼り付け
-            _mainForm.did();
+            _mainForm.CopyHitNodeLink();
         }
     }
 

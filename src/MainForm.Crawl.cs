@@ -33,11 +33,11 @@ partial class MainForm
             crawlStarted = true;
             PageCrawler.CrawlContext context = new PageCrawler.CrawlContext();
             context.Core = Instance;
-            context.Progress = Document;
+            context.Progress = UpdateJob;
             context.MessageQueue = layoutCache.MessageQueue;
-            context.PageList = Sites.siteList[PageSize].urlList;
+            context.PageList = Sites.siteList[SiteIndex].urlList;
             context.BaseUrl = rootDomain;
-            context.PagePath = Config.siteInfoList[PageSize].siteMapFileName;
+            context.PagePath = Config.siteInfoList[SiteIndex].siteMapFileName;
             context.ProfileName = DataDirectory;
             context.LinkFileName = OutputFileName;
             context.KnownSites = Sites;
@@ -81,16 +81,16 @@ partial class MainForm
                     // UpdateChangedPages walk the URL list. So 100 URLs and 80 known pages give
                     // 100*2 + 80*3 = 440 steps. Pages added later make the count run past this
                     // total, which is why the percentage is clamped where it is drawn.
-                    layoutCache.ProgressTotal = Sites.siteList[PageSize].urlList.Count * 2 + LinkInfo.linkInfoList.Count * 3;
+                    layoutCache.ProgressTotal = Sites.siteList[SiteIndex].urlList.Count * 2 + LinkInfo.linkInfoList.Count * 3;
                     // The order matters. Missing pages are marked Delete before new URLs are
                     // crawled, changed pages are recrawled before deletions release references,
                     // and links are resolved only once the page set is final.
                     MarkMissingPages();
                     AddNewUrls();
-                    if (!Document.IsCancellationRequested())
+                    if (!UpdateJob.IsCancellationRequested())
                     {
                         UpdateChangedPages();
-                        if (!Document.IsCancellationRequested())
+                        if (!UpdateJob.IsCancellationRequested())
                         {
                             RemoveDeletedPages();
                             ResolveLinks();
@@ -135,7 +135,7 @@ partial class MainForm
                 lastError2 += ex.ToString();
             }
             // A cancelled run returns here, so it skips the version check.
-            if (Document.IsCancellationRequested())
+            if (UpdateJob.IsCancellationRequested())
             {
                 return;
             }
@@ -144,7 +144,7 @@ partial class MainForm
             if (lastError2 == string.Empty && Config.checkNewerVersion && Config.versionCheckedDay != DateTime.Today.Day)
             {
                 Config.versionCheckedDay = DateTime.Today.Day;
-                PageIndex = FetchLatestVersion();
+                LatestVersion = FetchLatestVersion();
             }
         }
         else
@@ -196,7 +196,7 @@ partial class MainForm
     }
 
     /// <summary>
-    /// This runs after RunCrawl to restore the UI and choose which dialogs to offer. Document is
+    /// This runs after RunCrawl to restore the UI and choose which dialogs to offer. UpdateJob is
     /// cleared at the end even when a step throws.
     /// </summary>
     private void FinishCrawl()
@@ -221,20 +221,20 @@ partial class MainForm
             {
                 ShowErrorMessage(ResourceStrings.LoadText063() + StringTable.Get(435776770) + lastError2);
             }
-            else if (!Document.IsCancellationRequested())
+            else if (!UpdateJob.IsCancellationRequested())
             {
                 // Link data is saved only after a started, error-free run that was not cancelled.
                 SaveLinkInfo(layoutCache.RootUrl);
             }
             // A cancelled run leaves partial link data, so the list is emptied, map controls are
             // disabled, and the site is flagged so its links are treated as cleared.
-            if (Document.IsCancellationRequested())
+            if (UpdateJob.IsCancellationRequested())
             {
                 LinkInfo.linkInfoList.Clear();
                 showButton.Enabled = false;
                 rebuildButton.Enabled = false;
                 EnableMapControls(false);
-                Config.siteInfoList[PageSize].updateFlag |= UpdateFlags.LinksCleared;
+                Config.siteInfoList[SiteIndex].updateFlag |= UpdateFlags.LinksCleared;
             }
             else
             {
@@ -248,7 +248,7 @@ partial class MainForm
             cancelUpdateButton.Visible = false;
             navigationPanel.Enabled = true;
             RefreshTitle();
-            if (crawlStarted && !Document.IsCancellationRequested())
+            if (crawlStarted && !UpdateJob.IsCancellationRequested())
             {
                 RedrawMap(false);
             }
@@ -263,7 +263,7 @@ partial class MainForm
                 ShowUpdatedPages();
             }
             // This is offered only after an incremental run that found the site unchanged.
-            if (!Document.IsCancellationRequested() && layoutCache.IncrementalUpdate && !layoutCache.FullRebuild && !layoutCache.IsNewSite && !layoutCache.SiteChanged
+            if (!UpdateJob.IsCancellationRequested() && layoutCache.IncrementalUpdate && !layoutCache.FullRebuild && !layoutCache.IsNewSite && !layoutCache.SiteChanged
                 && MessageBox.Show(this, ResourceStrings.LoadText160(), AppDefaults.DefaultSuffix, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
             {
                 Process.Start(BuildPageUrl(StringTable.Get(435779794)));
@@ -288,13 +288,13 @@ partial class MainForm
                     }
                     dialog.Dispose();
                 }
-                else if (Config.siteInfoList[PageSize].articleClass == string.Empty && Config.siteInfoList[PageSize].mainContentTagList.Count == 0
+                else if (Config.siteInfoList[SiteIndex].articleClass == string.Empty && Config.siteInfoList[SiteIndex].mainContentTagList.Count == 0
                     && MessageBox.Show(this, ResourceStrings.LoadText132(), AppDefaults.DefaultSuffix, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
                 {
                     Process.Start(BuildPageUrl(StringTable.Get(435779812)));
                 }
                 // Asked at most once: the prompt is skipped while isRunning is already set.
-                if (Instance.Config.siteInfoList[PageSize].useTestMode && !isRunning
+                if (Instance.Config.siteInfoList[SiteIndex].useTestMode && !isRunning
                     && MessageBox.Show(this, ResourceStrings.LoadText164(), AppDefaults.DefaultSuffix, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
                 {
                     isRunning = true;
@@ -306,7 +306,7 @@ partial class MainForm
         {
             MessageBox.Show(this, ResourceStrings.LoadText049() + StringTable.Get(435777018) + ex.Message, AppDefaults.DefaultSuffix, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
         }
-        Document = null;
+        UpdateJob = null;
     }
 
     /// <summary>
@@ -344,7 +344,7 @@ partial class MainForm
                 // This is integer percent, so 220 steps of 440 gives 50. A zero total never
                 // reaches this line, because the loop body only runs when the list is non-empty.
                 layoutCache.MessageQueue.Enqueue(new ProgressMessage(null, layoutCache.ProgressCount * 100 / layoutCache.ProgressTotal));
-                Document.ReportStatus();
+                UpdateJob.ReportStatus();
             }
             if (!IsInUrlList(LinkInfo.linkInfoList[i].url))
             {
@@ -359,9 +359,9 @@ partial class MainForm
     private void AddNewUrls()
     {
         int addedCount = 0;
-        for (int i = 0; i < Sites.siteList[PageSize].urlList.Count; i++)
+        for (int i = 0; i < Sites.siteList[SiteIndex].urlList.Count; i++)
         {
-            if (Document.IsCancellationRequested())
+            if (UpdateJob.IsCancellationRequested())
             {
                 return;
             }
@@ -369,9 +369,9 @@ partial class MainForm
             if (layoutCache.ProgressCount % 10 == 0)
             {
                 layoutCache.MessageQueue.Enqueue(new ProgressMessage(null, layoutCache.ProgressCount * 100 / layoutCache.ProgressTotal));
-                Document.ReportStatus();
+                UpdateJob.ReportStatus();
             }
-            string url = Sites.siteList[PageSize].urlList[i].url;
+            string url = Sites.siteList[SiteIndex].urlList[i].url;
             if (!IsExcludedUrl(url))
             {
                 bool found = false;
@@ -393,8 +393,8 @@ partial class MainForm
                     {
                         page.pageType = PageType.Category;
                     }
-                    page.title = Sites.siteList[PageSize].urlList[i].title;
-                    page.date = Sites.siteList[PageSize].urlList[i].date;
+                    page.title = Sites.siteList[SiteIndex].urlList[i].title;
+                    page.date = Sites.siteList[SiteIndex].urlList[i].date;
                     // The page is crawled before it joins the list, so the crawl can fill its
                     // outgoing links first. A failed crawl still adds the page, and the error is
                     // left in lastError2.
@@ -415,9 +415,9 @@ partial class MainForm
     {
         int updatedCount = 0;
         int foundIndex = 0;
-        for (int i = 0; i < Sites.siteList[PageSize].urlList.Count; i++)
+        for (int i = 0; i < Sites.siteList[SiteIndex].urlList.Count; i++)
         {
-            if (Document.IsCancellationRequested())
+            if (UpdateJob.IsCancellationRequested())
             {
                 return;
             }
@@ -425,9 +425,9 @@ partial class MainForm
             if (layoutCache.ProgressCount % 10 == 0)
             {
                 layoutCache.MessageQueue.Enqueue(new ProgressMessage(null, layoutCache.ProgressCount * 100 / layoutCache.ProgressTotal));
-                Document.ReportStatus();
+                UpdateJob.ReportStatus();
             }
-            string url = Sites.siteList[PageSize].urlList[i].url;
+            string url = Sites.siteList[SiteIndex].urlList[i].url;
             if (!IsExcludedUrl(url))
             {
                 bool changed = false;
@@ -435,7 +435,7 @@ partial class MainForm
                 {
                     if (UrlEquals(LinkInfo.linkInfoList[j].url, url))
                     {
-                        if (LinkInfo.linkInfoList[j].date == Sites.siteList[PageSize].urlList[i].date)
+                        if (LinkInfo.linkInfoList[j].date == Sites.siteList[SiteIndex].urlList[i].date)
                         {
                             break;
                         }
@@ -449,8 +449,8 @@ partial class MainForm
                     LinkInfo page = LinkInfo.linkInfoList[foundIndex];
                     page.state = PageState.Updated;
                     page.touched = true;
-                    page.title = Sites.siteList[PageSize].urlList[i].title;
-                    page.date = Sites.siteList[PageSize].urlList[i].date;
+                    page.title = Sites.siteList[SiteIndex].urlList[i].title;
+                    page.date = Sites.siteList[SiteIndex].urlList[i].date;
                     // Old references must be withdrawn from the target pages first, because
                     // CrawlPage discards the page's outgoing links and they could no longer be
                     // found.
@@ -477,7 +477,7 @@ partial class MainForm
             if (layoutCache.ProgressCount % 10 == 0)
             {
                 layoutCache.MessageQueue.Enqueue(new ProgressMessage(null, layoutCache.ProgressCount * 100 / layoutCache.ProgressTotal));
-                Document.ReportStatus();
+                UpdateJob.ReportStatus();
             }
             if (LinkInfo.linkInfoList[i].state == PageState.Delete)
             {
@@ -522,7 +522,7 @@ partial class MainForm
             if (layoutCache.ProgressCount % 10 == 0)
             {
                 layoutCache.MessageQueue.Enqueue(new ProgressMessage(null, layoutCache.ProgressCount * 100 / layoutCache.ProgressTotal));
-                Document.ReportStatus();
+                UpdateJob.ReportStatus();
             }
             if (LinkInfo.linkInfoList[i].state == PageState.Added || LinkInfo.linkInfoList[i].state == PageState.Updated)
             {
@@ -761,9 +761,9 @@ partial class MainForm
             }
 
             IHtmlDocument document = new HtmlParser().ParseDocument(html);
-            for (int i = 0; i < Config.siteInfoList[PageSize].ignoreContentTagList.Count; i++)
+            for (int i = 0; i < Config.siteInfoList[SiteIndex].ignoreContentTagList.Count; i++)
             {
-                string selector = Config.siteInfoList[PageSize].ignoreContentTagList[i];
+                string selector = Config.siteInfoList[SiteIndex].ignoreContentTagList[i];
                 // ToArray takes a snapshot, so removing elements does not disturb the query being
                 // enumerated.
                 foreach (IElement element in document.QuerySelectorAll(selector).ToArray())
@@ -776,20 +776,20 @@ partial class MainForm
             // Index -1 is an extra first pass that uses articleClass. It is skipped when the class
             // is empty, or when topPageOnly is set and the page is neither the root nor a
             // category. `&&` binds tighter than `||`, so the empty-class test applies on its own.
-            for (int tagIndex = -1; tagIndex < Config.siteInfoList[PageSize].mainContentTagList.Count; tagIndex++)
+            for (int tagIndex = -1; tagIndex < Config.siteInfoList[SiteIndex].mainContentTagList.Count; tagIndex++)
             {
                 string contentSelector;
                 if (tagIndex == -1)
                 {
-                    if (Config.siteInfoList[PageSize].topPageOnly && !UrlEquals(pageUrl, layoutCache.RootUrl) && !IsCategoryUrl(pageUrl) || Config.siteInfoList[PageSize].articleClass == string.Empty)
+                    if (Config.siteInfoList[SiteIndex].topPageOnly && !UrlEquals(pageUrl, layoutCache.RootUrl) && !IsCategoryUrl(pageUrl) || Config.siteInfoList[SiteIndex].articleClass == string.Empty)
                     {
                         continue;
                     }
-                    contentSelector = Config.siteInfoList[PageSize].articleClass;
+                    contentSelector = Config.siteInfoList[SiteIndex].articleClass;
                 }
                 else
                 {
-                    contentSelector = Config.siteInfoList[PageSize].mainContentTagList[tagIndex];
+                    contentSelector = Config.siteInfoList[SiteIndex].mainContentTagList[tagIndex];
                 }
                 IHtmlCollection<IElement> contents = document.QuerySelectorAll(contentSelector);
                 if (contents == null)

@@ -485,9 +485,9 @@ public sealed partial class MainForm : BaseForm
         this.updateButton.UseVisualStyleBackColor = true;
         this.updateButton.Click += (sender, e) =>
         {
-            if ((Config.siteInfoList[PageSize].updateFlag & UpdateFlags.Updated) != 0)
+            if ((Config.siteInfoList[SiteIndex].updateFlag & UpdateFlags.Updated) != 0)
             {
-                BeginDelete();
+                StartUpdate();
                 this.optionsPanel.Enabled = false;
                 NotifyHost(false, true, false);
             }
@@ -496,7 +496,7 @@ public sealed partial class MainForm : BaseForm
                 if (MessageBox.Show(this, ResourceStrings.LoadText140(),
                         AppDefaults.DefaultSuffix, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
                 {
-                    BeginDelete();
+                    StartUpdate();
                     this.optionsPanel.Enabled = false;
                     NotifyHost(true, true, false);
                 }

@@ -54,7 +54,7 @@ public sealed partial class MainForm
     private void AddLinkRows(LinkInfo page, bool outgoing)
     {
         List<LinkRow> rows = Items.Data.GetEntries();
-        bool dropRepeats = Config.siteInfoList[PageSize].suppressDuplicatedLinks;
+        bool dropRepeats = Config.siteInfoList[SiteIndex].suppressDuplicatedLinks;
 
         foreach (LinkPack link in page.linkList)
         {
@@ -225,7 +225,7 @@ public sealed partial class MainForm
     {
         try
         {
-            cache.ShowPreview(flowHost.GetDiagram());
+            printer.ShowPreview(flowHost.GetDiagram());
         }
         catch (Exception ex)
         {
@@ -271,7 +271,7 @@ public sealed partial class MainForm
     {
         List<TextItem> items = LinkStore.Exceptions.GetList();
         items.Clear();
-        foreach (string text in Config.siteInfoList[PageSize].ignorePageUrlList.Concat(Config.siteInfoList[PageSize].ignoreLinkUrlList))
+        foreach (string text in Config.siteInfoList[SiteIndex].ignorePageUrlList.Concat(Config.siteInfoList[SiteIndex].ignoreLinkUrlList))
         {
             items.Add(new TextItem { Text = text });
         }

@@ -18,13 +18,13 @@ public sealed partial class MainForm
     /// </summary>
     private void SiteComboBox_SelectedIndexChanged(object sender, EventArgs e)
     {
-        if (!isInitialized || Document != null)
+        if (!isInitialized || UpdateJob != null)
         {
             return;
         }
 
-        PageSize = siteComboBox.SelectedIndex;
-        rootDomain = Config.siteInfoList[PageSize].url;
+        SiteIndex = siteComboBox.SelectedIndex;
+        rootDomain = Config.siteInfoList[SiteIndex].url;
         cachedUrl = rootDomain;
         cachedTitle = GetTitleForUrl(rootDomain);
 
@@ -83,7 +83,7 @@ public sealed partial class MainForm
 
         isUpdating = true;
 
-        SiteInfo site = Config.siteInfoList[PageSize];
+        SiteInfo site = Config.siteInfoList[SiteIndex];
         AddFlow flow = flowHost.GetDiagram();
         flow.Clear();
 
@@ -190,8 +190,8 @@ public sealed partial class MainForm
     {
         Node node = new Node(0, 0, NodeWidth, NodeHeight, GetPageTitle(page.url), flow);
         NodeTag tag = new NodeTag();
-        tag.Copy_Node_Level = level;
-        tag.Copy_Node_Name = page.url;
+        tag.Level = level;
+        tag.Url = page.url;
         tag.SubLinks = page.linkList.Where(l => l.outgoing).Select(l => l.url).ToList();
         node.Tag = tag;
         SetNodeColor(node, page);
@@ -217,7 +217,7 @@ public sealed partial class MainForm
     {
         foreach (Node node in flow.Items.OfType<Node>())
         {
-            if (UrlEquals(((NodeTag)node.Tag).Copy_Node_Name, name))
+            if (UrlEquals(((NodeTag)node.Tag).Url, name))
             {
                 return node;
             }
@@ -235,8 +235,8 @@ public sealed partial class MainForm
     /// </summary>
     public bool RedrawMap(bool keepLayout = true)
     {
-        // FinishCrawl calls this before it clears Document; the update has finished by then.
-        if (!HasSiteMap() || (Document != null && !layoutCache.Finished))
+        // FinishCrawl calls this before it clears UpdateJob; the update has finished by then.
+        if (!HasSiteMap() || (UpdateJob != null && !layoutCache.Finished))
         {
             return false;
         }
@@ -249,7 +249,7 @@ public sealed partial class MainForm
         AddFlow flow = flowHost.GetDiagram();
         foreach (Node node in flow.Items.OfType<Node>())
         {
-            LinkInfo page = FindPage(((NodeTag)node.Tag).Copy_Node_Name);
+            LinkInfo page = FindPage(((NodeTag)node.Tag).Url);
             if (page != null)
             {
                 SetNodeColor(node, page);
@@ -350,7 +350,7 @@ public sealed partial class MainForm
     /// <summary>
     /// Back.
     /// </summary>
-    public void dfu()
+    public void GoBack()
     {
         if (historyIndex < 1)
         {
@@ -365,7 +365,7 @@ public sealed partial class MainForm
     /// <summary>
     /// Forward.
     /// </summary>
-    public void dfv()
+    public void GoForward()
     {
         if (historyIndex >= history.Count - 1)
         {
@@ -379,12 +379,12 @@ public sealed partial class MainForm
 
     private void ForwardButton_Click(object sender, EventArgs e)
     {
-        dfv();
+        GoForward();
     }
 
     private void BackButton_Click(object sender, EventArgs e)
     {
-        dfu();
+        GoBack();
     }
 
     internal void ApplyZoom(decimal factor)
@@ -414,7 +414,7 @@ public sealed partial class MainForm
     /// <summary>
     /// Mouse wheel: Ctrl zooms, Shift scrolls sideways, otherwise it scrolls up or down.
     /// </summary>
-    public void dif(MouseEventArgs e)
+    public void ScrollOrZoom(MouseEventArgs e)
     {
         if ((Control.ModifierKeys & Keys.Control) == Keys.Control)
         {
@@ -440,26 +440,26 @@ public sealed partial class MainForm
     /// <summary>
     /// True while an update or the sample drawing runs; the map then ignores the mouse.
     /// </summary>
-    public bool dhg()
+    public bool IsMapBusy()
     {
-        return Document != null || flowTask != null;
+        return UpdateJob != null || flowTask != null;
     }
 
     /// <summary>
     /// Puts the hovered page's URL in the box and shows its title.
     /// </summary>
-    public void dgk(string key, string text, bool flag)
+    public void ShowHoveredPage(string key, string text, bool flag)
     {
         SetSearchText(key, flag);
         ShowTip(text, this);
     }
 
-    public void dgb(string key)
+    public void ShowLinksOf(string key)
     {
         FillLinkLists(key);
     }
 
-    public void dgo()
+    public void ShowLinksOfShownPage()
     {
         FillLinkLists(GetHeaderText());
     }
@@ -467,14 +467,14 @@ public sealed partial class MainForm
     /// <summary>
     /// The node copy items work only with a node selected.
     /// </summary>
-    public void die()
+    public void UpdateNodeMenu()
     {
         bool selected = flowHost.GetDiagram().SelectedItems.Count > 0;
         copyNodeUrlMenuItem.Enabled = selected;
         copyNodeTitleMenuItem.Enabled = selected;
     }
 
-    public void dih(Node node)
+    public void ShowMapMenu(Node node)
     {
         mapMenu.Show(Cursor.Position);
     }
@@ -482,26 +482,26 @@ public sealed partial class MainForm
     /// <summary>
     /// Double-click on a ring node shows that page's map.
     /// </summary>
-    public void dic()
+    public void OpenHitNode()
     {
         Item item = flowHost.GetDiagram().HitItem;
 
-        if (item != null && item.GetType() == typeof(Node) && ((NodeTag)item.Tag).Copy_Node_Level != 0)
+        if (item != null && item.GetType() == typeof(Node) && ((NodeTag)item.Tag).Level != 0)
         {
-            ShowSite(((NodeTag)item.Tag).dmm);
+            ShowSite(((NodeTag)item.Tag).Url);
         }
     }
 
     /// <summary>
     /// Ctrl+click copies an HTML link to the page.
     /// </summary>
-    public void did()
+    public void CopyHitNodeLink()
     {
         Item item = flowHost.GetDiagram().HitItem;
 
         if (item != null && item.GetType() == typeof(Node))
         {
-            Clipboard.SetText(string.Format("<a href=\"{0}\">{1}</a>", ((NodeTag)item.Tag).dmm, item.Text));
+            Clipboard.SetText(string.Format("<a href=\"{0}\">{1}</a>", ((NodeTag)item.Tag).Url, item.Text));
         }
     }
 
@@ -529,7 +529,7 @@ public sealed partial class MainForm
 
         try
         {
-            Clipboard.SetText(url ? ((NodeTag)node.Tag).dmm : node.Text);
+            Clipboard.SetText(url ? ((NodeTag)node.Tag).Url : node.Text);
         }
         catch (Exception ex)
         {
@@ -544,7 +544,7 @@ public sealed partial class MainForm
     {
         base.WndProc(ref m);
 
-        if (m.Msg == WM_CLIPBOARDUPDATE && Config.monitorClipboard && isInitialized && Document == null && Clipboard.ContainsText())
+        if (m.Msg == WM_CLIPBOARDUPDATE && Config.monitorClipboard && isInitialized && UpdateJob == null && Clipboard.ContainsText())
         {
             pasteButton.PerformClick();
             if (ContainsUrl(urlBox.Text))

@@ -88,7 +88,7 @@ public sealed partial class MainForm
 
     private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
     {
-        Document?.RequestCancel();
+        UpdateJob?.RequestCancel();
 
         SaveConfig();
 
@@ -123,7 +123,7 @@ public sealed partial class MainForm
 
     private void ConfigFileMenuItem_Click(object sender, EventArgs e)
     {
-        if (Document == null)
+        if (UpdateJob == null)
         {
             EditSiteList();
         }
@@ -165,7 +165,7 @@ public sealed partial class MainForm
                 refillList = true;
             }
 
-            if (p == PageSize && (info.updateFlag & (UpdateFlags.Redraw | UpdateFlags.Relayout)) != 0)
+            if (p == SiteIndex && (info.updateFlag & (UpdateFlags.Redraw | UpdateFlags.Relayout)) != 0)
             {
                 redraw = true;
             }
@@ -206,7 +206,7 @@ public sealed partial class MainForm
 
             if (index != -1)
             {
-                PageSize = index;
+                SiteIndex = index;
             }
 
             ApplyTabs();
@@ -230,7 +230,7 @@ public sealed partial class MainForm
     }
 
     /// <summary>
-    /// Refills the site box; once the site data is loaded the site PageSize is chosen.
+    /// Refills the site box; once the site data is loaded the site SiteIndex is chosen.
     /// </summary>
     private void ApplyTabs()
     {
@@ -257,9 +257,9 @@ public sealed partial class MainForm
 
             if (siteComboBox.Items.Count != 0)
             {
-                PageSize = Math.Max(0, Math.Min(PageSize, siteComboBox.Items.Count - 1));
+                SiteIndex = Math.Max(0, Math.Min(SiteIndex, siteComboBox.Items.Count - 1));
 
-                siteComboBox.SelectedIndex = PageSize;
+                siteComboBox.SelectedIndex = SiteIndex;
             }
         }
 
@@ -304,9 +304,9 @@ public sealed partial class MainForm
     {
         string title = AppDefaults.DefaultSuffix + " " + GetVersionText();
 
-        if (PageIndex > GetVersionNumber())
+        if (LatestVersion > GetVersionNumber())
         {
-            title += " (" + (PageIndex / 10000) + "." + (PageIndex / 100 % 100) + "." + (PageIndex % 100) + ")";
+            title += " (" + (LatestVersion / 10000) + "." + (LatestVersion / 100 % 100) + "." + (LatestVersion % 100) + ")";
         }
 
         if (siteComboBox.SelectedIndex >= 0)
@@ -322,8 +322,8 @@ public sealed partial class MainForm
     /// </summary>
     private void UpdateButtons()
     {
-        // FinishCrawl calls this before it clears Document; the update has finished by then.
-        bool enabled = siteComboBox.SelectedIndex >= 0 && (Document == null || layoutCache.Finished);
+        // FinishCrawl calls this before it clears UpdateJob; the update has finished by then.
+        bool enabled = siteComboBox.SelectedIndex >= 0 && (UpdateJob == null || layoutCache.Finished);
 
         updateButton.Enabled = enabled;
         settingsButton.Enabled = enabled;
@@ -382,7 +382,7 @@ public sealed partial class MainForm
         OtherLog(message, ex);
     }
 
-    public void djq(string message, Exception ex)
+    public void ReportException(string message, Exception ex)
     {
         OtherLog(message, ex);
     }

@@ -235,16 +235,11 @@ public sealed partial class MainForm
     /// </summary>
     public sealed class NodeTag
     {
-        public int Copy_Node_Level;
-        public int Copy_SortIndex;
-        public bool Copy_IsLocked;
-        public string Copy_Node_Name;
+        public int Level;
+        public int SortIndex;
+        public bool IsLocked;
+        public string Url;
         public List<string> SubLinks = new List<string>();
-
-        public string dmm
-        {
-            get { return Copy_Node_Name; }
-        }
     }
 
     /// <summary>
@@ -252,14 +247,14 @@ public sealed partial class MainForm
     /// </summary>
     public sealed class NodeEntry
     {
-        public string First_RecordName;
-        public bool First_BeLinked;
-        public List<string> _2_ConstructMultiLink_SubLevelName;
+        public string Name;
+        public bool IsLinked;
+        public List<string> SubLinks;
 
         public NodeEntry(NodeTag tag)
         {
-            First_RecordName = tag.Copy_Node_Name;
-            _2_ConstructMultiLink_SubLevelName = new List<string>(tag.SubLinks);
+            Name = tag.Url;
+            SubLinks = new List<string>(tag.SubLinks);
         }
     }
 
@@ -268,17 +263,17 @@ public sealed partial class MainForm
     /// </summary>
     public sealed class NodeGroup
     {
-        public List<string> _2_ConstructMultiLink_TwoWay_List = new List<string>();
+        public List<string> Names = new List<string>();
     }
 
     /// <summary>
-    /// Orders nodes by ascending Copy_SortIndex.
+    /// Orders nodes by ascending SortIndex.
     /// </summary>
     public sealed class DepthComparer : IComparer
     {
         public int Compare(object x, object y)
         {
-            return ((NodeTag)((Lassalle.Flow.Node)x).Tag).Copy_SortIndex.CompareTo(((NodeTag)((Lassalle.Flow.Node)y).Tag).Copy_SortIndex);
+            return ((NodeTag)((Lassalle.Flow.Node)x).Tag).SortIndex.CompareTo(((NodeTag)((Lassalle.Flow.Node)y).Tag).SortIndex);
         }
     }
 
@@ -317,14 +312,14 @@ public sealed partial class MainForm
     /// </summary>
     public sealed class JobPosition
     {
-        public string JOB_NAME;
-        public bool isFind;
-        public int intRow;
-        public int intColumn;
+        public string Marker;
+        public bool Found;
+        public int Row;
+        public int Column;
 
         public JobPosition(string jobName)
         {
-            JOB_NAME = jobName;
+            Marker = jobName;
         }
     }
 

@@ -20,14 +20,14 @@ public sealed partial class MainForm
     /// 選択中のサイトの更新を始める
     /// FinishCrawl が画面を元に戻す
     /// </summary>
-    private void BeginDelete()
+    private void StartUpdate()
     {
-        if (Document != null)
+        if (UpdateJob != null)
         {
             return;
         }
 
-        SiteInfo site = Config.siteInfoList[PageSize];
+        SiteInfo site = Config.siteInfoList[SiteIndex];
 
         // The first update of a site is not incremental; a cancelled run or changed crawl settings
         // make this one a full rebuild.
@@ -59,9 +59,9 @@ public sealed partial class MainForm
         loadProgress.Visible = true;
 
         crawlTimer = new ElapsedTimer();
-        Document = new BackgroundJob(RunCrawl, DrainProgressQueue, FinishCrawl);
+        UpdateJob = new BackgroundJob(RunCrawl, DrainProgressQueue, FinishCrawl);
         StartPolling();
-        Document.Start();
+        UpdateJob.Start();
     }
 
     /// <summary>
@@ -69,8 +69,8 @@ public sealed partial class MainForm
     /// </summary>
     private void RebuildButton_Click(object sender, EventArgs e)
     {
-        Config.siteInfoList[PageSize].updateFlag |= UpdateFlags.Reload;
-        BeginDelete();
+        Config.siteInfoList[SiteIndex].updateFlag |= UpdateFlags.Reload;
+        StartUpdate();
         optionsPanel.Enabled = false;
     }
 
@@ -79,9 +79,9 @@ public sealed partial class MainForm
     /// </summary>
     private void CancelUpdateButton_Click(object sender, EventArgs e)
     {
-        if (Document != null)
+        if (UpdateJob != null)
         {
-            Document.RequestCancel();
+            UpdateJob.RequestCancel();
         }
         cancelUpdateButton.Enabled = false;
     }
@@ -91,7 +91,7 @@ public sealed partial class MainForm
     /// </summary>
     public bool IsExcludedUrl(string url)
     {
-        return StartsWithPattern(url, Config.siteInfoList[PageSize].ignorePageUrlList);
+        return StartsWithPattern(url, Config.siteInfoList[SiteIndex].ignorePageUrlList);
     }
 
     /// <summary>
@@ -99,7 +99,7 @@ public sealed partial class MainForm
     /// </summary>
     private bool IsIgnoredUrl(string url)
     {
-        return StartsWithPattern(url, Config.siteInfoList[PageSize].ignoreLinkUrlList);
+        return StartsWithPattern(url, Config.siteInfoList[SiteIndex].ignoreLinkUrlList);
     }
 
     /// <summary>
@@ -107,7 +107,7 @@ public sealed partial class MainForm
     /// </summary>
     private bool IsCategoryUrl(string url)
     {
-        return StartsWithPattern(url, new List<string> { Config.siteInfoList[PageSize].categoryPrefix });
+        return StartsWithPattern(url, new List<string> { Config.siteInfoList[SiteIndex].categoryPrefix });
     }
 
     private bool IsInUrlList(string url)
@@ -121,7 +121,7 @@ public sealed partial class MainForm
     /// </summary>
     private bool StartsWithPattern(string url, List<string> patterns)
     {
-        string root = RemoveScheme(Config.siteInfoList[PageSize].url);
+        string root = RemoveScheme(Config.siteInfoList[SiteIndex].url);
         string path = RemoveScheme(url);
 
         if (!path.StartsWith(root, StringComparison.CurrentCultureIgnoreCase))

@@ -21,8 +21,8 @@ public sealed partial class MainForm : BaseForm
     private bool isLoaded;
     public LinkTable Links;
     public LinkInfoPack LinkInfo;
-    public BackgroundJob Document;
-    public Monitoring.ClipboardMonitor LayoutMode;
+    public BackgroundJob UpdateJob;
+    public Monitoring.ClipboardMonitor ClipboardMonitor;
     private int historyIndex;
     public bool IsVisible;
     private Monitoring currentState;
@@ -54,8 +54,8 @@ public sealed partial class MainForm : BaseForm
     public MainForm Instance;
     private bool isUpdating;
     private string rootDomain;
-    public int PageSize;
-    public int PageIndex;
+    public int SiteIndex;
+    public int LatestVersion;
     public bool IsSorted;
     public int TotalCount;
     public int Threshold;
@@ -152,7 +152,7 @@ public sealed partial class MainForm : BaseForm
     private List<NodeGroup> nodeGroups = new List<NodeGroup>();
     private List<NodeEntry> nodeEntries = new List<NodeEntry>();
     public string[] DefaultUrls = { StringTable.Get(435778631) };
-    private MetafilePrinter cache = new MetafilePrinter();
+    private MetafilePrinter printer = new MetafilePrinter();
     private SizeF minimumSize = SizeF.Empty;
     private CrawlState layoutCache = new CrawlState();
     private List<string> history = new List<string>();
@@ -283,7 +283,7 @@ public sealed partial class MainForm : BaseForm
             sourceNode = FindNode(flow, sourceName);
             foreach (Node node in selectNodes)
             {
-                if (((NodeTag)node.Tag).Copy_Node_Level <= 1 && !sourceNode.Equals(node))
+                if (((NodeTag)node.Tag).Level <= 1 && !sourceNode.Equals(node))
                 {
                     if (maxX < node.Location.X)
                     {
@@ -315,7 +315,7 @@ public sealed partial class MainForm : BaseForm
             int remaining = 0;
             foreach (Node node in selectNodes)
             {
-                if (((NodeTag)node.Tag).Copy_Node_Level == level)
+                if (((NodeTag)node.Tag).Level == level)
                 {
                     remaining = remaining + 1;
                 }
@@ -329,7 +329,7 @@ public sealed partial class MainForm : BaseForm
                 {
                     foreach (Node node in selectNodes)
                     {
-                        if (((NodeTag)node.Tag).Copy_Node_Level == 0)
+                        if (((NodeTag)node.Tag).Level == 0)
                         {
                             node.Location = ClampToOrigin(new PointF(marginX, marginY));
                             break;
@@ -480,19 +480,19 @@ public sealed partial class MainForm : BaseForm
                             node.Location = ClampToOrigin(new PointF(start.X - nodeWidth / 2f - minX, start.Y - nodeHeight / 2f - minY));
                         }
                     }
-                    else if (!((NodeTag)node.Tag).Copy_IsLocked)
+                    else if (!((NodeTag)node.Tag).IsLocked)
                     {
-                        if (((NodeTag)node.Tag).Copy_Node_Level == 0)
+                        if (((NodeTag)node.Tag).Level == 0)
                         {
                             if (i == 1)
                             {
                                 node.Location = ClampToOrigin(new PointF(start.X - nodeWidth / 2f - minX, start.Y - nodeHeight / 2f - minY));
                             }
-                            ((NodeTag)node.Tag).Copy_IsLocked = true;
+                            ((NodeTag)node.Tag).IsLocked = true;
                         }
                         else
                         {
-                            if (((NodeTag)node.Tag).Copy_Node_Level == level)
+                            if (((NodeTag)node.Tag).Level == level)
                             {
                                 // Degrees are wrapped to 0–360 and then converted to radians.
                                 double angle = Math.PI * ((step * placed + startAngle) % 360) / 180; //0-2π
@@ -525,7 +525,7 @@ public sealed partial class MainForm : BaseForm
                                 {
                                     node.Location = ClampToOrigin(new PointF(start.X + px - minX, start.Y + py - minY));
                                 }
-                                ((NodeTag)node.Tag).Copy_IsLocked = true;
+                                ((NodeTag)node.Tag).IsLocked = true;
                                 placed = placed + 1;
                             }
 
@@ -548,16 +548,16 @@ public sealed partial class MainForm : BaseForm
                 {
                     foreach (Node node in selectNodes)
                     {
-                        ((NodeTag)node.Tag).Copy_IsLocked = false;
+                        ((NodeTag)node.Tag).IsLocked = false;
                     }
                 }
                 else
                 {
                     foreach (Node node in selectNodes)
                     {
-                        if (((NodeTag)node.Tag).Copy_Node_Level == level)
+                        if (((NodeTag)node.Tag).Level == level)
                         {
-                            ((NodeTag)node.Tag).Copy_IsLocked = false;
+                            ((NodeTag)node.Tag).IsLocked = false;
                         }
                     }
                 }
@@ -568,7 +568,7 @@ public sealed partial class MainForm : BaseForm
         {
             foreach (Node node in selectNodes)
             {
-                if (((NodeTag)node.Tag).Copy_Node_Level == 0)
+                if (((NodeTag)node.Tag).Level == 0)
                 {
                     node.Location = ClampToOrigin(new PointF(node.Location.X + centerOffsetX, node.Location.Y + centerOffsetY));
                     break;
@@ -598,18 +598,18 @@ public sealed partial class MainForm : BaseForm
 
         foreach (Node node in selectNodes)
         {
-            if (((NodeTag)node.Tag).Copy_Node_Level == depth - 1)
+            if (((NodeTag)node.Tag).Level == depth - 1)
             {
-                ((NodeTag)node.Tag).Copy_SortIndex = -1;
+                ((NodeTag)node.Tag).SortIndex = -1;
             }
-            else if (((NodeTag)node.Tag).Copy_Node_Level == depth)
+            else if (((NodeTag)node.Tag).Level == depth)
             {
-                ((NodeTag)node.Tag).Copy_SortIndex = 10000;
+                ((NodeTag)node.Tag).SortIndex = 10000;
                 nodeEntries.Add(new NodeEntry((NodeTag)node.Tag));
             }
             else
             {
-                ((NodeTag)node.Tag).Copy_SortIndex = 10000;
+                ((NodeTag)node.Tag).SortIndex = 10000;
             }
         }
 
@@ -625,7 +625,7 @@ public sealed partial class MainForm : BaseForm
         {
             NodeGroup group = new NodeGroup(); //构建多级链接
 
-            WalkChildren(nodeEntries[kk].First_RecordName, group, timer);
+            WalkChildren(nodeEntries[kk].Name, group, timer);
 
             // The chain search is exhaustive and can grow exponentially, so it stops once it runs
             // longer than PercentScaleFull; the chains found up to that point are still used.
@@ -638,9 +638,9 @@ public sealed partial class MainForm : BaseForm
         int longest = 0;
         for (int kk = 0; kk < nodeGroups.Count; kk++)
         {
-            if (nodeGroups[kk]._2_ConstructMultiLink_TwoWay_List.Count > longest)
+            if (nodeGroups[kk].Names.Count > longest)
             {
-                longest = nodeGroups[kk]._2_ConstructMultiLink_TwoWay_List.Count;
+                longest = nodeGroups[kk].Names.Count;
             }
         }
 
@@ -649,11 +649,11 @@ public sealed partial class MainForm : BaseForm
         // ArrangeNodes places nodes in.
         for (int kk = 0; kk < nodeGroups.Count; kk++)
         {
-            if (nodeGroups[kk]._2_ConstructMultiLink_TwoWay_List.Count == longest) //最多的是遍历
+            if (nodeGroups[kk].Names.Count == longest) //最多的是遍历
             {
-                for (int jj = 0; jj < nodeGroups[kk]._2_ConstructMultiLink_TwoWay_List.Count; jj++)
+                for (int jj = 0; jj < nodeGroups[kk].Names.Count; jj++)
                 {
-                    SetNodeSlot(selectNodes, nodeGroups[kk]._2_ConstructMultiLink_TwoWay_List[jj], jj);
+                    SetNodeSlot(selectNodes, nodeGroups[kk].Names[jj], jj);
                 }
                 IComparer comparer = new DepthComparer();
                 Array.Sort(selectNodes, comparer);
@@ -664,7 +664,7 @@ public sealed partial class MainForm : BaseForm
 
     /// <summary>
     /// Depth-first walk through sub-level names. When a name has no unvisited entry, the path
-    /// walked so far is recorded as a finished chain. First_BeLinked marks entries on the current
+    /// walked so far is recorded as a finished chain. IsLinked marks entries on the current
     /// path and is cleared on return, which stops cycles while still letting other paths reuse the
     /// entry.
     /// </summary>
@@ -681,32 +681,32 @@ public sealed partial class MainForm : BaseForm
             return;
         }
 
-        same.First_BeLinked = true;
-        group._2_ConstructMultiLink_TwoWay_List.Add(same.First_RecordName);
+        same.IsLinked = true;
+        group.Names.Add(same.Name);
 
-        for (int i = 0; i < same._2_ConstructMultiLink_SubLevelName.Count; i++)
+        for (int i = 0; i < same.SubLinks.Count; i++)
         {
             NodeGroup next = new NodeGroup();
 
             // Each branch gets its own copy of the path, so sibling branches do not append to a
             // shared list.
-            for (int j = 0; j < group._2_ConstructMultiLink_TwoWay_List.Count; j++)
+            for (int j = 0; j < group.Names.Count; j++)
             {
-                next._2_ConstructMultiLink_TwoWay_List.Add(group._2_ConstructMultiLink_TwoWay_List[j]);
+                next.Names.Add(group.Names[j]);
             }
 
-            WalkChildren(same._2_ConstructMultiLink_SubLevelName[i], next, timer);
+            WalkChildren(same.SubLinks[i], next, timer);
         }
 
-        same.First_BeLinked = false;
+        same.IsLinked = false;
     }
 
     private NodeGroup CopyGroup(NodeGroup group)
     {
         NodeGroup copy = new NodeGroup();
-        for (int i = 0; i < group._2_ConstructMultiLink_TwoWay_List.Count; i++)
+        for (int i = 0; i < group.Names.Count; i++)
         {
-            copy._2_ConstructMultiLink_TwoWay_List.Add(group._2_ConstructMultiLink_TwoWay_List[i]);
+            copy.Names.Add(group.Names[i]);
         }
         return copy;
     }
@@ -718,7 +718,7 @@ public sealed partial class MainForm : BaseForm
     {
         for (int i = 0; i < nodeEntries.Count; i++)
         {
-            if (!nodeEntries[i].First_BeLinked && UrlEquals(nodeEntries[i].First_RecordName, name))
+            if (!nodeEntries[i].IsLinked && UrlEquals(nodeEntries[i].Name, name))
             {
                 return nodeEntries[i];
             }
@@ -733,9 +733,9 @@ public sealed partial class MainForm : BaseForm
     {
         foreach (Node node in selectNodes)
         {
-            if (((NodeTag)node.Tag).Copy_Node_Name == mycompare)
+            if (((NodeTag)node.Tag).Url == mycompare)
             {
-                ((NodeTag)node.Tag).Copy_SortIndex = work;
+                ((NodeTag)node.Tag).SortIndex = work;
                 return;
             }
         }

@@ -25,9 +25,9 @@ public sealed partial class MainForm
     {
         try
         {
-            // removeFromTitle is the text cut out of titles written to the header. PageSize is
+            // removeFromTitle is the text cut out of titles written to the header. SiteIndex is
             // used as the index of the selected site.
-            string backColumnName = Config.siteInfoList[PageSize].removeFromTitle;
+            string backColumnName = Config.siteInfoList[SiteIndex].removeFromTitle;
             string headRight = GetHeaderText();
             // A non-empty DisplayName overrides the header text taken from GetHeaderText.
             if (DisplayName != string.Empty)
@@ -65,13 +65,13 @@ public sealed partial class MainForm
                         for (int p = 0; p < jobArray.Length; ++p)
                         {
                             // The cell text is lowercased before the compare, so a marker only
-                            // matches if JOB_NAME is lowercase too. Only the first cell that
+                            // matches if Marker is lowercase too. Only the first cell that
                             // matches each marker is used.
-                            if (!jobArray[p].isFind && cellstr == jobArray[p].JOB_NAME)
+                            if (!jobArray[p].Found && cellstr == jobArray[p].Marker)
                             {
-                                jobArray[p].isFind = true;
-                                jobArray[p].intRow = r;
-                                jobArray[p].intColumn = c;
+                                jobArray[p].Found = true;
+                                jobArray[p].Row = r;
+                                jobArray[p].Column = c;
                             }
                         }
                     }
@@ -84,14 +84,14 @@ public sealed partial class MainForm
                     {
                         // Every marker that was not found is joined into one list and shown in a
                         // single warning, and nothing is written to the sheet.
-                        if (!jobArray[p].isFind)
+                        if (!jobArray[p].Found)
                         {
                             if (errorListString != string.Empty)
                             {
                                 errorListString += StringTable.Get(435776798);
                             }
 
-                            errorListString += jobArray[p].JOB_NAME;
+                            errorListString += jobArray[p].Marker;
                         }
                     }
 
@@ -107,12 +107,12 @@ public sealed partial class MainForm
                 }
 
                 // ヘッダーのURLを書く
-                sheet.Cell(urlJobPosition.intRow, urlJobPosition.intColumn).Value = ChooseTitle(headRight,
+                sheet.Cell(urlJobPosition.Row, urlJobPosition.Column).Value = ChooseTitle(headRight,
                     GetTitleForUrl(headRight),
                     backColumnName);
 
                 // ヘッダー右側を書く
-                sheet.Cell(headRightJobPosition.intRow, headRightJobPosition.intColumn).Value =
+                sheet.Cell(headRightJobPosition.Row, headRightJobPosition.Column).Value =
                     headRight;
 
                 if (Items.LinkData.GetList().Count >= 2)
@@ -120,30 +120,30 @@ public sealed partial class MainForm
                     // Inserting Count-1 rows under the link-data marker row leaves one row per
                     // link; the except-URL marker sits below it, so its row is shifted by the same
                     // amount before it is written to.
-                    sheet.Row(linkDataJobPosition.intRow).InsertRowsBelow(Items.LinkData.GetList().Count - 1);
+                    sheet.Row(linkDataJobPosition.Row).InsertRowsBelow(Items.LinkData.GetList().Count - 1);
                     // Without this shift the except-URL block would land inside the freshly
                     // inserted link rows. Example: 5 links insert 4 rows, so a marker found on row
                     // 12 is now on row 16.
-                    exceptUrlJobPosition.intRow += (Items.LinkData.GetList().Count - 1);
+                    exceptUrlJobPosition.Row += (Items.LinkData.GetList().Count - 1);
                 }
 
-                var styleRow = sheet.Row(linkDataJobPosition.intRow);
+                var styleRow = sheet.Row(linkDataJobPosition.Row);
                 for (int move = 0; move < Items.LinkData.GetList().Count - 1; ++move)
                 {
                     // Every link row copies the marker row so that all of them share its
                     // formatting; when Count is 0 or 1 this loop does nothing.
-                    styleRow.CopyTo(sheet.Row(linkDataJobPosition.intRow + move + 1));
+                    styleRow.CopyTo(sheet.Row(linkDataJobPosition.Row + move + 1));
                 }
 
                 for (int r = 0; r < Items.LinkData.GetList().Count; ++r)
                 {
-                    sheet.Cell(linkDataJobPosition.intRow + r, linkDataJobPosition.intColumn).Value =
+                    sheet.Cell(linkDataJobPosition.Row + r, linkDataJobPosition.Column).Value =
                         GetResultText(Items.LinkData.GetList()[r].GetResultType());
-                    sheet.Cell(linkDataJobPosition.intRow + r, linkDataJobPosition.intColumn + 1).Value =
+                    sheet.Cell(linkDataJobPosition.Row + r, linkDataJobPosition.Column + 1).Value =
                         GetOutgoingText(Items.LinkData.GetList()[r].IsOutgoing());
-                    sheet.Cell(linkDataJobPosition.intRow + r, linkDataJobPosition.intColumn + 2).Value =
-                        Identity2(Items.LinkData.GetList()[r].GetUrl());
-                    sheet.Cell(linkDataJobPosition.intRow + r, linkDataJobPosition.intColumn + 3).Value =
+                    sheet.Cell(linkDataJobPosition.Row + r, linkDataJobPosition.Column + 2).Value =
+                        GetExcelUrl(Items.LinkData.GetList()[r].GetUrl());
+                    sheet.Cell(linkDataJobPosition.Row + r, linkDataJobPosition.Column + 3).Value =
                         Items.LinkData.GetList()[r].GetMemo();
 
                     // An Ng result colours the four cells written for that link: result, outgoing
@@ -152,35 +152,35 @@ public sealed partial class MainForm
                     {
                         for (int move = 0; move < 4; ++move)
                         {
-                            sheet.Cell(linkDataJobPosition.intRow + r,
-                                linkDataJobPosition.intColumn + move).Style.Fill.BackgroundColor =
+                            sheet.Cell(linkDataJobPosition.Row + r,
+                                linkDataJobPosition.Column + move).Style.Fill.BackgroundColor =
                                 XLColor.LightPink;
                         }
                     }
                 }
 
                 {
-                    var styleRow3 = sheet.Row(exceptUrlJobPosition.intRow);
+                    var styleRow3 = sheet.Row(exceptUrlJobPosition.Row);
                     // No rows are inserted for the exception list, so copying the style row
                     // downward fills existing rows below the marker instead of pushing content
                     // down.
                     for (int move = 0; move < LinkStore.Exceptions.GetList().Count - 1; ++move)
                     {
-                        styleRow3.CopyTo(sheet.Row(exceptUrlJobPosition.intRow + move + 1));
+                        styleRow3.CopyTo(sheet.Row(exceptUrlJobPosition.Row + move + 1));
                     }
                 }
 
                 if (LinkStore.Exceptions.GetList().Count == 0)
                 {
-                    sheet.Cell(exceptUrlJobPosition.intRow, exceptUrlJobPosition.intColumn).Value =
+                    sheet.Cell(exceptUrlJobPosition.Row, exceptUrlJobPosition.Column).Value =
                         ResourceStrings.LoadText112();
                 }
                 else
                 {
                     for (int r = 0; r < LinkStore.Exceptions.GetList().Count; ++r)
                     {
-                        sheet.Cell(exceptUrlJobPosition.intRow + r,
-                            exceptUrlJobPosition.intColumn).Value =
+                        sheet.Cell(exceptUrlJobPosition.Row + r,
+                            exceptUrlJobPosition.Column).Value =
                             LinkStore.Exceptions.GetList()[r].GetText();
                     }
                 }
@@ -196,9 +196,9 @@ public sealed partial class MainForm
                 image.Dispose();
 
                 sheet.AddPicture(ms).
-                    MoveTo(sheet.Cell(linkMapJobPosition.intRow,
-                    linkMapJobPosition.intColumn));
-                sheet.Cell(linkMapJobPosition.intRow, linkMapJobPosition.intColumn).Value = string.Empty;
+                    MoveTo(sheet.Cell(linkMapJobPosition.Row,
+                    linkMapJobPosition.Column));
+                sheet.Cell(linkMapJobPosition.Row, linkMapJobPosition.Column).Value = string.Empty;
 
                 // If fileOpen is false, the whole template book is written to savePath. If it is
                 // true, savePath has to exist already, and the filled sheet is appended as a new
@@ -235,7 +235,7 @@ public sealed partial class MainForm
     /// <summary>
     /// エクセルに書き込むURLを返す
     /// </summary>
-    private string Identity2(string url)
+    private string GetExcelUrl(string url)
     {
         return url;
     }
@@ -695,9 +695,9 @@ public sealed partial class MainForm
             return false;
         }
 
-        for (int p = 0; p < Sites.siteList[PageSize].urlList.Count; ++p)
+        for (int p = 0; p < Sites.siteList[SiteIndex].urlList.Count; ++p)
         {
-            if (UrlEquals(Sites.siteList[PageSize].urlList[p].url, url))
+            if (UrlEquals(Sites.siteList[SiteIndex].urlList[p].url, url))
             {
                 return true;
             }
@@ -711,26 +711,26 @@ public sealed partial class MainForm
     /// </summary>
     public string GetPageTitle(string url)
     {
-        for (int p = 0; p < Sites.siteList[PageSize].urlList.Count; ++p)
+        for (int p = 0; p < Sites.siteList[SiteIndex].urlList.Count; ++p)
         {
-            if (UrlEquals(Sites.siteList[PageSize].urlList[p].url, url))
+            if (UrlEquals(Sites.siteList[SiteIndex].urlList[p].url, url))
             {
                 if (UrlEquals(url, rootDomain))
                 {
                     // スタートページ形式はスタートページのタイトルをそのまま拝借
-                    return Config.siteInfoList[PageSize].name;
+                    return Config.siteInfoList[SiteIndex].name;
                 }
 
-                string low = Config.siteInfoList[PageSize].removeFromTitle;
+                string low = Config.siteInfoList[SiteIndex].removeFromTitle;
 
                 // 共通文字列が入っているのなら切り取る
                 if (low != string.Empty)
                 {
-                    return Sites.siteList[PageSize].urlList[p].title.Replace(low, string.Empty);
+                    return Sites.siteList[SiteIndex].urlList[p].title.Replace(low, string.Empty);
                 }
                 else
                 {
-                    return Sites.siteList[PageSize].urlList[p].title;
+                    return Sites.siteList[SiteIndex].urlList[p].title;
                 }
             }
         }
@@ -740,11 +740,11 @@ public sealed partial class MainForm
 
     public string GetTitleForUrl(string url)
     {
-        for (int p = 0; p < Sites.siteList[PageSize].urlList.Count; ++p)
+        for (int p = 0; p < Sites.siteList[SiteIndex].urlList.Count; ++p)
         {
-            if (UrlEquals(Sites.siteList[PageSize].urlList[p].url, url))
+            if (UrlEquals(Sites.siteList[SiteIndex].urlList[p].url, url))
             {
-                return Sites.siteList[PageSize].urlList[p].title;
+                return Sites.siteList[SiteIndex].urlList[p].title;
             }
         }
 
@@ -1402,7 +1402,7 @@ public sealed partial class MainForm
         if (load == cachedUrl ||
             load == cachedTitle)
         {
-            string test = Config.siteInfoList[PageSize].name;
+            string test = Config.siteInfoList[SiteIndex].name;
             if (test != string.Empty)
             {
                 return test;
@@ -1521,7 +1521,7 @@ public sealed partial class MainForm
         PopulateFlow(flowHost.GetDiagram());
 
         // クリップボードの監視を用意する
-        LayoutMode = new Monitoring.ClipboardMonitor();
+        ClipboardMonitor = new Monitoring.ClipboardMonitor();
 
         InitializeOptions();
 

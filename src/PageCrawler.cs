@@ -466,12 +466,12 @@ public sealed class PageCrawler
 
 				// In test mode the top page is moved to the front before trimming, so the limit
 				// never drops it.
-				if (testMode && core.Config.siteInfoList[core.PageSize].useTestMode)
+				if (testMode && core.Config.siteInfoList[core.SiteIndex].useTestMode)
 				{
 
 					MoveTopPageFirst(tempUrlList);
 
-					limitCount = core.Config.siteInfoList[core.PageSize].limitPageCount;
+					limitCount = core.Config.siteInfoList[core.SiteIndex].limitPageCount;
 
 					if (tempUrlList.Count > limitCount)
 					{

@@ -599,7 +599,7 @@ public sealed class SiteMapSettingsForm : BaseForm {
 
     private void ApplyColorsToMap()
     {
-        if (Engine.HasSiteMap() && Engine.Document == null)
+        if (Engine.HasSiteMap() && Engine.UpdateJob == null)
         {
             Engine.Config.articleColor = pcb_ArticleColor.BackColor;
             Engine.Config.categoryColor = pcb_CategoryColor.BackColor;
@@ -686,7 +686,7 @@ public sealed class SiteMapSettingsForm : BaseForm {
             {
                 idx_siteUrl.Items.Add(Engine.Config.siteInfoList[i].url);
             }
-            idx_siteUrl.Text = Engine.Config.siteInfoList[Engine.PageSize].url;
+            idx_siteUrl.Text = Engine.Config.siteInfoList[Engine.SiteIndex].url;
             selectedSite = idx_siteUrl.SelectedIndex;
             ShowSiteInfo();
         }

@@ -81,12 +81,12 @@ public class MapTests
 
     private static string Name(Node node)
     {
-        return ((MainForm.NodeTag)node.Tag).Copy_Node_Name;
+        return ((MainForm.NodeTag)node.Tag).Url;
     }
 
     private static string CenterUrl(MainForm f)
     {
-        return Name(Nodes(f).Single(n => ((MainForm.NodeTag)n.Tag).Copy_Node_Level == 0));
+        return Name(Nodes(f).Single(n => ((MainForm.NodeTag)n.Tag).Level == 0));
     }
 
     private static Node NodeOf(MainForm f, string url)
@@ -285,14 +285,14 @@ public class MapTests
 
     /// <summary>
     /// While an update runs the map is left alone; once FinishCrawl has marked it finished (before
-    /// it clears Document) the map is drawn again.
+    /// it clears UpdateJob) the map is drawn again.
     /// </summary>
     [Fact]
     public void RedrawMap_HeldBackWhileUpdateRuns_DrawsOnceFinished()
     {
         Run(f =>
         {
-            f.Document = new BackgroundJob(() => { }, () => { }, () => { });
+            f.UpdateJob = new BackgroundJob(() => { }, () => { }, () => { });
             try
             {
                 Assert.False(f.RedrawMap(false));
@@ -301,7 +301,7 @@ public class MapTests
             }
             finally
             {
-                f.Document = null;
+                f.UpdateJob = null;
             }
         });
     }
@@ -314,7 +314,7 @@ public class MapTests
     {
         Run(f =>
         {
-            ((MainForm.NodeTag)NodeOf(f, Category).Tag).Copy_Node_Level = 2;
+            ((MainForm.NodeTag)NodeOf(f, Category).Tag).Level = 2;
             PointF centre = new PointF(0, 400);
             float radius = 0;
 

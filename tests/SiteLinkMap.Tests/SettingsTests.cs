@@ -165,7 +165,7 @@ public class SettingsTests
             EditSettings(form, settings =>
             {
                 AppDriver.Call(settings, "pcb_ArticleColor_Click", null, EventArgs.Empty);
-                shown = flow.Items.OfType<Node>().Where(n => ((MainForm.NodeTag)n.Tag).Copy_Node_Name != MapTests.Category).Select(n => n.FillColor).ToArray();
+                shown = flow.Items.OfType<Node>().Where(n => ((MainForm.NodeTag)n.Tag).Url != MapTests.Category).Select(n => n.FillColor).ToArray();
             }, other: dialog =>
             {
                 if (!(dialog is ColorPickerForm))

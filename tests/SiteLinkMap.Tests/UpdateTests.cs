@@ -149,7 +149,7 @@ public class UpdateTests
     private static void WaitForEnd(MainForm f)
     {
         BackgroundWorker poll = AppDriver.Get<BackgroundWorker>(AppDriver.Get<BackgroundJob>(f, "pollTask"), "oBGW");
-        AppDriver.Pump(() => f.Document == null && !poll.IsBusy, 20000);
+        AppDriver.Pump(() => f.UpdateJob == null && !poll.IsBusy, 20000);
         AppDriver.PumpFor(200);
     }
 
@@ -172,7 +172,7 @@ public class UpdateTests
                 Control<Button>(f, "updateButton").PerformClick();
                 AppDriver.Pump(() => site.Requests > 0);
 
-                Assert.NotNull(f.Document);
+                Assert.NotNull(f.UpdateJob);
                 Assert.True(Control<Button>(f, "cancelUpdateButton").Visible);
                 Assert.True(Control<ProgressBar>(f, "loadProgress").Visible);
                 Assert.False(Control<ToolStripComboBox>(f, "siteComboBox").Enabled);
@@ -246,8 +246,8 @@ public class UpdateTests
             AppDriver.Get<MainForm.CrawlState>(f, "layoutCache").RootUrl = root;
             AppDriver.Set(f, "crawlStarted", true);
             AppDriver.Set(f, "lastError2", string.Empty);
-            f.Document = new BackgroundJob(() => { }, () => { }, () => { });
-            f.Document.RequestCancel();
+            f.UpdateJob = new BackgroundJob(() => { }, () => { }, () => { });
+            f.UpdateJob.RequestCancel();
 
             AppDriver.Call(f, "FinishCrawl");
 
@@ -313,7 +313,7 @@ public class UpdateTests
                 {
                     f.Sites.siteList[0].urlList.Add(new MainForm.UrlPack { url = site.Root + path, title = path });
                 }
-                f.Document = new BackgroundJob(() => { }, () => { }, () => { });
+                f.UpdateJob = new BackgroundJob(() => { }, () => { }, () => { });
 
                 AppDriver.Call(f, "AddNewUrls");
 
@@ -321,7 +321,7 @@ public class UpdateTests
                 Assert.Equal(MainForm.PageType.Category, f.LinkInfo.linkInfoList[2].pageType);
                 Assert.Equal(MainForm.PageType.Article, f.LinkInfo.linkInfoList[3].pageType);
                 Assert.Equal(2, site.Requests);
-                f.Document = null;
+                f.UpdateJob = null;
             }
             finally
             {
