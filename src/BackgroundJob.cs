@@ -13,76 +13,76 @@ public sealed class BackgroundJob {
     private struct JobCallbacks {
         public JobAction Work;
 
-        public JobAction OnWorkDone;
+        public JobAction OnProgress;
 
         public JobAction OnCompleted;
     }
 
-    private ProgressForm ogF;
+    private ProgressForm progressForm;
 
-    private string str_Message;
+    private string message;
 
-    private string str_Title;
+    private string title;
 
-    private Form oFrm;
+    private Form owner;
 
-    private int intResourceID;
+    private int progressPosition;
 
-    private JobCallbacks argProcData;
+    private JobCallbacks jobCallbacks;
 
-    private BackgroundWorker oBGW;
+    private BackgroundWorker worker;
 
-    private JobAction oPropress;
+    private JobAction progressAction;
 
-    private JobAction oNotify;
+    private JobAction showMessageAction;
 
-    private JobAction oModeless;
+    private JobAction showProgressAction;
 
-    private bool trn_WaitAction;
+    private bool keepOwnerEnabled;
 
-    private bool bln_CanCancel;
+    private bool cancelRequested;
 
-    private bool bln_IndicateProgress = true;
+    private bool showCancelButton = true;
 
     public BackgroundJob(JobAction work, JobAction progress, JobAction completed) {
-        oBGW = new BackgroundWorker();
+        worker = new BackgroundWorker();
         // Callbacks are copied into a struct that travels as the worker argument and returns as
         // e.Result, so OnCompleted comes from the copy passed to Start.
-        argProcData.Work = work.Invoke;
-        argProcData.OnWorkDone = progress.Invoke;
-        argProcData.OnCompleted = completed.Invoke;
-        oPropress = showForm;
-        oNotify = Procressing;
-        oModeless = Procressing2;
-        bln_CanCancel = false;
-        oBGW.WorkerReportsProgress = true;
-        oBGW.DoWork += prvProc;
-        oBGW.RunWorkerCompleted += Callback_ProcCompleted;
-        oBGW.ProgressChanged += Callback_ProcProgressChanged;
+        jobCallbacks.Work = work.Invoke;
+        jobCallbacks.OnProgress = progress.Invoke;
+        jobCallbacks.OnCompleted = completed.Invoke;
+        progressAction = RunProgressCallback;
+        showMessageAction = ShowMessageStep;
+        showProgressAction = ShowProgressStep;
+        cancelRequested = false;
+        worker.WorkerReportsProgress = true;
+        worker.DoWork += Worker_DoWork;
+        worker.RunWorkerCompleted += Worker_RunWorkerCompleted;
+        worker.ProgressChanged += Worker_ProgressChanged;
     }
 
     public void Start() {
-        oBGW.RunWorkerAsync(argProcData);
+        worker.RunWorkerAsync(jobCallbacks);
     }
 
-    private void prvProc(object sender, DoWorkEventArgs e) {
+    private void Worker_DoWork(object sender, DoWorkEventArgs e) {
         ((JobCallbacks)e.Argument).Work();
-        // Callback_ProcCompleted casts e.Result back to JobCallbacks; without this assignment that
-        // cast fails.
+        // Worker_RunWorkerCompleted casts e.Result back to JobCallbacks; without this assignment
+        // that cast fails.
         e.Result = e.Argument;
     }
 
     public void ReportStatus() {
         // ReportProgress needs WorkerReportsProgress set in the constructor and a running worker;
         // the delegate passed as user state is what runs on the progress event.
-        oBGW.ReportProgress(0, (object)oPropress);
+        worker.ReportProgress(0, progressAction);
     }
 
-    private void Callback_ProcCompleted(object sender, RunWorkerCompletedEventArgs e) {
+    private void Worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e) {
         // e.Result throws when Work threw, so the completion then runs from the constructor's
         // copy before Work's exception is raised again here.
-        JobCallbacks pA = e.Error == null ? (JobCallbacks)e.Result : argProcData;
-        pA.OnCompleted();
+        JobCallbacks callbacks = e.Error == null ? (JobCallbacks)e.Result : jobCallbacks;
+        callbacks.OnCompleted();
         if (e.Error != null) {
             ExceptionDispatchInfo.Capture(e.Error).Throw();
         }
@@ -93,105 +93,105 @@ public sealed class BackgroundJob {
     /// over; once it exists, the window holds the cancel state instead.
     /// </summary>
     public void RequestCancel() {
-        if (ogF != null) {
-            ogF.RequestCancel();
+        if (progressForm != null) {
+            progressForm.RequestCancel();
             return;
         }
-        bln_CanCancel = true;
+        cancelRequested = true;
     }
 
     public bool IsCancellationRequested() {
-        if (ogF != null) {
-            return ogF.IsCancelled();
+        if (progressForm != null) {
+            return progressForm.IsCancelled();
         }
-        return bln_CanCancel;
+        return cancelRequested;
     }
 
     public void CloseForm() {
-        if (ogF != null) {
-            ogF.CloseAndRestoreOwner();
-            ogF = null;
+        if (progressForm != null) {
+            progressForm.CloseAndRestoreOwner();
+            progressForm = null;
         }
     }
 
-    private void Callback_ProcProgressChanged(object sender, ProgressChangedEventArgs e) {
+    private void Worker_ProgressChanged(object sender, ProgressChangedEventArgs e) {
         ((JobAction)e.UserState)();
     }
 
-    public void SetTitle(string p_Text) {
-        str_Title = p_Text;
+    public void SetTitle(string title) {
+        this.title = title;
     }
 
-    public void ShowMessage(Form fm, string p_Message) {
-        oFrm = fm;
-        str_Message = p_Message;
-        oBGW.ReportProgress(0, (object)oNotify);
+    public void ShowMessage(Form owner, string message) {
+        this.owner = owner;
+        this.message = message;
+        worker.ReportProgress(0, showMessageAction);
     }
 
     /// <summary>
     /// Fields are shared with the progress step, so a later call before that step runs overwrites
     /// these values.
     /// </summary>
-    public void ShowProgress(Form fm, int resourceid) {
-        oFrm = fm;
-        intResourceID = resourceid;
-        oBGW.ReportProgress(0, (object)oModeless);
+    public void ShowProgress(Form owner, int position) {
+        this.owner = owner;
+        progressPosition = position;
+        worker.ReportProgress(0, showProgressAction);
     }
 
-    public void ShowMessageAndProgress(Form fm, string p_Message, int resourceid) {
-        oFrm = fm;
-        str_Message = p_Message;
-        intResourceID = resourceid;
+    public void ShowMessageAndProgress(Form owner, string message, int position) {
+        this.owner = owner;
+        this.message = message;
+        progressPosition = position;
         // The message step shows the window with the message, then the progress step sets the bar.
-        oBGW.ReportProgress(0, (object)(oNotify + oModeless));
+        worker.ReportProgress(0, showMessageAction + showProgressAction);
     }
 
     /// <summary>
     /// The button is toggled only when the value changes; before the window exists, the value is
     /// applied when it is created.
     /// </summary>
-    public void SetClosable(bool value) {
-        if (ogF != null && bln_IndicateProgress != value) {
-            ogF.SetButtonVisible(value);
+    public void SetCancelButtonVisible(bool value) {
+        if (progressForm != null && showCancelButton != value) {
+            progressForm.SetButtonVisible(value);
         }
-        bln_IndicateProgress = value;
+        showCancelButton = value;
     }
 
-    public void MakePersistent() {
-        trn_WaitAction = true;
+    public void KeepOwnerEnabled() {
+        keepOwnerEnabled = true;
     }
 
-    private void Procressing() {
-        if (ogF == null) {
-            ogF = new ProgressForm();
-            ogF.Text = str_Title;
-            ogF.ShowCancelButton = bln_IndicateProgress;
-            ogF.DisableOwnerOnShow = trn_WaitAction;
-            if (bln_CanCancel) {
-                ogF.RequestCancel();
+    private void ShowMessageStep() {
+        if (progressForm == null) {
+            progressForm = new ProgressForm();
+            progressForm.Text = title;
+            progressForm.ShowCancelButton = showCancelButton;
+            progressForm.KeepOwnerEnabled = keepOwnerEnabled;
+            if (cancelRequested) {
+                progressForm.RequestCancel();
             }
         }
-        ogF.ShowOver(oFrm, str_Message);
-        argProcData.OnWorkDone();
+        progressForm.ShowOver(owner, message);
+        jobCallbacks.OnProgress();
     }
 
     /// <summary>
     /// A window created here keeps the default cancel-button and owner settings, unlike one created
     /// by ShowMessage.
     /// </summary>
-    private void Procressing2() {
-        if (ogF == null) {
-            ogF = new ProgressForm();
-            ogF.Text = str_Title;
-            if (bln_CanCancel) {
-                ogF.RequestCancel();
+    private void ShowProgressStep() {
+        if (progressForm == null) {
+            progressForm = new ProgressForm();
+            progressForm.Text = title;
+            if (cancelRequested) {
+                progressForm.RequestCancel();
             }
         }
-        ogF.SetProgress(intResourceID);
-        argProcData.OnWorkDone();
+        progressForm.SetProgress(progressPosition);
+        jobCallbacks.OnProgress();
     }
 
-    private void showForm() {
-        argProcData.OnWorkDone();
+    private void RunProgressCallback() {
+        jobCallbacks.OnProgress();
     }
 }

@@ -977,7 +977,7 @@ public sealed partial class MainForm
             }
         }, OnLoadProgress, OnLoadComplete);
 
-        loadTask.SetClosable(false);
+        loadTask.SetCancelButtonVisible(false);
         loadTask.ShowMessage(this, ResourceStrings.LoadText138());
         loadTask.Start();
     }
@@ -1424,7 +1424,7 @@ public sealed partial class MainForm
     {
         isDirty = false;
         pollTask = new BackgroundJob(PollLoop, OnPollStart, OnPollComplete);
-        pollTask.SetClosable(false);
+        pollTask.SetCancelButtonVisible(false);
         pollTask.ShowMessage(this, ResourceStrings.LoadText152());
         pollTask.Start();
     }

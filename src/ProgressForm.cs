@@ -8,12 +8,12 @@ using System.Windows.Forms;
 /// </summary>
 public sealed class ProgressForm : StyledForm
 {
-    private bool _show;
+    private bool _cancelRequested;
     private bool _isOpen;
 
     public bool ShowCancelButton;
 
-    public bool DisableOwnerOnShow;
+    public bool KeepOwnerEnabled;
 
     private Form _parent;
 
@@ -36,10 +36,10 @@ public sealed class ProgressForm : StyledForm
         ApplyFormSettings(this, "WaitWin");
         SkipLayoutSave = true;
 
-        _show = false;
+        _cancelRequested = false;
         _isOpen = false;
         ShowCancelButton = true;
-        DisableOwnerOnShow = false;
+        KeepOwnerEnabled = false;
         SkipLayoutRestore = true;
     }
 
@@ -57,7 +57,7 @@ public sealed class ProgressForm : StyledForm
         {
             _parent = parent;
 
-            if (!DisableOwnerOnShow)
+            if (!KeepOwnerEnabled)
             {
                 // The owner is disabled while the window is shown and re-enabled only by
                 // CloseAndRestoreOwner.
@@ -160,9 +160,8 @@ public sealed class ProgressForm : StyledForm
     /// <returns>true If if Cancel button is pressed false If not pressed。</returns>
     public bool IsCancelled()
     {
-        // Despite its name, _show is the cancel-requested flag, set once by RequestCancel and
-        // never reset here.
-        return _show;
+        // The flag is set once by RequestCancel and never reset here.
+        return _cancelRequested;
     }
 
     /// <summary>
@@ -172,7 +171,7 @@ public sealed class ProgressForm : StyledForm
     {
         // The button is disabled so the request is made only once; callers poll IsCancelled.
         btnCancel.Enabled = false;
-        _show = true;
+        _cancelRequested = true;
     }
 
     /// <summary>

@@ -471,7 +471,7 @@ public sealed class SiteMapSettingsForm : BaseForm {
                 Thread.Sleep(10);
             }
         }), new BackgroundJob.JobAction(OnConnectionTestProgress), new BackgroundJob.JobAction(OnConnectionTestCompleted));
-        backgroundJob.SetClosable(false);
+        backgroundJob.SetCancelButtonVisible(false);
         backgroundJob.ShowMessage(this, ResourceStrings.LoadText176());
         backgroundJob.Start();
     }

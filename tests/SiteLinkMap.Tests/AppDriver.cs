@@ -34,7 +34,7 @@ public static class AppDriver
         prepare?.Invoke(mainForm);
         WatchDialogs();
         mainForm.Show();
-        BackgroundWorker loader = Get<BackgroundWorker>(Get<BackgroundJob>(mainForm, "loadTask"), "oBGW");
+        BackgroundWorker loader = Get<BackgroundWorker>(Get<BackgroundJob>(mainForm, "loadTask"), "worker");
         Pump(() => !loader.IsBusy, 20000);
         PumpFor(300);
         return mainForm;

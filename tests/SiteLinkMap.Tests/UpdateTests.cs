@@ -148,7 +148,7 @@ public class UpdateTests
 
     private static void WaitForEnd(MainForm f)
     {
-        BackgroundWorker poll = AppDriver.Get<BackgroundWorker>(AppDriver.Get<BackgroundJob>(f, "pollTask"), "oBGW");
+        BackgroundWorker poll = AppDriver.Get<BackgroundWorker>(AppDriver.Get<BackgroundJob>(f, "pollTask"), "worker");
         AppDriver.Pump(() => f.UpdateJob == null && !poll.IsBusy, 20000);
         AppDriver.PumpFor(200);
     }
@@ -281,7 +281,7 @@ public class UpdateTests
             job.Start();
             AppDriver.Pump(() => done);
 
-            ProgressForm window = AppDriver.Get<ProgressForm>(job, "ogF");
+            ProgressForm window = AppDriver.Get<ProgressForm>(job, "progressForm");
             Assert.Equal("step", AppDriver.Get<Label>(window, "labMessage").Text);
             Assert.Equal(40, AppDriver.Get<ProgressBar>(window, "progressBar").Value);
             Assert.True(job.IsCancellationRequested());
