@@ -8,46 +8,46 @@ using System.Drawing;
 /// </summary>
 public sealed class ProgressForm2 : WaitDialog
 {
-    private bool cancel;
-    private bool bCanceled;
+    private bool shown;
+    private bool cancelRequested;
     private System.ComponentModel.IContainer components;
-	private System.Windows.Forms.Panel pMessage;
-	private System.Windows.Forms.Label lMessage;
-    private System.Windows.Forms.Button bCancel;
-    private System.Windows.Forms.ProgressBar prgBar;
+	private System.Windows.Forms.Panel messagePanel;
+	private System.Windows.Forms.Label messageLabel;
+    private System.Windows.Forms.Button cancelButton;
+    private System.Windows.Forms.ProgressBar progressBar;
 
     public ProgressForm2()
     {
         InitializeComponent();
         ApplyFormSettings(this, "WaitDialog");
         this.DisplayWaitCursor = true;
-        cancel = false;
-        bCanceled = false;
+        shown = false;
+        cancelRequested = false;
     }
 
     // click en el botón cancelar
-    private void bCancel_Click(object sender, EventArgs e)
+    private void cancelButton_Click(object sender, EventArgs e)
     {
         // The flag stays set for the life of the dialog; nothing resets it, so one click cancels
         // every later poll.
-        bCanceled = true;
-        bCancel.Enabled = false;
+        cancelRequested = true;
+        cancelButton.Enabled = false;
     }
 
     // comprueba si se ha cancelado la operación
     public bool IsCancelRequested()
     {
-        return bCanceled;
+        return cancelRequested;
     }
 
     // abre el cuadro de diálogo
     public void ShowCentered(Form owner, string message)
     {
-        this.lMessage.Text = message;
+        this.messageLabel.Text = message;
         
         // Only the first call positions and shows the form; later calls just swap the message
         // text.
-        if (!cancel)
+        if (!shown)
         {
             this.StartPosition = FormStartPosition.Manual;
             
@@ -60,7 +60,7 @@ public sealed class ProgressForm2 : WaitDialog
             left = Math.Min(left, Screen.PrimaryScreen.Bounds.Width - this.Width);
             top = Math.Min(top, Screen.PrimaryScreen.Bounds.Height - this.Height);
             
-            Rectangle bounds = this.RectangleToScreen(this.ClientRectangle);
+            this.RectangleToScreen(this.ClientRectangle);
             
             this.Location = new System.Drawing.Point(left, top);
             this.Owner = owner;
@@ -69,29 +69,29 @@ public sealed class ProgressForm2 : WaitDialog
             // the cancel click to arrive.
             base.Show();
             
-            this.cancel = true;
+            this.shown = true;
         }
 
         // Forces a repaint now, since the caller is usually busy and not processing paint
         // messages.
-        lMessage.Update();
+        messageLabel.Update();
     }
     
     // mueve la barra de progreso (indefinida si la posición es negativa)
-    public void SetProgress(int pos)
+    public void SetProgress(int position)
     {
         // Values from 0 to 100 give a percentage bar; anything above 100 makes the Value setter
         // throw. A negative value switches to an indeterminate marquee.
-        if (pos >= 0)
+        if (position >= 0)
         {
             // inicializamos la barra
-            prgBar.Style = ProgressBarStyle.Continuous;
-            prgBar.Minimum = 0;
-            prgBar.Maximum = 100;
-            prgBar.Value = pos;
+            progressBar.Style = ProgressBarStyle.Continuous;
+            progressBar.Minimum = 0;
+            progressBar.Maximum = 100;
+            progressBar.Value = position;
         }
         else
-            prgBar.Style = ProgressBarStyle.Marquee;
+            progressBar.Style = ProgressBarStyle.Marquee;
     }
     
 	#region Windows Forms Designer generated code
@@ -112,53 +112,53 @@ public sealed class ProgressForm2 : WaitDialog
     private void InitializeComponent()
     {
         System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ProgressForm2));
-        this.pMessage = new System.Windows.Forms.Panel();
-        this.lMessage = new System.Windows.Forms.Label();
-        this.bCancel = new System.Windows.Forms.Button();
-        this.prgBar = new System.Windows.Forms.ProgressBar();
-        this.pMessage.SuspendLayout();
+        this.messagePanel = new System.Windows.Forms.Panel();
+        this.messageLabel = new System.Windows.Forms.Label();
+        this.cancelButton = new System.Windows.Forms.Button();
+        this.progressBar = new System.Windows.Forms.ProgressBar();
+        this.messagePanel.SuspendLayout();
         this.SuspendLayout();
         // 
-        // pMessage
+        // messagePanel
         // 
-        this.pMessage.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-        this.pMessage.Controls.Add(this.lMessage);
-        this.pMessage.Controls.Add(this.bCancel);
-        this.pMessage.Controls.Add(this.prgBar);
-        resources.ApplyResources(this.pMessage, "pMessage");
-        this.pMessage.Name = "pMessage";
+        this.messagePanel.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+        this.messagePanel.Controls.Add(this.messageLabel);
+        this.messagePanel.Controls.Add(this.cancelButton);
+        this.messagePanel.Controls.Add(this.progressBar);
+        resources.ApplyResources(this.messagePanel, "pMessage");
+        this.messagePanel.Name = "pMessage";
         // 
-        // lMessage
+        // messageLabel
         // 
-        this.lMessage.AutoEllipsis = true;
-        resources.ApplyResources(this.lMessage, "lMessage");
-        this.lMessage.Name = "lMessage";
+        this.messageLabel.AutoEllipsis = true;
+        resources.ApplyResources(this.messageLabel, "lMessage");
+        this.messageLabel.Name = "lMessage";
         // 
-        // bCancel
+        // cancelButton
         // 
-        resources.ApplyResources(this.bCancel, "bCancel");
-        this.bCancel.Name = "bCancel";
-        this.bCancel.UseVisualStyleBackColor = true;
-        this.bCancel.Click += new System.EventHandler(this.bCancel_Click);
+        resources.ApplyResources(this.cancelButton, "bCancel");
+        this.cancelButton.Name = "bCancel";
+        this.cancelButton.UseVisualStyleBackColor = true;
+        this.cancelButton.Click += new System.EventHandler(this.cancelButton_Click);
         // 
-        // prgBar
+        // progressBar
         // 
-        resources.ApplyResources(this.prgBar, "prgBar");
-        this.prgBar.MarqueeAnimationSpeed = 20;
-        this.prgBar.Name = "prgBar";
-        this.prgBar.Style = System.Windows.Forms.ProgressBarStyle.Marquee;
+        resources.ApplyResources(this.progressBar, "prgBar");
+        this.progressBar.MarqueeAnimationSpeed = 20;
+        this.progressBar.Name = "prgBar";
+        this.progressBar.Style = System.Windows.Forms.ProgressBarStyle.Marquee;
         // 
         // WaitDialog
         // 
         this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
         resources.ApplyResources(this, "$this");
         this.ControlBox = false;
-        this.Controls.Add(this.pMessage);
+        this.Controls.Add(this.messagePanel);
         this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
         this.MaximizeBox = false;
         this.MinimizeBox = false;
         this.Name = "WaitDialog";
-        this.pMessage.ResumeLayout(false);
+        this.messagePanel.ResumeLayout(false);
         this.ResumeLayout(false);
     }
 	

@@ -268,7 +268,7 @@ public class SettingsTests
             Assert.Same(owner, wait.Owner);
             Assert.Equal(owner.Left + (owner.Width - wait.Width) / 2, wait.Left);
             Assert.False(wait.IsCancelRequested());
-            Click(wait, "bCancel");
+            Click(wait, "cancelButton");
             Assert.True(wait.IsCancelRequested());
         }
     }
