@@ -10,63 +10,63 @@ using System.IO;
 /// </summary>
 public sealed class PathPicker : UserControl
 {
-    private PathPicker.FileDialogOptions filedlgattrib;
+    private PathPicker.FileDialogOptions dialogOptions;
     private System.ComponentModel.IContainer components;
-    private System.Windows.Forms.TextBox editFilename;
-    private System.Windows.Forms.Button btBrowse;
+    private System.Windows.Forms.TextBox pathTextBox;
+    private System.Windows.Forms.Button browseButton;
 
     public PathPicker()
     {
-        this.filedlgattrib = null;
+        this.dialogOptions = null;
         // This call is required by the Windows.Forms Designer.
         InitializeComponent();
     }
 
     // establece el cuadro de edición enlazando con él
-    public void SetOptions(PathPicker.FileDialogOptions attr, bool enabled)
+    public void SetOptions(PathPicker.FileDialogOptions options, bool enabled)
     {
-        this.filedlgattrib = attr;
+        this.dialogOptions = options;
 
-        this.editFilename.Enabled = enabled;
-        this.btBrowse.Enabled = enabled;
+        this.pathTextBox.Enabled = enabled;
+        this.browseButton.Enabled = enabled;
     }
 
     // establece el path
-    public void SetPath(string str)
+    public void SetPath(string path)
     {
-        this.editFilename.Text = str;
+        this.pathTextBox.Text = path;
     }
 
     // devuelve el path
     public string GetPath()
     {
-        return this.editFilename.Text;
+        return this.pathTextBox.Text;
     }
 
-    #region Eventos
+    #region Events
     // arrastran un fichero sobre el cuadro de edición
-    private void OnDragDrop(object sender, DragEventArgs e)
+    private void pathTextBox_DragDrop(object sender, DragEventArgs e)
     {
         // Only the first dropped item is used; the others are ignored.
         Array fileNames = ((System.Array)(e.Data.GetData(DataFormats.FileDrop, false)));
-        string strfilename = (string)(fileNames.GetValue(0));
+        string droppedPath = (string)(fileNames.GetValue(0));
 
         // Save mode accepts a folder and open mode accepts an existing file; any other drop leaves
         // the text unchanged.
-        if (this.filedlgattrib.IsSaveMode)
+        if (this.dialogOptions.IsSaveMode)
         {
-            if (Directory.Exists(strfilename))
-                this.editFilename.Text = strfilename;
+            if (Directory.Exists(droppedPath))
+                this.pathTextBox.Text = droppedPath;
         }
         else
         {
-            if (File.Exists(strfilename))
-                this.editFilename.Text = strfilename;
+            if (File.Exists(droppedPath))
+                this.pathTextBox.Text = droppedPath;
         }
     }
 
     // entra un fichero arrastrado sobre el cuadro de edición
-    private void OnDragEnter(object sender, DragEventArgs e)
+    private void pathTextBox_DragEnter(object sender, DragEventArgs e)
     {
         // When no file list is present, Effect keeps its default and the drop is refused.
         if (e.Data.GetDataPresent(DataFormats.FileDrop))
@@ -74,43 +74,42 @@ public sealed class PathPicker : UserControl
     }
 
     // clic en el botón de seleccionar
-    private void btBrowse_Click(object sender, EventArgs e)
+    private void browseButton_Click(object sender, EventArgs e)
     {
         // Save
-        if (this.filedlgattrib.IsSaveMode)
+        if (this.dialogOptions.IsSaveMode)
         {
-            SaveFileDialog save = new SaveFileDialog();
+            SaveFileDialog saveDialog = new SaveFileDialog();
 
-            save.FileName = this.filedlgattrib.DefaultFileName;
+            saveDialog.FileName = this.dialogOptions.DefaultFileName;
 
             try
             {
-                // Save mode holds a folder, so a separator is added to keep GetDirectoryName from
-                // going up to its parent. GetDirectoryName throws on invalid path characters and
-                // returns null for a root or an empty path, so the Replace call fails; either way
-                // the catch falls back to the user's documents folder.
-                save.InitialDirectory = System.IO.Path.GetDirectoryName(this.editFilename.Text + System.IO.Path.DirectorySeparatorChar).Replace('/', '\\');
+                // GetDirectoryName throws on invalid path characters and returns null for a root
+                // or an empty path, so the Replace call fails; either way the catch falls back to
+                // the user's documents folder.
+                saveDialog.InitialDirectory = System.IO.Path.GetDirectoryName(this.pathTextBox.Text + System.IO.Path.DirectorySeparatorChar).Replace('/', '\\');
             }
             catch (Exception)
             {
-                save.InitialDirectory = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
+                saveDialog.InitialDirectory = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
             }
 
-            save.Filter = this.filedlgattrib.FileFilter;
-            save.FilterIndex = 1;
-            save.Title = this.filedlgattrib.DialogTitle;
-            save.RestoreDirectory = false;
+            saveDialog.Filter = this.dialogOptions.FileFilter;
+            saveDialog.FilterIndex = 1;
+            saveDialog.Title = this.dialogOptions.DialogTitle;
+            saveDialog.RestoreDirectory = false;
             // Save mode stores only the folder of the chosen file, so overwrite and path checks
             // would get in the way.
-            save.OverwritePrompt = false;
-            save.CheckPathExists = false;
+            saveDialog.OverwritePrompt = false;
+            saveDialog.CheckPathExists = false;
 
-            if (save.ShowDialog() == DialogResult.OK)
+            if (saveDialog.ShowDialog() == DialogResult.OK)
             {
                 try
                 {
                     // Only the directory is kept, which matches the drop rule for save mode.
-                    this.editFilename.Text = System.IO.Path.GetDirectoryName(save.FileName);
+                    this.pathTextBox.Text = System.IO.Path.GetDirectoryName(saveDialog.FileName);
                 }
                 catch (Exception)
                 {
@@ -119,43 +118,43 @@ public sealed class PathPicker : UserControl
         }
         else
         {
-            OpenFileDialog openf = new OpenFileDialog();
+            OpenFileDialog openDialog = new OpenFileDialog();
 
             try
             {
-                openf.FileName = System.IO.Path.GetFileName(this.editFilename.Text);
+                openDialog.FileName = System.IO.Path.GetFileName(this.pathTextBox.Text);
             }
             catch (Exception)
             {
-                openf.FileName = string.Empty;
+                openDialog.FileName = string.Empty;
             }
 
             try
             {
-                openf.InitialDirectory = System.IO.Path.GetDirectoryName(this.editFilename.Text).Replace('/', '\\');
+                openDialog.InitialDirectory = System.IO.Path.GetDirectoryName(this.pathTextBox.Text).Replace('/', '\\');
             }
             catch (Exception)
             {
-                openf.InitialDirectory = string.Empty;
+                openDialog.InitialDirectory = string.Empty;
             }
 
-            openf.Filter = this.filedlgattrib.FileFilter;
-            openf.FilterIndex = 1;
-            openf.Title = this.filedlgattrib.DialogTitle;
-            openf.RestoreDirectory = false;
+            openDialog.Filter = this.dialogOptions.FileFilter;
+            openDialog.FilterIndex = 1;
+            openDialog.Title = this.dialogOptions.DialogTitle;
+            openDialog.RestoreDirectory = false;
             // A name that does not exist is accepted, unlike a drag-and-drop, which requires an
             // existing file.
-            openf.CheckFileExists = false;
+            openDialog.CheckFileExists = false;
 
-            if (openf.ShowDialog() == DialogResult.OK)
+            if (openDialog.ShowDialog() == DialogResult.OK)
             {
-                this.editFilename.Text = openf.FileName;
+                this.pathTextBox.Text = openDialog.FileName;
             }
         }
     }
 
     // cambio en el texto
-    private void editFilename_TextChanged(object sender, EventArgs e)
+    private void pathTextBox_TextChanged(object sender, EventArgs e)
     {
     }
     #endregion
@@ -187,32 +186,32 @@ public sealed class PathPicker : UserControl
     private void InitializeComponent()
     {
 		System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(PathPicker));
-		this.editFilename = new System.Windows.Forms.TextBox();
-		this.btBrowse = new System.Windows.Forms.Button();
+		this.pathTextBox = new System.Windows.Forms.TextBox();
+		this.browseButton = new System.Windows.Forms.Button();
 		this.SuspendLayout();
 		// 
-		// editFilename
+		// pathTextBox
 		// 
-		this.editFilename.AllowDrop = true;
-		resources.ApplyResources(this.editFilename, "editFilename");
-		this.editFilename.Name = "editFilename";
-		this.editFilename.TextChanged += new System.EventHandler(this.editFilename_TextChanged);
-		this.editFilename.DragDrop += new System.Windows.Forms.DragEventHandler(this.OnDragDrop);
-		this.editFilename.DragEnter += new System.Windows.Forms.DragEventHandler(this.OnDragEnter);
+		this.pathTextBox.AllowDrop = true;
+		resources.ApplyResources(this.pathTextBox, "editFilename");
+		this.pathTextBox.Name = "editFilename";
+		this.pathTextBox.TextChanged += new System.EventHandler(this.pathTextBox_TextChanged);
+		this.pathTextBox.DragDrop += new System.Windows.Forms.DragEventHandler(this.pathTextBox_DragDrop);
+		this.pathTextBox.DragEnter += new System.Windows.Forms.DragEventHandler(this.pathTextBox_DragEnter);
 		// 
-		// btBrowse
+		// browseButton
 		// 
-		resources.ApplyResources(this.btBrowse, "btBrowse");
-		this.btBrowse.Name = "btBrowse";
-		this.btBrowse.UseVisualStyleBackColor = true;
-		this.btBrowse.Click += new System.EventHandler(this.btBrowse_Click);
+		resources.ApplyResources(this.browseButton, "btBrowse");
+		this.browseButton.Name = "btBrowse";
+		this.browseButton.UseVisualStyleBackColor = true;
+		this.browseButton.Click += new System.EventHandler(this.browseButton_Click);
 		// 
 		// SelectFile
 		// 
 		resources.ApplyResources(this, "$this");
 		this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-		this.Controls.Add(this.btBrowse);
-		this.Controls.Add(this.editFilename);
+		this.Controls.Add(this.browseButton);
+		this.Controls.Add(this.pathTextBox);
 		this.Name = "SelectFile";
 		this.ResumeLayout(false);
 		this.PerformLayout();

@@ -297,6 +297,6 @@ public class SettingsTests
     private static void Drop(PathPicker picker, string path)
     {
         DataObject data = new DataObject(DataFormats.FileDrop, new[] { path });
-        AppDriver.Call(picker, "OnDragDrop", picker, new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+        AppDriver.Call(picker, "pathTextBox_DragDrop", picker, new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
     }
 }
