@@ -16,7 +16,7 @@ public sealed class AboutForm : StyledForm
     private System.Windows.Forms.TextBox textBox;
     private System.Windows.Forms.Button btnClose;
     private System.Windows.Forms.Button btnCopy;
-    private System.Windows.Forms.Button HelpButton;
+    private System.Windows.Forms.Button helpButton;
 
     public AboutForm()
     {
@@ -47,7 +47,7 @@ public sealed class AboutForm : StyledForm
         this.textBox = new System.Windows.Forms.TextBox();
         this.btnClose = new System.Windows.Forms.Button();
         this.btnCopy = new System.Windows.Forms.Button();
-        this.HelpButton = new System.Windows.Forms.Button();
+        this.helpButton = new System.Windows.Forms.Button();
         this.SuspendLayout();
         // 
         // textBox
@@ -72,12 +72,12 @@ public sealed class AboutForm : StyledForm
         this.btnCopy.UseVisualStyleBackColor = true;
         this.btnCopy.Click += new System.EventHandler(this.btnCopy_Click);
         // 
-        // HelpButton
+        // helpButton
         // 
-        resources.ApplyResources(this.HelpButton, "HelpButton");
-        this.HelpButton.Name = "HelpButton";
-        this.HelpButton.UseVisualStyleBackColor = true;
-        this.HelpButton.Click +=
+        resources.ApplyResources(this.helpButton, "HelpButton");
+        this.helpButton.Name = "HelpButton";
+        this.helpButton.UseVisualStyleBackColor = true;
+        this.helpButton.Click +=
             delegate(object sender, EventArgs e)
             {
                 System.Diagnostics.Process.Start(HelpLinks.BuildPageUrl("UserGuide"));
@@ -88,7 +88,7 @@ public sealed class AboutForm : StyledForm
         resources.ApplyResources(this, "$this");
         this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
         this.CancelButton = this.btnClose;
-        this.Controls.Add(this.HelpButton);
+        this.Controls.Add(this.helpButton);
         this.Controls.Add(this.btnCopy);
         this.Controls.Add(this.btnClose);
         this.Controls.Add(this.textBox);

@@ -7,13 +7,13 @@ using System.Windows.Forms;
 /// </summary>
 public sealed class CopyTextDialog : LocalizableForm
 {
-    public MainForm frmHTML = null;
+    public MainForm Core = null;
 
     public string Title;
     public string Content;
 
     private System.ComponentModel.IContainer components = null;
-    private TextBox urlTextbox;
+    private TextBox contentTextBox;
     private Button copyButton;
     private Button closeButton;
 
@@ -26,21 +26,21 @@ public sealed class CopyTextDialog : LocalizableForm
     private void CopyTextDialog_Load(object sender, EventArgs e)
     {
         this.Text = this.Title;
-        this.urlTextbox.Text = this.Content;
+        this.contentTextBox.Text = this.Content;
     }
 
     private void form_FormClosing(object sender, FormClosingEventArgs e)
     {
     }
 
-    private void copyUrlButton_Click(object sender, EventArgs e)
+    private void copyButton_Click(object sender, EventArgs e)
     {
         try
         {
             // Clipboard access can throw if another process holds the clipboard; the catch turns
             // that into a warning instead of an unhandled exception.
             Clipboard.Clear();
-            Clipboard.SetText(this.urlTextbox.Text);
+            Clipboard.SetText(this.contentTextBox.Text);
         }
         catch (Exception x)
         {
@@ -65,24 +65,24 @@ public sealed class CopyTextDialog : LocalizableForm
     private void InitializeComponent()
     {
         System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(CopyTextDialog));
-        this.urlTextbox = new TextBox();
+        this.contentTextBox = new TextBox();
         this.copyButton = new Button();
         this.closeButton = new Button();
         this.SuspendLayout();
         // 
-        // urlTextbox
+        // contentTextBox
         // 
-        resources.ApplyResources(this.urlTextbox, StringTable.Get(435776289));
-        this.urlTextbox.BackColor = System.Drawing.SystemColors.Window;
-        this.urlTextbox.Name = StringTable.Get(435776289);
-        this.urlTextbox.ReadOnly = true;
+        resources.ApplyResources(this.contentTextBox, StringTable.Get(435776289));
+        this.contentTextBox.BackColor = System.Drawing.SystemColors.Window;
+        this.contentTextBox.Name = StringTable.Get(435776289);
+        this.contentTextBox.ReadOnly = true;
         // 
         // copyButton
         // 
         resources.ApplyResources(this.copyButton, StringTable.Get(435766106));
         this.copyButton.Name = StringTable.Get(435766106);
         this.copyButton.UseVisualStyleBackColor = true;
-        this.copyButton.Click += new EventHandler(this.copyUrlButton_Click);
+        this.copyButton.Click += new EventHandler(this.copyButton_Click);
         // 
         // closeButton
         // 
@@ -98,7 +98,7 @@ public sealed class CopyTextDialog : LocalizableForm
         this.AutoScaleMode = AutoScaleMode.Font;
         this.Controls.Add(this.copyButton);
         this.Controls.Add(this.closeButton);
-        this.Controls.Add(this.urlTextbox);
+        this.Controls.Add(this.contentTextBox);
         this.MaximizeBox = false;
         this.MinimizeBox = false;
         this.Name = StringTable.Get(435770410);
