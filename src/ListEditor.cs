@@ -141,8 +141,7 @@ public sealed class ListEditor : UserControl {
 		// Removes from the highest index down so the lower indices stay valid; for example,
 		// removing 1 and 3 deletes 3 first, then 1.
 		for(int index = selected.Count - 1; index >= 0; index--) {
-			int itemIndex = selected[index];
-			myList.Items.RemoveAt(itemIndex);
+			myList.Items.RemoveAt(selected[index]);
 		}
 		myList.ClearSelected();
 		if(myList.Items.Count > 0) {

@@ -5,7 +5,7 @@ using System.Xml.Serialization;
 namespace QueryViewer
 {
     /// <summary>
-    /// シリアライズ可能なColor
+    /// Serializable Color
     /// </summary>
     public sealed class XmlColor
     {
@@ -93,7 +93,7 @@ namespace QueryViewer
 
 
         /// <summary>
-        /// 透過色
+        /// Whether the colour is transparent
         /// </summary>
         /// <returns></returns>
         public bool HasTransparency()
