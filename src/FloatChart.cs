@@ -222,8 +222,8 @@ public sealed partial class LinkRouter
         _beforePoint = PointF.Empty;
 
         // Radar-chart modes always leave from a fixed side, so only two runs are made; they differ
-        // only in which way MakeFirst turns when the route starts moving away.
-        if (IsConnectionsRoundChart())
+        // only in which way MakeFirstTurn turns when the route starts moving away.
+        if (IsRadarChartMode())
         {
             ArrayList pointArrayList1 = new ArrayList();
             ArrayList pointArrayList2 = new ArrayList();
@@ -232,19 +232,19 @@ public sealed partial class LinkRouter
             _connectSeries = 1;
             _curPointArrayList = pointArrayList1;
             CreateStart();
-            ok = RouteSub(link);
+            ok = SearchRoute(link);
             if (ok)
             {
-                CreateEnd();
+                SimplifyRoute();
             }
 
             _connectSeries = 2;
             _curPointArrayList = pointArrayList2;
             CreateStart();
-            bool ok2 = RouteSub(link);
+            bool ok2 = SearchRoute(link);
             if (ok2)
             {
-                CreateEnd();
+                SimplifyRoute();
             }
 
             // The winner is the successful run with the fewest segments. Ties keep the earlier
@@ -289,24 +289,24 @@ public sealed partial class LinkRouter
             // Series 1 and 2 are tried in every non-radar mode. A run whose first direction is
             // forbidden by the mode is skipped and counts as failed.
             CreateStart(_connectSeries);
-            if (IsConnectionsRect())
+            if (IsDirectionAllowed())
             {
-                ok = RouteSub(link);
+                ok = SearchRoute(link);
                 if (ok)
                 {
-                    CreateEnd();
+                    SimplifyRoute();
                 }
             }
 
             _connectSeries = 2;
             _curPointArrayList = pointArrayList2;
             CreateStart(_connectSeries);
-            if (IsConnectionsRect())
+            if (IsDirectionAllowed())
             {
-                ok2 = RouteSub(link);
+                ok2 = SearchRoute(link);
                 if (ok2)
                 {
-                    CreateEnd();
+                    SimplifyRoute();
                 }
             }
 
@@ -317,24 +317,24 @@ public sealed partial class LinkRouter
                 _connectSeries = 3;
                 _curPointArrayList = pointArrayList3;
                 CreateStart(_connectSeries);
-                if (IsConnectionsRect())
+                if (IsDirectionAllowed())
                 {
-                    ok3 = RouteSub(link);
+                    ok3 = SearchRoute(link);
                     if (ok3)
                     {
-                        CreateEnd();
+                        SimplifyRoute();
                     }
                 }
 
                 _connectSeries = 4;
                 _curPointArrayList = pointArrayList4;
                 CreateStart(_connectSeries);
-                if (IsConnectionsRect())
+                if (IsDirectionAllowed())
                 {
-                    ok4 = RouteSub(link);
+                    ok4 = SearchRoute(link);
                     if (ok4)
                     {
-                        CreateEnd();
+                        SimplifyRoute();
                     }
                 }
             }
@@ -385,7 +385,7 @@ public sealed partial class LinkRouter
     /// 出発する辺が固定された連接かどうか
     /// </summary>
     /// <returns></returns>
-    private bool IsConnectionsRoundChart()
+    private bool IsRadarChartMode()
     {
         return _connectionType == RouteMode.LeftwardPublicRadarChats || _connectionType == RouteMode.UpwardPublicRadarChats
                                                      || _connectionType == RouteMode.RightwardPublicRadarChats || _connectionType == RouteMode.DownwardPublicRadarChats;
@@ -395,7 +395,7 @@ public sealed partial class LinkRouter
     /// 現在の方向が連接の種別で許されるかどうか
     /// </summary>
     /// <returns></returns>
-    private bool IsConnectionsRect()
+    private bool IsDirectionAllowed()
     {
         // Vertical-only modes reject a vertical current segment and horizontal-only modes reject a
         // horizontal one. Callers check this right after CreateStart, so it filters the first
@@ -441,7 +441,7 @@ public sealed partial class LinkRouter
     /// </summary>
     /// <param name="link"></param>
     /// <returns></returns>
-    private bool RouteSub(Link link)
+    private bool SearchRoute(Link link)
     {
         bool ok = false;
 
@@ -460,22 +460,22 @@ public sealed partial class LinkRouter
 
             // A negative coordinate means the route left the drawing area. It is clamped back to
             // half a hit size and treated like an obstacle.
-            if (IsAbnormalityCrossing())
+            if (IsOutOfArea())
             {
                 // 在所の異常検出
-                SetPosition();
-                BackPointLocation();
+                ClampPosition();
+                Backtrack();
                 continue;
             }
 
             // 現在地にあるオブジェクトのチェック
-            Node node = CheckArrival();
+            Node node = FindHitNode();
             if (node != null)
             {
                 if (node == link.Dst)
                 {
                     // 目的地を検出
-                    CheckEndPoint(link);
+                    SnapToDestination(link);
                     ok = true;
                     break;
                 }
@@ -484,25 +484,25 @@ public sealed partial class LinkRouter
                 if (node != link.Org || this._curPointArrayList.Count > 2)
                 {
                     // 障害物検出
-                    BackPointLocation();
+                    Backtrack();
                 }
             }
-            else if (IsProgressBarRightward() && _curPoint.IsHorizontal() || IsProgressBarDown() && _curPoint.IsVertical())
+            else if (IsNearDestinationX() && _curPoint.IsHorizontal() || IsNearDestinationY() && _curPoint.IsVertical())
             {
                 // 目的地の正面に到達
-                MakeAngle();
+                TurnTowardDestination();
             }
             else if (IsMovingAway())
             {
                 // 目的地から遠ざかっている
                 MovePoint(1);
-                if (IsConnectionsRoundChart() && _curPointArrayList.Count == 1)
+                if (IsRadarChartMode() && _curPointArrayList.Count == 1)
                 {
-                    MakeFirst(_connectSeries);
+                    MakeFirstTurn(_connectSeries);
                 }
                 else
                 {
-                    MakeAngle();
+                    TurnTowardDestination();
                 }
             }
         }
@@ -513,7 +513,7 @@ public sealed partial class LinkRouter
     /// 障害物チェックを行う
     /// </summary>
     /// <returns></returns>
-    private Node CheckArrival()
+    private Node FindHitNode()
     {
         // The hit box is a square of hit size centred on the current point. Example: hit size 16
         // at (100,50) tests from (92,42) to (108,58).
@@ -540,14 +540,14 @@ public sealed partial class LinkRouter
     /// <summary>
     /// ポイント さかのぼ
     /// </summary>
-    private void BackPointLocation()
+    private void Backtrack()
     {
         // The segment is marked dead-end first, so a later backtrack from its successor will not
         // return into it and instead turns in place.
         _curPoint.SetDeadEnd(true);
         // A segment is dropped only when there is an earlier one that is not itself a dead end.
         // Otherwise the route steps back one or two cells and turns toward the destination.
-        if (!RoutStartSituation() && !((RouteSegment)_curPointArrayList[_curPointArrayList.Count - 2]).IsDeadEnd())
+        if (!IsFirstSegment() && !((RouteSegment)_curPointArrayList[_curPointArrayList.Count - 2]).IsDeadEnd())
         {
             // 前の区間に戻る
             _curPointArrayList.RemoveAt(_curPointArrayList.Count - 1);
@@ -561,7 +561,7 @@ public sealed partial class LinkRouter
             {
                 MovePoint(-1);
             }
-            MakeAngle();
+            TurnTowardDestination();
         }
     }
 
@@ -601,7 +601,7 @@ public sealed partial class LinkRouter
     /// 目的地の特殊設定
     /// </summary>
     /// <param name="link"></param>
-    private void CheckEndPoint(Link link)
+    private void SnapToDestination(Link link)
     {
         // The last point snaps from the grid step onto the destination edge facing the approach,
         // so the link ends exactly on the box border.
@@ -629,7 +629,7 @@ public sealed partial class LinkRouter
     /// <summary>
     /// 目的地の方向へ曲がる区間を追加
     /// </summary>
-    private void MakeAngle()
+    private void TurnTowardDestination()
     {
         // A vertical segment turns toward the destination's X side and a horizontal one toward its
         // Y side, so every turn is a right angle.
@@ -645,9 +645,9 @@ public sealed partial class LinkRouter
     /// ファーストステージ
     /// </summary>
     /// <param name="series">目的地に対して上下 or 左右の指定</param>
-    private void MakeFirst(int series)
+    private void MakeFirstTurn(int series)
     {
-        // Unlike MakeAngle, the turn side is fixed by the series number, so the two radar-chart
+        // Unlike TurnTowardDestination, the turn side is fixed by the series number, so the two radar-chart
         // runs explore opposite sides.
         Direction nextDirection = _curPoint.IsVertical()
             ? (series == 1 ? Direction.RightToLeft : Direction.LeftToRight)
@@ -870,7 +870,7 @@ public sealed partial class LinkRouter
     /// <summary>
     /// 道障害物検出終了（経路の簡略化）
     /// </summary>
-    private void CreateEnd()
+    private void SimplifyRoute()
     {
         // Fewer than four segments cannot hold a detour, so nothing is simplified.
         if (_curPointArrayList.Count < 4)
@@ -922,8 +922,8 @@ public sealed partial class LinkRouter
                 RouteSegment p0 = (RouteSegment)_curPointArrayList[i];
                 RouteSegment p2 = (RouteSegment)_curPointArrayList[i + 2];
                 RouteSegment p3 = (RouteSegment)_curPointArrayList[i + 3];
-                if (GetDistans(p2.GetEnd(), p0.GetStart()) <= GetDistans(p2.GetStart(), p0.GetStart()) &&
-                    GetDistans(p3.GetEnd(), p0.GetStart()) >= GetDistans(p3.GetStart(), p0.GetStart()))
+                if (GetDistance(p2.GetEnd(), p0.GetStart()) <= GetDistance(p2.GetStart(), p0.GetStart()) &&
+                    GetDistance(p3.GetEnd(), p0.GetStart()) >= GetDistance(p3.GetStart(), p0.GetStart()))
                 {
                     RectangleF rect = new RectangleF(Math.Min(p0.GetEnd().X, p2.GetEnd().X),
                                       Math.Min(p0.GetEnd().Y, p2.GetEnd().Y),
@@ -973,15 +973,15 @@ public sealed partial class LinkRouter
     /// </summary>
     private bool IsMovingAway()
     {
-        // Distance is Manhattan distance, matching the right-angled steps; see GetDistans.
-        return GetDistans(GetCurrentPoint(), _dstCenter) > GetDistans(_beforePoint, _dstCenter);
+        // Distance is Manhattan distance, matching the right-angled steps; see GetDistance.
+        return GetDistance(GetCurrentPoint(), _dstCenter) > GetDistance(_beforePoint, _dstCenter);
     }
 
     /// <summary>
     /// 現在地の目的地からのX方向の範囲チェック
     /// </summary>
     /// <returns></returns>
-    private bool IsProgressBarRightward()
+    private bool IsNearDestinationX()
     {
         // True while the current X is within half a step of the destination centre. Example: step
         // 8 and centre X 100 give the range 96 to 104.
@@ -995,7 +995,7 @@ public sealed partial class LinkRouter
     /// 現在地の目的地からのY方向の範囲チェック
     /// </summary>
     /// <returns></returns>
-    private bool IsProgressBarDown()
+    private bool IsNearDestinationY()
     {
         if (GetCurrentPoint().Y >= _dstCenter.Y - _cellWidth / 2)
             if (GetCurrentPoint().Y <= _dstCenter.Y + _cellWidth / 2)
@@ -1007,7 +1007,7 @@ public sealed partial class LinkRouter
     /// 異常の場所を検出
     /// </summary>
     /// <returns></returns>
-    private bool IsAbnormalityCrossing()
+    private bool IsOutOfArea()
     {
         return (GetCurrentPoint().X < 0 || GetCurrentPoint().Y < 0);
     }
@@ -1015,7 +1015,7 @@ public sealed partial class LinkRouter
     /// <summary>
     /// 現在地の補正
     /// </summary>
-    private void SetPosition()
+    private void ClampPosition()
     {
         PointF pt = GetCurrentPoint();
         pt.X = Math.Max(_gridSize / 2, pt.X);
@@ -1027,7 +1027,7 @@ public sealed partial class LinkRouter
     /// 最初の区間かどうか
     /// </summary>
     /// <returns></returns>
-    private bool RoutStartSituation()
+    private bool IsFirstSegment()
     {
         return _curPointArrayList.Count == 1;
     }
@@ -1046,7 +1046,7 @@ public sealed partial class LinkRouter
     /// 二つのポイント間の距離を求める
     /// </summary>
     /// <returns></returns>
-    private static float GetDistans(PointF p1, PointF p2)
+    private static float GetDistance(PointF p1, PointF p2)
     {
         return Math.Abs(p1.X - p2.X) + Math.Abs(p1.Y - p2.Y);
     }
@@ -1103,7 +1103,7 @@ public sealed partial class LinkRouter
 
         /// <summary>
         /// Endpoints are excluded, so segments that only touch at a corner are not treated as
-        /// crossing in CreateEnd.
+        /// crossing in SimplifyRoute.
         /// </summary>
         internal bool StrictlyContainsPoint(PointF position)
         {
