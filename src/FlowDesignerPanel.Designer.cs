@@ -94,7 +94,7 @@ public sealed class FlowDesignerPanel : UserControl {
         view.NodeModel.TextMargin = new Padding(5, 8, 5, 8); // 余白
         view.NodeModel.ImagePosition = ImagePosition.LeftMiddle;  // 画像位置は左
         view.NodeModel.ImageMargin = new Padding(2, 2, 2, 2); //画像余白
-        view.NodeModel.GraphicsPath = PathBuilder.cnr(PathShape.dfo); // 形状
+        view.NodeModel.GraphicsPath = PathBuilder.CreatePath(PathShape.dfo); // 形状
         view.NodeModel.IsEditable = false; // エディットOFF
         view.NodeModel.IsXMoveable = false; // 左右移動OFF
         view.NodeModel.IsYMoveable = false; // 上下移動OFF

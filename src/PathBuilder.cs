@@ -8,7 +8,7 @@ public static class PathBuilder
     /// <summary>
     /// Returns a rounded rectangle.
     /// </summary>
-    public static GraphicsPath cnr(PathShape shape)
+    public static GraphicsPath CreatePath(PathShape shape)
     {
         const float corner = 0.2f;
         GraphicsPath path = new GraphicsPath();
