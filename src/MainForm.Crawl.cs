@@ -18,13 +18,13 @@ partial class MainForm
     private void RunCrawl()
     {
         ElapsedTimer timer = new ElapsedTimer();
-        string title = FetchPageTitle(rootDomain, out lastError2);
+        string title = FetchPageTitle(rootDomain, out errorMessage);
         // With EnableCaching set, the title fetch result and its error are ignored and the crawl
         // always proceeds.
         if (AppDefaults.EnableCaching)
         {
             title = SuccessToken;
-            lastError2 = string.Empty;
+            errorMessage = string.Empty;
         }
         // A failed title fetch skips crawling and only reloads the saved link data for the root
         // URL, discarding what is in memory.
@@ -38,8 +38,8 @@ partial class MainForm
             context.PageList = Sites.siteList[SiteIndex].urlList;
             context.BaseUrl = rootDomain;
             context.PagePath = Config.siteInfoList[SiteIndex].siteMapFileName;
-            context.ProfileName = DataDirectory;
-            context.LinkFileName = OutputFileName;
+            context.ProfileName = SiteTablePath;
+            context.LinkFileName = LinkTablePath;
             context.KnownSites = Sites;
             context.KnownLinks = Links;
             context.TestMode = true;
@@ -58,9 +58,9 @@ partial class MainForm
                 ComputeSchemeVariants();
                 crawler.RunCrawl(layoutCache.FullRebuild);
                 layoutCache.SiteChanged = crawler.Changed;
-                lastError2 = crawler.ErrorMessage;
+                errorMessage = crawler.ErrorMessage;
                 // The page-list update runs only when the crawler reported no error.
-                if (lastError2 == string.Empty)
+                if (errorMessage == string.Empty)
                 {
                     layoutCache.MessageQueue.Enqueue(new ProgressMessage(ResourceStrings.LoadText019(), -1));
                     // A new site has no saved link data to load.
@@ -128,11 +128,11 @@ partial class MainForm
             {
                 // The exception text is appended to the crawler's message, with a separator when
                 // one exists, so neither is lost.
-                if (lastError2 != string.Empty)
+                if (errorMessage != string.Empty)
                 {
-                    lastError2 += StringTable.Get(435777018);
+                    errorMessage += StringTable.Get(435777018);
                 }
-                lastError2 += ex.ToString();
+                errorMessage += ex.ToString();
             }
             // A cancelled run returns here, so it skips the version check.
             if (UpdateJob.IsCancellationRequested())
@@ -141,7 +141,7 @@ partial class MainForm
             }
             // The version check runs at most once per recorded day of the month, and only after an
             // error-free run.
-            if (lastError2 == string.Empty && Config.checkNewerVersion && Config.versionCheckedDay != DateTime.Today.Day)
+            if (errorMessage == string.Empty && Config.checkNewerVersion && Config.versionCheckedDay != DateTime.Today.Day)
             {
                 Config.versionCheckedDay = DateTime.Today.Day;
                 LatestVersion = FetchLatestVersion();
@@ -217,9 +217,9 @@ partial class MainForm
                     Process.Start(BuildPageUrl(StringTable.Get(435779768)));
                 }
             }
-            else if (lastError2 != string.Empty)
+            else if (errorMessage != string.Empty)
             {
-                ShowErrorMessage(ResourceStrings.LoadText063() + StringTable.Get(435776770) + lastError2);
+                ShowErrorMessage(ResourceStrings.LoadText063() + StringTable.Get(435776770) + errorMessage);
             }
             else if (!UpdateJob.IsCancellationRequested())
             {
@@ -293,11 +293,11 @@ partial class MainForm
                 {
                     Process.Start(BuildPageUrl(StringTable.Get(435779812)));
                 }
-                // Asked at most once: the prompt is skipped while isRunning is already set.
-                if (Instance.Config.siteInfoList[SiteIndex].useTestMode && !isRunning
+                // Asked at most once: the prompt is skipped while testModeAsked is already set.
+                if (Instance.Config.siteInfoList[SiteIndex].useTestMode && !testModeAsked
                     && MessageBox.Show(this, ResourceStrings.LoadText164(), AppDefaults.DefaultSuffix, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
                 {
-                    isRunning = true;
+                    testModeAsked = true;
                 }
             }
             UpdateButtons();
@@ -397,7 +397,7 @@ partial class MainForm
                     page.date = Sites.siteList[SiteIndex].urlList[i].date;
                     // The page is crawled before it joins the list, so the crawl can fill its
                     // outgoing links first. A failed crawl still adds the page, and the error is
-                    // left in lastError2.
+                    // left in errorMessage.
                     CrawlPage(page);
                     LinkInfo.linkInfoList.Add(page);
                     addedCount++;
@@ -702,7 +702,7 @@ partial class MainForm
     /// <summary>
     /// This downloads the page, records its meta and canonical data, and adds its internal outgoing
     /// links. It returns false on a download or parse error, or when no content selector applies.
-    /// Errors are stored in lastError2 rather than thrown.
+    /// Errors are stored in errorMessage rather than thrown.
     /// </summary>
     private bool CrawlPage(LinkInfo page)
     {
@@ -916,7 +916,7 @@ partial class MainForm
         }
         catch (Exception ex)
         {
-            lastError2 = ex.ToString() + StringTable.Get(435780235) + pageUrl;
+            errorMessage = ex.ToString() + StringTable.Get(435780235) + pageUrl;
             result = false;
         }
         finally

@@ -81,7 +81,7 @@ public sealed partial class MainForm
             return false;
         }
 
-        isUpdating = true;
+        isDrawing = true;
 
         SiteInfo site = Config.siteInfoList[SiteIndex];
         AddFlow flow = flowHost.GetDiagram();
@@ -157,7 +157,7 @@ public sealed partial class MainForm
         titleBox.Text = title;
         SetSearchText(page.url, false);
 
-        isUpdating = false;
+        isDrawing = false;
 
         if (cut && !site.suppressManyNodesError)
         {

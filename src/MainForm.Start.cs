@@ -61,7 +61,7 @@ public sealed partial class MainForm
         SuccessToken = Identity.Uuid;
 
         // Without a site file this is the first start: the "not loaded" warning is not shown.
-        IsSorted = !File.Exists(DataDirectory);
+        SiteTableMissing = !File.Exists(SiteTablePath);
 
         // InitializeView took these from the defaults.
         ApplyColors();

@@ -41,7 +41,7 @@ public sealed partial class MainForm
 
         rootDomain = site.url;
         crawlStarted = false;
-        lastError2 = string.Empty;
+        errorMessage = string.Empty;
 
         crawlSnapshot.Clear();
         for (int p = 0; p < LinkInfo.linkInfoList.Count; ++p)

@@ -14,7 +14,7 @@ using Lassalle.Flow;
 public sealed partial class MainForm : BaseForm
 {
     private BackgroundJob flowTask;
-    private bool isBusy;
+    private bool sitesLoaded;
     private BackgroundJob loadTask;
     private BackgroundJob pollTask;
     private bool isDirty;
@@ -26,7 +26,7 @@ public sealed partial class MainForm : BaseForm
     private int historyIndex;
     public bool IsVisible;
     private Monitoring currentState;
-    private bool isRunning;
+    private bool testModeAsked;
     public int MaxItems;
     private bool crawlStarted;
     private string cachedTitle;
@@ -45,18 +45,18 @@ public sealed partial class MainForm : BaseForm
     public SiteTable Sites;
     public string CacheDirectory;
     public string ConfigPath;
-    public string DataDirectory;
-    public string OutputFileName;
-    public string ExportPath;
+    public string SiteTablePath;
+    public string LinkTablePath;
+    public string LinkInfoPathPrefix;
     public Queue eventQueue;
-    private string lastError2;
+    private string errorMessage;
     private bool isInitialized;
     public MainForm Instance;
-    private bool isUpdating;
+    private bool isDrawing;
     private string rootDomain;
     public int SiteIndex;
     public int LatestVersion;
-    public bool IsSorted;
+    public bool SiteTableMissing;
     public int TotalCount;
     public int Threshold;
     public string SuccessToken;
@@ -193,12 +193,12 @@ public sealed partial class MainForm : BaseForm
             CacheDirectory = Application.StartupPath + StringTable.Get(435778663);
             CacheDirectory = CacheDirectory + ResourceStrings.LoadText087() + StringTable.Get(435776012);
             ConfigPath = Application.StartupPath + StringTable.Get(435778681);
-            DataDirectory = Application.StartupPath + StringTable.Get(435778962);
-            OutputFileName = Application.StartupPath + StringTable.Get(435778984);
-            ExportPath = Application.StartupPath + StringTable.Get(435779014);
+            SiteTablePath = Application.StartupPath + StringTable.Get(435778962);
+            LinkTablePath = Application.StartupPath + StringTable.Get(435778984);
+            LinkInfoPathPrefix = Application.StartupPath + StringTable.Get(435779014);
             // Only the parent folders are created; the paths themselves can be file names.
             Directory.CreateDirectory(Path.GetDirectoryName(CacheDirectory));
-            Directory.CreateDirectory(Path.GetDirectoryName(DataDirectory));
+            Directory.CreateDirectory(Path.GetDirectoryName(SiteTablePath));
             // A synchronized wrapper, because events are queued from background jobs as well as
             // the UI thread.
             eventQueue = Queue.Synchronized(new Queue());

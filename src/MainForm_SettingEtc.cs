@@ -25,8 +25,7 @@ public sealed partial class MainForm
     {
         try
         {
-            // removeFromTitle is the text cut out of titles written to the header. SiteIndex is
-            // used as the index of the selected site.
+            // removeFromTitle is the text cut out of titles written to the header.
             string backColumnName = Config.siteInfoList[SiteIndex].removeFromTitle;
             string headRight = GetHeaderText();
             // A non-empty DisplayName overrides the header text taken from GetHeaderText.
@@ -934,20 +933,19 @@ public sealed partial class MainForm
         {
             ElapsedTimer timer = new ElapsedTimer();
 
-            lastError2 = string.Empty;
+            errorMessage = string.Empty;
 
             #region ページのキャッシュの情報の取得
 
             try
             {
-                // The load result goes into isBusy; OnLoadComplete shows a warning when it is
-                // false.
-                isBusy = LoadSites(DataDirectory);
+                // OnLoadComplete shows a warning when this is false.
+                sitesLoaded = LoadSites(SiteTablePath);
             }
             catch (Exception ex)
             {
-                lastError2 = ex.ToString();
-                isBusy = false;
+                errorMessage = ex.ToString();
+                sitesLoaded = false;
             }
 
             #endregion
@@ -956,15 +954,15 @@ public sealed partial class MainForm
 
             try
             {
-                LoadLinks(OutputFileName);
+                LoadLinks(LinkTablePath);
             }
             catch (Exception ex)
             {
-                if (lastError2 != string.Empty)
+                if (errorMessage != string.Empty)
                 {
-                    lastError2 += StringTable.Get(435777018);
+                    errorMessage += StringTable.Get(435777018);
                 }
-                lastError2 += ex.ToString();
+                errorMessage += ex.ToString();
             }
 
             #endregion
@@ -993,17 +991,17 @@ public sealed partial class MainForm
 
         #region エラーを出す
 
-        if (lastError2 != string.Empty)
+        if (errorMessage != string.Empty)
         {
-            OtherLog(ResourceStrings.LoadText068() + StringTable.Get(435776770) + lastError2);
+            OtherLog(ResourceStrings.LoadText068() + StringTable.Get(435776770) + errorMessage);
         }
 
         #endregion
 
         #region キャッシュの取得が上手くいかないのなら要求を出す
 
-        // The warning is shown only if the site cache failed to load and IsSorted is not set.
-        if (isBusy == false && IsSorted == false)
+        // The warning is shown only if the site cache failed to load and SiteTableMissing is not set.
+        if (sitesLoaded == false && SiteTableMissing == false)
         {
             MessageBox.Show(this, ResourceStrings.LoadText064(),
                 AppDefaults.DefaultSuffix,
@@ -1036,7 +1034,7 @@ public sealed partial class MainForm
 
         ApplyTabs();
 
-        IsSorted = false;
+        SiteTableMissing = false;
     }
 
     /// <summary>
@@ -1138,7 +1136,7 @@ public sealed partial class MainForm
             Sites = new SiteTable();
             // A fresh empty site file is written right away. This runs on the load thread and can
             // throw out of the catch.
-            SaveSites(DataDirectory);
+            SaveSites(SiteTablePath);
             return false;
         }
 
@@ -1236,7 +1234,7 @@ public sealed partial class MainForm
         Links.linkList.Add(new LinkMapCatalog(url, ans));
 
         // 保存する
-        SaveLinks(OutputFileName);
+        SaveLinks(LinkTablePath);
 
         return ans;
     }
@@ -1256,8 +1254,8 @@ public sealed partial class MainForm
         }
 
         // The file name is made from the id, formatted with a fixed format string, under
-        // ExportPath.
-        string path = ExportPath + StringTable.Get(435779527) + id.ToString(StringTable.Get(435779532)) + StringTable.Get(435776012);
+        // LinkInfoPathPrefix.
+        string path = LinkInfoPathPrefix + StringTable.Get(435779527) + id.ToString(StringTable.Get(435779532)) + StringTable.Get(435776012);
 
         try
         {
@@ -1307,7 +1305,7 @@ public sealed partial class MainForm
                 return;
             }
 
-            File.Delete(ExportPath + StringTable.Get(435779527) + id.ToString(StringTable.Get(435779532)) + StringTable.Get(435776012));
+            File.Delete(LinkInfoPathPrefix + StringTable.Get(435779527) + id.ToString(StringTable.Get(435779532)) + StringTable.Get(435776012));
         }
         catch(Exception ex)
         {
@@ -1329,7 +1327,7 @@ public sealed partial class MainForm
             throw new Exception(StringTable.Get(435779375));
         }
 
-        string path = ExportPath + StringTable.Get(435779527) + id.ToString(StringTable.Get(435779532)) + StringTable.Get(435776012);
+        string path = LinkInfoPathPrefix + StringTable.Get(435779527) + id.ToString(StringTable.Get(435779532)) + StringTable.Get(435776012);
 
         try
         {

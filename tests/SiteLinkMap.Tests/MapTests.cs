@@ -62,7 +62,7 @@ public class MapTests
 
         f.Sites = new MainForm.SiteTable();
         f.Sites.siteList.Add(table);
-        f.SaveSites(f.DataDirectory);
+        f.SaveSites(f.SiteTablePath);
         f.Links = new MainForm.LinkTable();
         f.LoadLinkInfo(Root);
         f.LinkInfo.linkInfoList.AddRange(infos);

@@ -113,7 +113,7 @@ public class StartTests
             f.Sites = new MainForm.SiteTable();
             f.Sites.siteList.Add(new MainForm.UrlTable("HTTP://127.0.0.1:8000/B/"));
             f.Sites.siteList.Add(new MainForm.UrlTable(Site + "a/"));
-            f.SaveSites(f.DataDirectory);
+            f.SaveSites(f.SiteTablePath);
         });
         try
         {

@@ -93,7 +93,7 @@ public class UpdateTests
         table.urlList.Add(new MainForm.UrlPack { url = root + "a/", title = "Page A", date = DateTime.Today });
         f.Sites = new MainForm.SiteTable();
         f.Sites.siteList.Add(table);
-        f.SaveSites(f.DataDirectory);
+        f.SaveSites(f.SiteTablePath);
         f.Links = new MainForm.LinkTable();
         f.LoadLinkInfo(root);
         f.LinkInfo.linkInfoList.Add(Page(root, "Home", root + "a/"));
@@ -245,7 +245,7 @@ public class UpdateTests
             f.LinkInfo.linkInfoList.Add(new LinkInfo { url = root + "partial/" });
             AppDriver.Get<MainForm.CrawlState>(f, "layoutCache").RootUrl = root;
             AppDriver.Set(f, "crawlStarted", true);
-            AppDriver.Set(f, "lastError2", string.Empty);
+            AppDriver.Set(f, "errorMessage", string.Empty);
             f.UpdateJob = new BackgroundJob(() => { }, () => { }, () => { });
             f.UpdateJob.RequestCancel();
 
