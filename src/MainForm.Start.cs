@@ -194,7 +194,7 @@ public sealed partial class MainForm
     private bool EditSiteList()
     {
         SiteListDialog dialog = new SiteListDialog();
-        dialog.Config = this;
+        dialog.Engine = this;
 
         if (dialog.ShowDialog(this) == DialogResult.OK)
         {

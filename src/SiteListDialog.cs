@@ -11,7 +11,7 @@ public sealed class SiteListDialog : LocalizableForm
     /// <summary>
     /// 主窗口的参数，其值可以被更改。
     /// </summary>
-    public MainForm Config;
+    public MainForm Engine;
 
     /// <summary>
     /// 窗口是否已经加载完毕
@@ -44,14 +44,14 @@ public sealed class SiteListDialog : LocalizableForm
     }
 
     /// <summary>
-    /// Assumes Config was set by the caller before showing; the listbox order mirrors siteInfoList
+    /// Assumes Engine was set by the caller before showing; the listbox order mirrors siteInfoList
     /// order.
     /// </summary>
     private void SiteListDialog_Load(object sender, EventArgs e)
     {
-        for (int i = 0; i < this.Config.Config.siteInfoList.Count; i++)
+        for (int i = 0; i < this.Engine.Config.siteInfoList.Count; i++)
         {
-            this.siteListbox.Items.Add(this.Config.Config.siteInfoList[i].url);
+            this.siteListbox.Items.Add(this.Engine.Config.siteInfoList[i].url);
         }
         if (this.siteListbox.Items.Count != 0)
         {
@@ -164,7 +164,7 @@ public sealed class SiteListDialog : LocalizableForm
 
             /// 将"建议的站点配置"设置为"需要"。
             /// 建议的站点配置：需要 SiteMap，Feed 等其他文件的配置信息。
-            this.Config.Config.adviceSiteConfig = true;
+            this.Engine.Config.adviceSiteConfig = true;
         }
         dialog.Dispose();
     }
@@ -219,9 +219,9 @@ public sealed class SiteListDialog : LocalizableForm
         if (this.siteListbox.SelectedIndices.Count == 1)
         {
             /// 单个项目
-            string strQuestion = string.Format(ResourceStrings.LoadText147(), (string)this.siteListbox.Items[this.siteListbox.SelectedIndices[0]]);
+            string question = string.Format(ResourceStrings.LoadText147(), (string)this.siteListbox.Items[this.siteListbox.SelectedIndices[0]]);
             ret = MessageBox.Show(this,
-                                  strQuestion,
+                                  question,
                                   AppDefaults.DefaultSuffix,
                                   MessageBoxButtons.YesNo,
                                   MessageBoxIcon.Question,
@@ -230,9 +230,9 @@ public sealed class SiteListDialog : LocalizableForm
         else
         {
             /// 多个项目
-            string strQuestion = string.Format(ResourceStrings.LoadText148(), this.siteListbox.SelectedIndices.Count);
+            string question = string.Format(ResourceStrings.LoadText148(), this.siteListbox.SelectedIndices.Count);
             ret = MessageBox.Show(this,
-                                  strQuestion,
+                                  question,
                                   AppDefaults.DefaultSuffix,
                                   MessageBoxButtons.YesNo,
                                   MessageBoxIcon.Question,
@@ -257,7 +257,6 @@ public sealed class SiteListDialog : LocalizableForm
         for (int i = selectedIndexList.Count - 1; i >= 0; i--)
         {
             int current = selectedIndexList[i];
-            string strDebug = (string)this.siteListbox.Items[current];
             this.siteListbox.Items.RemoveAt(current);
         }
         this.siteListbox.ClearSelected();
@@ -325,23 +324,23 @@ public sealed class SiteListDialog : LocalizableForm
         {
             /// 记录下所有已经保存过的"站点信息"。可能用户会删掉某个站点然后又添加旧站点，这样处理可以保留旧站点的设置。
             List<MainForm.SiteInfo> oldItemList = new List<MainForm.SiteInfo>();
-            for (int i = 0; i < this.Config.Config.siteInfoList.Count; i++)
+            for (int i = 0; i < this.Engine.Config.siteInfoList.Count; i++)
             {
-                oldItemList.Add(this.Config.Config.siteInfoList[i]);
+                oldItemList.Add(this.Engine.Config.siteInfoList[i]);
             }
 
             /// 重建 siteInfoList。
-            this.Config.Config.siteInfoList.Clear();
+            this.Engine.Config.siteInfoList.Clear();
             for (int i = 0; i < this.siteListbox.Items.Count; i++)
             {
                 // Matching here is exact and case-sensitive, unlike the duplicate check, so an
                 // address differing only in case gets a fresh SiteInfo.
-                int iOldIndex = FindOldItem(oldItemList, (string)this.siteListbox.Items[i]);
-                if (iOldIndex != -1)
+                int oldIndex = FindOldItem(oldItemList, (string)this.siteListbox.Items[i]);
+                if (oldIndex != -1)
                 {
                     /// 如果站点已经曾经保存过
-                    MainForm.SiteInfo info = oldItemList[iOldIndex];
-                    this.Config.Config.siteInfoList.Add(info);
+                    MainForm.SiteInfo info = oldItemList[oldIndex];
+                    this.Engine.Config.siteInfoList.Add(info);
                 }
                 else
                 {
@@ -355,7 +354,7 @@ public sealed class SiteListDialog : LocalizableForm
                     {
                         info.siteMapFileName = "ejddotnetsitemap.xml";
                     }
-                    this.Config.Config.siteInfoList.Add(info);
+                    this.Engine.Config.siteInfoList.Add(info);
                 }
             }
         }
