@@ -36,7 +36,7 @@ public sealed class SiteMapSettingsForm : BaseForm {
     private System.Windows.Forms.Label label11;
     private System.Windows.Forms.ComboBox idx_siteUrl;
     private System.Windows.Forms.CheckBox chk_NewVerDetection;
-    private System.Windows.Forms.Button idx_Cancel;
+    private System.Windows.Forms.Button idx_Help;
     private System.Windows.Forms.GroupBox gpb_content;
     private System.Windows.Forms.GroupBox grp_ignorePage;
     private ListEditor gzi_ignorePageUrlList;
@@ -185,7 +185,7 @@ public sealed class SiteMapSettingsForm : BaseForm {
         Close();
     }
 
-    private void siteMapCancel_Click(object sender, EventArgs e)
+    private void siteMapHelp_Click(object sender, EventArgs e)
     {
         Process.Start(Engine.BuildPageUrl(StringTable.Get(435776994)));
     }
@@ -771,7 +771,7 @@ public sealed class SiteMapSettingsForm : BaseForm {
         this.label11 = new System.Windows.Forms.Label();
         this.idx_siteUrl = new System.Windows.Forms.ComboBox();
         this.idx_Ok = new System.Windows.Forms.Button();
-        this.idx_Cancel = new System.Windows.Forms.Button();
+        this.idx_Help = new System.Windows.Forms.Button();
         this.btn_ShowAllSettings = new System.Windows.Forms.Button();
         this.cfg_tabControl.SuspendLayout();
         this.basicConfigPage.SuspendLayout();
@@ -1154,12 +1154,12 @@ public sealed class SiteMapSettingsForm : BaseForm {
         this.idx_Ok.UseVisualStyleBackColor = true;
         this.idx_Ok.Click += new System.EventHandler(this.siteMapOk_Click);
         // 
-        // idx_Cancel
+        // idx_Help
         // 
-        resources.ApplyResources(this.idx_Cancel, "idx_Cancel");
-        this.idx_Cancel.Name = "idx_Cancel";
-        this.idx_Cancel.UseVisualStyleBackColor = true;
-        this.idx_Cancel.Click += new System.EventHandler(this.siteMapCancel_Click);
+        resources.ApplyResources(this.idx_Help, "idx_Cancel");
+        this.idx_Help.Name = "idx_Cancel";
+        this.idx_Help.UseVisualStyleBackColor = true;
+        this.idx_Help.Click += new System.EventHandler(this.siteMapHelp_Click);
         // 
         // btn_ShowAllSettings
         // 
@@ -1174,7 +1174,7 @@ public sealed class SiteMapSettingsForm : BaseForm {
         this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
         this.ControlBox = false;
         this.Controls.Add(this.btn_ShowAllSettings);
-        this.Controls.Add(this.idx_Cancel);
+        this.Controls.Add(this.idx_Help);
         this.Controls.Add(this.idx_Ok);
         this.Controls.Add(this.cfg_tabControl);
         this.MaximizeBox = false;
