@@ -72,11 +72,11 @@ public sealed class SiteMapSettingsForm : BaseForm {
     private RangeTextBox cfg_limitPageCount;
     private CheckBox useTestMode;
     private Button btn_ShowAllSettings;
-    private System.Windows.Forms.GroupBox gbx_cfgDataCopy;
-    private System.Windows.Forms.Button btn_CfgDataCopy;
-    private System.Windows.Forms.Button btn_clipBoardToMemoryCopy;
-    private System.Windows.Forms.TextBox tbx_config;
-    private System.Windows.Forms.Label lbl_cfgDataCopy;
+    private System.Windows.Forms.GroupBox gbx_ownershipTag;
+    private System.Windows.Forms.Button btn_CopyTag;
+    private System.Windows.Forms.Button btn_TestSite;
+    private System.Windows.Forms.TextBox tbx_ownershipTag;
+    private System.Windows.Forms.Label lbl_ownershipTag;
     private GroupBox grp_ignoreContent;
     private ListEditor cfg_ignoreContentTagList;
 
@@ -458,7 +458,7 @@ public sealed class SiteMapSettingsForm : BaseForm {
     }
 
     // サイトに接続して確認用の文字列が取得できるか調べる
-    private void btn_clipBoardToMemoryCopy_Click(object sender, EventArgs e)
+    private void btn_TestSite_Click(object sender, EventArgs e)
     {
         strCurrentUrl = idx_siteUrl.Text;
         fetchError = string.Empty;
@@ -505,12 +505,12 @@ public sealed class SiteMapSettingsForm : BaseForm {
         backgroundJob = null;
     }
 
-    private void btn_CfgDataCopy_Click(object sender, EventArgs e)
+    private void btn_CopyTag_Click(object sender, EventArgs e)
     {
         try
         {
             Clipboard.Clear();
-            Clipboard.SetText(tbx_config.Text);
+            Clipboard.SetText(tbx_ownershipTag.Text);
         }
         catch (Exception ex)
         {
@@ -667,7 +667,7 @@ public sealed class SiteMapSettingsForm : BaseForm {
 
     private void SiteMapSettingsForm_Load(object sender, EventArgs e)
     {
-        tbx_config.Text = string.Format(StringTable.Get(435776615), Engine.SuccessToken).Replace('\'', '"');
+        tbx_ownershipTag.Text = string.Format(StringTable.Get(435776615), Engine.SuccessToken).Replace('\'', '"');
         chk_NewVerDetection.Checked = Engine.Config.checkNewerVersion;
         pcb_ArticleColor.BackColor = Engine.Config.articleColor;
         pcb_CategoryColor.BackColor = Engine.Config.categoryColor;
@@ -692,7 +692,7 @@ public sealed class SiteMapSettingsForm : BaseForm {
         }
         else
         {
-            btn_clipBoardToMemoryCopy.Enabled = false;
+            btn_TestSite.Enabled = false;
             idx_siteMapFileName.Enabled = false;
             idx_siteName.Enabled = false;
             idx_removeFromTitle.Enabled = false;
@@ -722,11 +722,11 @@ public sealed class SiteMapSettingsForm : BaseForm {
         this.cfg_tabControl = new System.Windows.Forms.TabControl();
         this.basicConfigPage = new System.Windows.Forms.TabPage();
         this.panell = new System.Windows.Forms.Panel();
-        this.gbx_cfgDataCopy = new System.Windows.Forms.GroupBox();
-        this.btn_CfgDataCopy = new System.Windows.Forms.Button();
-        this.btn_clipBoardToMemoryCopy = new System.Windows.Forms.Button();
-        this.tbx_config = new System.Windows.Forms.TextBox();
-        this.lbl_cfgDataCopy = new System.Windows.Forms.Label();
+        this.gbx_ownershipTag = new System.Windows.Forms.GroupBox();
+        this.btn_CopyTag = new System.Windows.Forms.Button();
+        this.btn_TestSite = new System.Windows.Forms.Button();
+        this.tbx_ownershipTag = new System.Windows.Forms.TextBox();
+        this.lbl_ownershipTag = new System.Windows.Forms.Label();
         this.gpb_AutoColorSetting = new System.Windows.Forms.GroupBox();
         this.btn_Default = new System.Windows.Forms.Button();
         this.pcb_HighlightColor = new System.Windows.Forms.PictureBox();
@@ -776,7 +776,7 @@ public sealed class SiteMapSettingsForm : BaseForm {
         this.cfg_tabControl.SuspendLayout();
         this.basicConfigPage.SuspendLayout();
         this.panell.SuspendLayout();
-        this.gbx_cfgDataCopy.SuspendLayout();
+        this.gbx_ownershipTag.SuspendLayout();
         this.gpb_AutoColorSetting.SuspendLayout();
         ((System.ComponentModel.ISupportInitialize)(this.pcb_HighlightColor)).BeginInit();
         ((System.ComponentModel.ISupportInitialize)(this.pcb_CategoryColor)).BeginInit();
@@ -809,46 +809,46 @@ public sealed class SiteMapSettingsForm : BaseForm {
         // panell
         // 
         resources.ApplyResources(this.panell, "panell");
-        this.panell.Controls.Add(this.gbx_cfgDataCopy);
+        this.panell.Controls.Add(this.gbx_ownershipTag);
         this.panell.Controls.Add(this.gpb_AutoColorSetting);
         this.panell.Controls.Add(this.chk_NewVerDetection);
         this.panell.Name = "panell";
         // 
-        // gbx_cfgDataCopy
+        // gbx_ownershipTag
         // 
-        resources.ApplyResources(this.gbx_cfgDataCopy, "gbx_cfgDataCopy");
-        this.gbx_cfgDataCopy.Controls.Add(this.btn_CfgDataCopy);
-        this.gbx_cfgDataCopy.Controls.Add(this.btn_clipBoardToMemoryCopy);
-        this.gbx_cfgDataCopy.Controls.Add(this.tbx_config);
-        this.gbx_cfgDataCopy.Controls.Add(this.lbl_cfgDataCopy);
-        this.gbx_cfgDataCopy.Name = "gbx_cfgDataCopy";
-        this.gbx_cfgDataCopy.TabStop = false;
+        resources.ApplyResources(this.gbx_ownershipTag, "gbx_cfgDataCopy");
+        this.gbx_ownershipTag.Controls.Add(this.btn_CopyTag);
+        this.gbx_ownershipTag.Controls.Add(this.btn_TestSite);
+        this.gbx_ownershipTag.Controls.Add(this.tbx_ownershipTag);
+        this.gbx_ownershipTag.Controls.Add(this.lbl_ownershipTag);
+        this.gbx_ownershipTag.Name = "gbx_cfgDataCopy";
+        this.gbx_ownershipTag.TabStop = false;
         // 
-        // btn_CfgDataCopy
+        // btn_CopyTag
         // 
-        resources.ApplyResources(this.btn_CfgDataCopy, "btn_CfgDataCopy");
-        this.btn_CfgDataCopy.Name = "btn_CfgDataCopy";
-        this.btn_CfgDataCopy.UseVisualStyleBackColor = true;
-        this.btn_CfgDataCopy.Click += new System.EventHandler(this.btn_CfgDataCopy_Click);
+        resources.ApplyResources(this.btn_CopyTag, "btn_CfgDataCopy");
+        this.btn_CopyTag.Name = "btn_CfgDataCopy";
+        this.btn_CopyTag.UseVisualStyleBackColor = true;
+        this.btn_CopyTag.Click += new System.EventHandler(this.btn_CopyTag_Click);
         // 
-        // btn_clipBoardToMemoryCopy
+        // btn_TestSite
         // 
-        resources.ApplyResources(this.btn_clipBoardToMemoryCopy, "btn_clipBoardToMemoryCopy");
-        this.btn_clipBoardToMemoryCopy.Name = "btn_clipBoardToMemoryCopy";
-        this.btn_clipBoardToMemoryCopy.UseVisualStyleBackColor = true;
-        this.btn_clipBoardToMemoryCopy.Click += new System.EventHandler(this.btn_clipBoardToMemoryCopy_Click);
+        resources.ApplyResources(this.btn_TestSite, "btn_clipBoardToMemoryCopy");
+        this.btn_TestSite.Name = "btn_clipBoardToMemoryCopy";
+        this.btn_TestSite.UseVisualStyleBackColor = true;
+        this.btn_TestSite.Click += new System.EventHandler(this.btn_TestSite_Click);
         // 
-        // tbx_config
+        // tbx_ownershipTag
         // 
-        resources.ApplyResources(this.tbx_config, "tbx_config");
-        this.tbx_config.BackColor = System.Drawing.SystemColors.Window;
-        this.tbx_config.Name = "tbx_config";
-        this.tbx_config.ReadOnly = true;
+        resources.ApplyResources(this.tbx_ownershipTag, "tbx_config");
+        this.tbx_ownershipTag.BackColor = System.Drawing.SystemColors.Window;
+        this.tbx_ownershipTag.Name = "tbx_config";
+        this.tbx_ownershipTag.ReadOnly = true;
         // 
-        // lbl_cfgDataCopy
+        // lbl_ownershipTag
         // 
-        resources.ApplyResources(this.lbl_cfgDataCopy, "lbl_cfgDataCopy");
-        this.lbl_cfgDataCopy.Name = "lbl_cfgDataCopy";
+        resources.ApplyResources(this.lbl_ownershipTag, "lbl_cfgDataCopy");
+        this.lbl_ownershipTag.Name = "lbl_cfgDataCopy";
         // 
         // gpb_AutoColorSetting
         // 
@@ -1189,8 +1189,8 @@ public sealed class SiteMapSettingsForm : BaseForm {
         this.basicConfigPage.ResumeLayout(false);
         this.panell.ResumeLayout(false);
         this.panell.PerformLayout();
-        this.gbx_cfgDataCopy.ResumeLayout(false);
-        this.gbx_cfgDataCopy.PerformLayout();
+        this.gbx_ownershipTag.ResumeLayout(false);
+        this.gbx_ownershipTag.PerformLayout();
         this.gpb_AutoColorSetting.ResumeLayout(false);
         this.gpb_AutoColorSetting.PerformLayout();
         ((System.ComponentModel.ISupportInitialize)(this.pcb_HighlightColor)).EndInit();
