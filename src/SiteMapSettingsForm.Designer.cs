@@ -17,7 +17,7 @@ public sealed class SiteMapSettingsForm : BaseForm {
 
     int selectedSite;
 
-    bool init_finish;
+    bool isLoaded;
 
     public bool isDirty;
 
@@ -86,7 +86,7 @@ public sealed class SiteMapSettingsForm : BaseForm {
         RegisterForm(this, "SiteMapSettingsForm");
     }
 
-    private void cfgPropForm_FormClosing(object sender, FormClosingEventArgs e)
+    private void SiteMapSettingsForm_FormClosing(object sender, FormClosingEventArgs e)
     {
         SaveSettings(false);
     }
@@ -198,7 +198,7 @@ public sealed class SiteMapSettingsForm : BaseForm {
 
     private void idx_siteUrl_SelectedIndexChanged(object sender, EventArgs e)
     {
-        if (init_finish)
+        if (isLoaded)
         {
             gzi_mainContentTagList.SaveItems(Engine.Config.siteInfoList[selectedSite].mainContentTagList);
             cfg_ignoreContentTagList.SaveItems(Engine.Config.siteInfoList[selectedSite].ignoreContentTagList);
@@ -215,7 +215,7 @@ public sealed class SiteMapSettingsForm : BaseForm {
 
     private void idx_siteMapFileName_TextChanged(object sender, EventArgs e)
     {
-        if (init_finish)
+        if (isLoaded)
         {
             Engine.Config.siteInfoList[idx_siteUrl.SelectedIndex].siteMapFileName = idx_siteMapFileName.Text;
             Engine.Config.siteInfoList[idx_siteUrl.SelectedIndex].updateFlag |= MainForm.UpdateFlags.SiteList | MainForm.UpdateFlags.Reload;
@@ -224,7 +224,7 @@ public sealed class SiteMapSettingsForm : BaseForm {
 
     private void idx_siteName_TextChanged(object sender, EventArgs e)
     {
-        if (init_finish)
+        if (isLoaded)
         {
             Engine.Config.siteInfoList[idx_siteUrl.SelectedIndex].name = idx_siteName.Text;
             Engine.Config.siteInfoList[idx_siteUrl.SelectedIndex].updateFlag |= MainForm.UpdateFlags.SiteList | MainForm.UpdateFlags.Redraw;
@@ -233,7 +233,7 @@ public sealed class SiteMapSettingsForm : BaseForm {
 
     private void idx_removeFromTitle_TextChanged(object sender, EventArgs e)
     {
-        if (init_finish)
+        if (isLoaded)
         {
             Engine.Config.siteInfoList[idx_siteUrl.SelectedIndex].removeFromTitle = idx_removeFromTitle.Text;
             Engine.Config.siteInfoList[idx_siteUrl.SelectedIndex].updateFlag |= MainForm.UpdateFlags.SiteList | MainForm.UpdateFlags.Redraw;
@@ -242,7 +242,7 @@ public sealed class SiteMapSettingsForm : BaseForm {
 
     private void idx_categoryPrefix_TextChanged(object sender, EventArgs e)
     {
-        if (init_finish)
+        if (isLoaded)
         {
             string prefix = idx_categoryPrefix.Text.Trim();
             if (prefix == string.Empty)
@@ -256,7 +256,7 @@ public sealed class SiteMapSettingsForm : BaseForm {
 
     private void tbx_articleClass_TextChanged(object sender, EventArgs e)
     {
-        if (init_finish)
+        if (isLoaded)
         {
             Engine.Config.siteInfoList[idx_siteUrl.SelectedIndex].articleClass = tbx_articleClass.Text.Trim();
             Engine.Config.siteInfoList[idx_siteUrl.SelectedIndex].updateFlag |= MainForm.UpdateFlags.Reload;
@@ -265,7 +265,7 @@ public sealed class SiteMapSettingsForm : BaseForm {
 
     private void chk_topPageOnly_CheckedChanged(object sender, EventArgs e)
     {
-        if (init_finish)
+        if (isLoaded)
         {
             Engine.Config.siteInfoList[idx_siteUrl.SelectedIndex].topPageOnly = chk_topPageOnly.Checked;
             Engine.Config.siteInfoList[idx_siteUrl.SelectedIndex].updateFlag |= MainForm.UpdateFlags.Reload;
@@ -274,7 +274,7 @@ public sealed class SiteMapSettingsForm : BaseForm {
 
     private void suppressManyNodes_CheckedChanged(object sender, EventArgs e)
     {
-        if (init_finish)
+        if (isLoaded)
         {
             Engine.Config.siteInfoList[idx_siteUrl.SelectedIndex].suppressManyNodesError = suppressManyNodes.Checked;
         }
@@ -282,7 +282,7 @@ public sealed class SiteMapSettingsForm : BaseForm {
 
     private void useTestMode_CheckedChanged(object sender, EventArgs e)
     {
-        if (init_finish)
+        if (isLoaded)
         {
             Engine.Config.siteInfoList[idx_siteUrl.SelectedIndex].useTestMode = useTestMode.Checked;
             cfg_limitPageCount.Enabled = useTestMode.Checked;
@@ -292,7 +292,7 @@ public sealed class SiteMapSettingsForm : BaseForm {
 
     private void suppressDuplicatedLink_CheckedChanged(object sender, EventArgs e)
     {
-        if (init_finish)
+        if (isLoaded)
         {
             Engine.Config.siteInfoList[idx_siteUrl.SelectedIndex].suppressDuplicatedLinks = suppressDuplicatedLink.Checked;
             Engine.Config.siteInfoList[idx_siteUrl.SelectedIndex].updateFlag |= MainForm.UpdateFlags.Relayout;
@@ -301,7 +301,7 @@ public sealed class SiteMapSettingsForm : BaseForm {
 
     private void gzi_maxNodeCount_ValueChanged(object sender, EventArgs e)
     {
-        if (init_finish)
+        if (isLoaded)
         {
             Engine.Config.siteInfoList[idx_siteUrl.SelectedIndex].maxNodeCount = gzi_maxNodeCount.GetIntValue();
             Engine.Config.siteInfoList[idx_siteUrl.SelectedIndex].updateFlag |= MainForm.UpdateFlags.Redraw;
@@ -553,19 +553,19 @@ public sealed class SiteMapSettingsForm : BaseForm {
     private void ColorArticleChanged(object sender, EventArgs e)
     {
         lbl_article_sample.Text = ColorToText(pcb_ArticleColor.BackColor.ToString());
-        UpdateDefaultButton();
+        UpdateDefaultColorsButton();
     }
 
     private void ColorCategoryChanged(object sender, EventArgs e)
     {
         lbl_category_sample.Text = ColorToText(pcb_CategoryColor.BackColor.ToString());
-        UpdateDefaultButton();
+        UpdateDefaultColorsButton();
     }
 
     private void ColorHighlightChanged(object sender, EventArgs e)
     {
         lbl_Highlight_sample.Text = ColorToText(pcb_HighlightColor.BackColor.ToString());
-        UpdateDefaultButton();
+        UpdateDefaultColorsButton();
     }
 
     private string ColorToText(string text)
@@ -585,7 +585,7 @@ public sealed class SiteMapSettingsForm : BaseForm {
     }
 
     // 既定の色のままなら「既定に戻す」ボタンを無効にする
-    private void UpdateDefaultButton()
+    private void UpdateDefaultColorsButton()
     {
         if (pcb_ArticleColor.BackColor.Equals(AppDefaults.HighlightColor)
             && pcb_CategoryColor.BackColor.Equals(AppDefaults.WarningColor)
@@ -672,7 +672,7 @@ public sealed class SiteMapSettingsForm : BaseForm {
         pcb_ArticleColor.BackColor = Engine.Config.articleColor;
         pcb_CategoryColor.BackColor = Engine.Config.categoryColor;
         pcb_HighlightColor.BackColor = Engine.Config.highLightColor;
-        UpdateDefaultButton();
+        UpdateDefaultColorsButton();
         gzi_mainContentTagList.Configure(AppDefaults.MaxLoginAttempts, new EventHandler(AddMainContentTag), new EventHandler(EditMainContentTag), ResourceStrings.LoadText146());
         cfg_ignoreContentTagList.Configure(AppDefaults.MaxRetryAttempts, new EventHandler(AddIgnoreContentTag), new EventHandler(EditIgnoreContentTag), ResourceStrings.LoadText146());
         gzi_ignorePageUrlList.Configure(AppDefaults.MaxNameLength, new EventHandler(AddIgnorePageUrl), new EventHandler(EditIgnorePageUrl), ResourceStrings.LoadText145());
@@ -704,7 +704,7 @@ public sealed class SiteMapSettingsForm : BaseForm {
             groupBox4.Enabled = false;
         }
         cfg_tabControl.SelectedIndex = Engine.Config.configPage;
-        init_finish = true;
+        isLoaded = true;
     }
 
     protected override void Dispose(bool disposing)
@@ -1183,7 +1183,7 @@ public sealed class SiteMapSettingsForm : BaseForm {
         this.ShowIcon = false;
         this.ShowInTaskbar = false;
         this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Show;
-        this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.cfgPropForm_FormClosing);
+        this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.SiteMapSettingsForm_FormClosing);
         this.Load += new System.EventHandler(this.SiteMapSettingsForm_Load);
         this.cfg_tabControl.ResumeLayout(false);
         this.basicConfigPage.ResumeLayout(false);
