@@ -219,7 +219,7 @@ public sealed class SiteListDialog : LocalizableForm
         if (this.siteListbox.SelectedIndices.Count == 1)
         {
             /// 单个项目
-            string question = string.Format(ResourceStrings.LoadText147(), (string)this.siteListbox.Items[this.siteListbox.SelectedIndices[0]]);
+            string question = string.Format(ResourceStrings.LoadText147(), this.siteListbox.Items[this.siteListbox.SelectedIndices[0]]);
             ret = MessageBox.Show(this,
                                   question,
                                   AppDefaults.DefaultSuffix,
