@@ -209,7 +209,7 @@ public sealed class FlowDesignerPanel : UserControl {
                 _lastHitItem = null;
             }
         } catch (Exception ex) {
-            if (AppDefaults.EnableCompression) {
+            if (AppDefaults.EnableDebugFeatures) {
                 _mainForm.ReportException(ResourceStrings.LoadText049(), ex);
             }
         }

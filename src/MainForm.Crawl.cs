@@ -105,7 +105,7 @@ partial class MainForm
                                 }
                             }
                             // After ResolveLinks every surviving page should be Ready. Any other
-                            // state is logged, and with EnableCompression set it aborts the run
+                            // state is logged, and with EnableDebugFeatures set it aborts the run
                             // through the catch below.
                             for (int i = 0; i < LinkInfo.linkInfoList.Count; i++)
                             {
@@ -113,7 +113,7 @@ partial class MainForm
                                 {
                                     string message = StringTable.Get(435779751) + LinkInfo.linkInfoList[i].url + StringTable.Get(435776798) + LinkInfo.linkInfoList[i].state.ToString();
                                     WriteLog(message);
-                                    if (AppDefaults.EnableCompression)
+                                    if (AppDefaults.EnableDebugFeatures)
                                     {
                                         throw new Exception(message);
                                     }
@@ -153,9 +153,9 @@ partial class MainForm
             DeleteLinkInfo(layoutCache.RootUrl);
             LoadLinkInfo(layoutCache.RootUrl);
         }
-        // This pads the whole run to at least PollIntervalMs, sleeping in 10 ms steps, so even a
+        // This pads the whole run to at least MinJobTimeMs, sleeping in 10 ms steps, so even a
         // fast or failed run lasts that long.
-        while (timer.ElapsedMilliseconds() < AppDefaults.PollIntervalMs)
+        while (timer.ElapsedMilliseconds() < AppDefaults.MinJobTimeMs)
         {
             Thread.Sleep(10);
         }
@@ -747,10 +747,10 @@ partial class MainForm
                 }
                 catch
                 {
-                    // Because the test is `<=`, there are MinPasswordLength + 1 retries. A value
+                    // Because the test is `<=`, there are DownloadRetries + 1 retries. A value
                     // of 3 gives 5 attempts in total, 100 ms apart, before the last exception is
                     // rethrown.
-                    if (retryCount <= AppDefaults.MinPasswordLength)
+                    if (retryCount <= AppDefaults.DownloadRetries)
                     {
                         retryCount++;
                         Thread.Sleep(100);
@@ -926,11 +926,11 @@ partial class MainForm
                 client.Dispose();
             }
         }
-        // With EnableAutoSave set, each fetch is followed by a pause of ThumbnailWidth
+        // With PauseAfterFetch set, each fetch is followed by a pause of FetchPauseMs
         // milliseconds.
-        if (AppDefaults.EnableAutoSave)
+        if (AppDefaults.PauseAfterFetch)
         {
-            Thread.Sleep(AppDefaults.ThumbnailWidth);
+            Thread.Sleep(AppDefaults.FetchPauseMs);
         }
         return result;
     }
@@ -1002,7 +1002,7 @@ partial class MainForm
 
     /// <summary>
     /// This marks the canonical on the source page as broken when it names targetUrl. With
-    /// EnableCompression set, a source that names something else, or a missing source, throws.
+    /// EnableDebugFeatures set, a source that names something else, or a missing source, throws.
     /// </summary>
     private void ClearCanonicalReference(string sourceUrl, string targetUrl)
     {
@@ -1016,13 +1016,13 @@ partial class MainForm
                     LinkInfo.linkInfoList[i].touched = true;
                     return;
                 }
-                if (AppDefaults.EnableCompression)
+                if (AppDefaults.EnableDebugFeatures)
                 {
                     throw new Exception(StringTable.Get(435780291));
                 }
             }
         }
-        if (AppDefaults.EnableCompression)
+        if (AppDefaults.EnableDebugFeatures)
         {
             throw new Exception(StringTable.Get(435780322));
         }
@@ -1030,7 +1030,7 @@ partial class MainForm
 
     /// <summary>
     /// The source's link to targetUrl is marked broken. A source that lacks such a link returns
-    /// silently, and a missing source throws only with EnableCompression set.
+    /// silently, and a missing source throws only with EnableDebugFeatures set.
     /// </summary>
     private void ClearLinkReference(string sourceUrl, string targetUrl)
     {
@@ -1051,7 +1051,7 @@ partial class MainForm
                 return;
             }
         }
-        if (AppDefaults.EnableCompression)
+        if (AppDefaults.EnableDebugFeatures)
         {
             throw new Exception(StringTable.Get(435780097));
         }

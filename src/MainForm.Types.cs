@@ -149,9 +149,9 @@ public sealed partial class MainForm
     public sealed class AppSettings
     {
         public List<SiteInfo> siteInfoList = new List<SiteInfo>();
-        public XmlColor articleColor = AppDefaults.HighlightColor;
-        public XmlColor categoryColor = AppDefaults.WarningColor;
-        public XmlColor highLightColor = AppDefaults.ErrorColor;
+        public XmlColor articleColor = AppDefaults.DefaultArticleColor;
+        public XmlColor categoryColor = AppDefaults.DefaultCategoryColor;
+        public XmlColor highLightColor = AppDefaults.DefaultHighlightColor;
         public bool checkNewerVersion;
         public bool adviceSiteConfig;
         public bool monitorClipboard;

@@ -178,7 +178,7 @@ public sealed partial class MainForm : BaseForm
         try
         {
             Instance = this;
-            if (AppDefaults.EnableDebugMode)
+            if (AppDefaults.ForceCulture)
             {
                 // In debug mode both culture and UI culture are forced on the UI thread before
                 // InitializeComponent, so the resources it loads use that culture.
@@ -202,7 +202,7 @@ public sealed partial class MainForm : BaseForm
             // A synchronized wrapper, because events are queued from background jobs as well as
             // the UI thread.
             eventQueue = Queue.Synchronized(new Queue());
-            if (!AppDefaults.EnableCompression)
+            if (!AppDefaults.EnableDebugFeatures)
             {
                 mainTabs.TabPages.Remove(logTab);
                 adminMenuItem.Visible = false;
@@ -357,7 +357,7 @@ public sealed partial class MainForm : BaseForm
                 int count;
                 if (ring == 0)
                 {
-                    capacity = AppDefaults.MinZoomLevel;
+                    capacity = AppDefaults.InnerRingNodeCount;
                 }
                 else
                 {
@@ -369,9 +369,9 @@ public sealed partial class MainForm : BaseForm
                     capacity = (int)Math.Truncate((2 * Math.PI * outerRadius) / (spacing * diagonal * GetRingScale(ring)));
                 }
 
-                // Fewer nodes than MaxZoomLevel all go on one ring, and that ring's radius is
-                // sized for MaxZoomLevel nodes so a few nodes are not packed close to the centre.
-                if (remaining < AppDefaults.MaxZoomLevel)
+                // Fewer nodes than FewNodesThreshold all go on one ring, and that ring's radius is
+                // sized for FewNodesThreshold nodes so a few nodes are not packed close to the centre.
+                if (remaining < AppDefaults.FewNodesThreshold)
                 {
                     count = remaining;
                     fewNodes = true;
@@ -393,7 +393,7 @@ public sealed partial class MainForm : BaseForm
                     {
                         // The radius is chosen so that count nodes spaced spacing·diagonal apart
                         // fill the circumference: r = spacing·diagonal·n / 2π.
-                        ringRadius = (float)(spacing * diagonal * AppDefaults.MaxZoomLevel / (2 * Math.PI));
+                        ringRadius = (float)(spacing * diagonal * AppDefaults.FewNodesThreshold / (2 * Math.PI));
                     }
                     else
                     {
@@ -628,8 +628,8 @@ public sealed partial class MainForm : BaseForm
             WalkChildren(nodeEntries[kk].Name, group, timer);
 
             // The chain search is exhaustive and can grow exponentially, so it stops once it runs
-            // longer than PercentScaleFull; the chains found up to that point are still used.
-            if (timer.Elapsed() > AppDefaults.PercentScaleFull)
+            // longer than ChainSearchLimitMs; the chains found up to that point are still used.
+            if (timer.Elapsed() > AppDefaults.ChainSearchLimitMs)
             {
                 break;
             }
@@ -670,7 +670,7 @@ public sealed partial class MainForm : BaseForm
     /// </summary>
     private void WalkChildren(string name, NodeGroup group, ElapsedTimer timer)
     {
-        if (timer.Elapsed() > AppDefaults.PercentScaleFull)
+        if (timer.Elapsed() > AppDefaults.ChainSearchLimitMs)
         {
             return;
         }

@@ -290,7 +290,7 @@ public sealed partial class MainForm
         ElapsedTimer lag = new ElapsedTimer();
         Font font = new Font(StringTable.Get(435776113), 12.0f, FontStyle.Regular, GraphicsUnit.World, 0);
 
-        // The sample diagram is built again and again until more than ShortDelayMs has passed, and
+        // The sample diagram is built again and again until more than WarmUpDrawLimitMs has passed, and
         // then it is cleared, so nothing stays on the diagram afterward.
         while (true)
         {
@@ -335,7 +335,7 @@ public sealed partial class MainForm
                 }
             }
 
-            if (lag.Stopwatch() > AppDefaults.ShortDelayMs)
+            if (lag.Stopwatch() > AppDefaults.WarmUpDrawLimitMs)
             {
                 break;
             }
@@ -416,7 +416,7 @@ public sealed partial class MainForm
                     // A failed download is retried after 100 ms for as long as p is at most the
                     // limit, which means limit+1 retries; after that the last error is rethrown
                     // and caught below.
-                    if (p <= AppDefaults.MinPasswordLength)
+                    if (p <= AppDefaults.DownloadRetries)
                     {
                         ++p;
                         Thread.Sleep(100);
@@ -492,7 +492,7 @@ public sealed partial class MainForm
                 }
                 catch
                 {
-                    if (p <= AppDefaults.MinPasswordLength)
+                    if (p <= AppDefaults.DownloadRetries)
                     {
                         ++p;
                         Thread.Sleep(100);
@@ -967,9 +967,9 @@ public sealed partial class MainForm
 
             #endregion
 
-            // The job is padded to at least PollIntervalMs, so the progress dialog does not just
+            // The job is padded to at least MinJobTimeMs, so the progress dialog does not just
             // flash.
-            while (timer.Stopwatch() < AppDefaults.PollIntervalMs)
+            while (timer.Stopwatch() < AppDefaults.MinJobTimeMs)
             {
                 Thread.Sleep(10);
             }
@@ -1434,7 +1434,7 @@ public sealed partial class MainForm
     {
         ElapsedTimer timer = new ElapsedTimer();
 
-        while (timer.Stopwatch() < AppDefaults.RequestTimeoutMs)
+        while (timer.Stopwatch() < AppDefaults.MaxWaitWindowMs)
         {
             Thread.Sleep(10);
             if (isDirty)

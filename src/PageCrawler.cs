@@ -204,7 +204,7 @@ public sealed class PageCrawler
 
 				retryNum = 0;
 
-				// Each download is tried up to AppDefaults.MinPasswordLength + 2 times with a 100
+				// Each download is tried up to AppDefaults.DownloadRetries + 2 times with a 100
 				// ms pause; after that the exception propagates to the outer catch.
 				while (true)
 				{
@@ -224,7 +224,7 @@ public sealed class PageCrawler
 
 						// The test uses <=, so with a limit of 3 the retries run for counts 0..3,
 						// giving five attempts in all.
-						if (retryNum <= AppDefaults.MinPasswordLength)
+						if (retryNum <= AppDefaults.DownloadRetries)
 						{
 
 							retryNum++;
@@ -329,7 +329,7 @@ public sealed class PageCrawler
 							catch
 							{
 
-								if (retryNum <= AppDefaults.MinPasswordLength)
+								if (retryNum <= AppDefaults.DownloadRetries)
 								{
 
 									retryNum++;
@@ -524,7 +524,7 @@ public sealed class PageCrawler
 							catch
 							{
 
-								if (retryNum <= AppDefaults.MinPasswordLength)
+								if (retryNum <= AppDefaults.DownloadRetries)
 								{
 
 									retryNum++;
@@ -602,7 +602,7 @@ public sealed class PageCrawler
 								catch
 								{
 
-									if (retryNum <= AppDefaults.MinPasswordLength)
+									if (retryNum <= AppDefaults.DownloadRetries)
 									{
 
 										retryNum++;
@@ -640,7 +640,7 @@ public sealed class PageCrawler
 					}
 
 					// The slow-crawl notice is posted at most once per run and never in test mode.
-					if (showSlowNotice && timer.ElapsedMilliseconds() > AppDefaults.LongTimeoutMs)
+					if (showSlowNotice && timer.ElapsedMilliseconds() > AppDefaults.SlowCrawlNoticeMs)
 					{
 
 						showSlowNotice = false;

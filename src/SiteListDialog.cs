@@ -89,8 +89,8 @@ public sealed class SiteListDialog : LocalizableForm
             enableDown = false;
         }
         // Caps the list size: New is disabled once the item count reaches
-        // AppDefaults.SessionTimeoutMinutes.
-        if (this.siteListbox.Items.Count >= AppDefaults.SessionTimeoutMinutes)
+        // AppDefaults.MaxSiteCount.
+        if (this.siteListbox.Items.Count >= AppDefaults.MaxSiteCount)
         {
             enableNew = false;
         }

@@ -419,42 +419,42 @@ public sealed class SiteMapSettingsForm : BaseForm {
 
     private void AddMainContentTag(object sender, EventArgs e)
     {
-        AddListItem(gzi_mainContentTagList, ResourceStrings.LoadText052(), AppDefaults.MaxPathLength, false, ResourceStrings.LoadText014());
+        AddListItem(gzi_mainContentTagList, ResourceStrings.LoadText052(), AppDefaults.MaxContentTagLength, false, ResourceStrings.LoadText014());
     }
 
     private void EditMainContentTag(object sender, EventArgs e)
     {
-        EditListItem(gzi_mainContentTagList, ResourceStrings.LoadText052(), AppDefaults.MaxPathLength, false, ResourceStrings.LoadText014());
+        EditListItem(gzi_mainContentTagList, ResourceStrings.LoadText052(), AppDefaults.MaxContentTagLength, false, ResourceStrings.LoadText014());
     }
 
     private void AddIgnoreContentTag(object sender, EventArgs e)
     {
-        AddListItem(cfg_ignoreContentTagList, ResourceStrings.LoadText050(), AppDefaults.MaxPathLength, false, ResourceStrings.LoadText014());
+        AddListItem(cfg_ignoreContentTagList, ResourceStrings.LoadText050(), AppDefaults.MaxContentTagLength, false, ResourceStrings.LoadText014());
     }
 
     private void EditIgnoreContentTag(object sender, EventArgs e)
     {
-        EditListItem(cfg_ignoreContentTagList, ResourceStrings.LoadText050(), AppDefaults.MaxPathLength, false, ResourceStrings.LoadText014());
+        EditListItem(cfg_ignoreContentTagList, ResourceStrings.LoadText050(), AppDefaults.MaxContentTagLength, false, ResourceStrings.LoadText014());
     }
 
     private void AddIgnorePageUrl(object sender, EventArgs e)
     {
-        AddListItem(gzi_ignorePageUrlList, ResourceStrings.LoadText051(), AppDefaults.MaxInputLength, true, ResourceStrings.LoadText013());
+        AddListItem(gzi_ignorePageUrlList, ResourceStrings.LoadText051(), AppDefaults.MaxIgnorePageUrlLength, true, ResourceStrings.LoadText013());
     }
 
     private void EditIgnorePageUrl(object sender, EventArgs e)
     {
-        EditListItem(gzi_ignorePageUrlList, ResourceStrings.LoadText051(), AppDefaults.MaxInputLength, true, ResourceStrings.LoadText013());
+        EditListItem(gzi_ignorePageUrlList, ResourceStrings.LoadText051(), AppDefaults.MaxIgnorePageUrlLength, true, ResourceStrings.LoadText013());
     }
 
     private void AddIgnoreLinkUrl(object sender, EventArgs e)
     {
-        AddListItem(gzi_ignoreLinkList, ResourceStrings.LoadText053(), AppDefaults.MaxDescriptionLength, true, ResourceStrings.LoadText017());
+        AddListItem(gzi_ignoreLinkList, ResourceStrings.LoadText053(), AppDefaults.MaxIgnoreLinkUrlLength, true, ResourceStrings.LoadText017());
     }
 
     private void EditIgnoreLinkUrl(object sender, EventArgs e)
     {
-        EditListItem(gzi_ignoreLinkList, ResourceStrings.LoadText053(), AppDefaults.MaxDescriptionLength, true, ResourceStrings.LoadText017());
+        EditListItem(gzi_ignoreLinkList, ResourceStrings.LoadText053(), AppDefaults.MaxIgnoreLinkUrlLength, true, ResourceStrings.LoadText017());
     }
 
     // サイトに接続して確認用の文字列が取得できるか調べる
@@ -466,7 +466,7 @@ public sealed class SiteMapSettingsForm : BaseForm {
         {
             ElapsedTimer timer = new ElapsedTimer();
             fetchResult = Engine.FetchPageTitle(strCurrentUrl, out fetchError);
-            while (timer.ElapsedMilliseconds() < AppDefaults.PollIntervalMs)
+            while (timer.ElapsedMilliseconds() < AppDefaults.MinJobTimeMs)
             {
                 Thread.Sleep(10);
             }
@@ -577,9 +577,9 @@ public sealed class SiteMapSettingsForm : BaseForm {
     {
         if (MessageBox.Show(this, ResourceStrings.LoadText150(), AppDefaults.DefaultSuffix, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
         {
-            pcb_ArticleColor.BackColor = AppDefaults.HighlightColor;
-            pcb_CategoryColor.BackColor = AppDefaults.WarningColor;
-            pcb_HighlightColor.BackColor = AppDefaults.ErrorColor;
+            pcb_ArticleColor.BackColor = AppDefaults.DefaultArticleColor;
+            pcb_CategoryColor.BackColor = AppDefaults.DefaultCategoryColor;
+            pcb_HighlightColor.BackColor = AppDefaults.DefaultHighlightColor;
             ApplyColorsToMap();
         }
     }
@@ -587,9 +587,9 @@ public sealed class SiteMapSettingsForm : BaseForm {
     // 既定の色のままなら「既定に戻す」ボタンを無効にする
     private void UpdateDefaultColorsButton()
     {
-        if (pcb_ArticleColor.BackColor.Equals(AppDefaults.HighlightColor)
-            && pcb_CategoryColor.BackColor.Equals(AppDefaults.WarningColor)
-            && pcb_HighlightColor.BackColor.Equals(AppDefaults.ErrorColor))
+        if (pcb_ArticleColor.BackColor.Equals(AppDefaults.DefaultArticleColor)
+            && pcb_CategoryColor.BackColor.Equals(AppDefaults.DefaultCategoryColor)
+            && pcb_HighlightColor.BackColor.Equals(AppDefaults.DefaultHighlightColor))
         {
             btn_Default.Enabled = false;
             return;
@@ -673,12 +673,12 @@ public sealed class SiteMapSettingsForm : BaseForm {
         pcb_CategoryColor.BackColor = Engine.Config.categoryColor;
         pcb_HighlightColor.BackColor = Engine.Config.highLightColor;
         UpdateDefaultColorsButton();
-        gzi_mainContentTagList.Configure(AppDefaults.MaxLoginAttempts, new EventHandler(AddMainContentTag), new EventHandler(EditMainContentTag), ResourceStrings.LoadText146());
-        cfg_ignoreContentTagList.Configure(AppDefaults.MaxRetryAttempts, new EventHandler(AddIgnoreContentTag), new EventHandler(EditIgnoreContentTag), ResourceStrings.LoadText146());
-        gzi_ignorePageUrlList.Configure(AppDefaults.MaxNameLength, new EventHandler(AddIgnorePageUrl), new EventHandler(EditIgnorePageUrl), ResourceStrings.LoadText145());
-        gzi_ignoreLinkList.Configure(AppDefaults.MaxTitleLength, new EventHandler(AddIgnoreLinkUrl), new EventHandler(EditIgnoreLinkUrl), ResourceStrings.LoadText149());
-        gzi_maxNodeCount.Configure(AppDefaults.DefaultMargin, AppDefaults.DefaultWindowWidth, AppDefaults.DefaultWindowHeight, true, new EventHandler(gzi_maxNodeCount_ValueChanged));
-        cfg_limitPageCount.Configure(AppDefaults.DefaultSpacing, AppDefaults.DefaultTimeoutMs, AppDefaults.DefaultIndentSize, true, new EventHandler(cfg_limitPageCount_ValueChanged));
+        gzi_mainContentTagList.Configure(AppDefaults.MaxMainContentTags, new EventHandler(AddMainContentTag), new EventHandler(EditMainContentTag), ResourceStrings.LoadText146());
+        cfg_ignoreContentTagList.Configure(AppDefaults.MaxIgnoreContentTags, new EventHandler(AddIgnoreContentTag), new EventHandler(EditIgnoreContentTag), ResourceStrings.LoadText146());
+        gzi_ignorePageUrlList.Configure(AppDefaults.MaxIgnorePageUrls, new EventHandler(AddIgnorePageUrl), new EventHandler(EditIgnorePageUrl), ResourceStrings.LoadText145());
+        gzi_ignoreLinkList.Configure(AppDefaults.MaxIgnoreLinkUrls, new EventHandler(AddIgnoreLinkUrl), new EventHandler(EditIgnoreLinkUrl), ResourceStrings.LoadText149());
+        gzi_maxNodeCount.Configure(AppDefaults.NodeCountMinimum, AppDefaults.NodeCountMaximum, AppDefaults.NodeCountStep, true, new EventHandler(gzi_maxNodeCount_ValueChanged));
+        cfg_limitPageCount.Configure(AppDefaults.PageCountMinimum, AppDefaults.PageCountMaximum, AppDefaults.PageCountStep, true, new EventHandler(cfg_limitPageCount_ValueChanged));
         selectedSite = 0;
         if (Engine.Config.siteInfoList.Count > 0)
         {

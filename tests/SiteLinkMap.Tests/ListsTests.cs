@@ -376,7 +376,7 @@ public class ListsTests
         {
             Assert.NotEmpty(AppDriver.Get<FlowDesignerPanel>(form, "flowHost").GetDiagram().Items);
 
-            // The item is shown only in the admin build (EnableCompression), so its handler is called.
+            // The item is shown only in the admin build (EnableDebugFeatures), so its handler is called.
             AppDriver.Call(form, "AdminMenuItem_Click", null, EventArgs.Empty);
             Assert.NotNull(AppDriver.Get<BackgroundJob>(form, "flowTask"));
 
