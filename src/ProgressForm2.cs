@@ -60,7 +60,7 @@ public sealed class ProgressForm2 : WaitDialog
             left = Math.Min(left, Screen.PrimaryScreen.Bounds.Width - this.Width);
             top = Math.Min(top, Screen.PrimaryScreen.Bounds.Height - this.Height);
             
-            this.RectangleToScreen(this.ClientRectangle);
+            Rectangle bounds = this.RectangleToScreen(this.ClientRectangle);
             
             this.Location = new System.Drawing.Point(left, top);
             this.Owner = owner;
